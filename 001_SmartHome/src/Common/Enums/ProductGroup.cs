@@ -1,0 +1,8 @@
+namespace SmartHome.Common.Enums{
+    /// <summary>
+    /// Product groups that have a resource file.
+    /// </summary>
+    public enum ProductGroup {
+        WiFi,
+    }
+}

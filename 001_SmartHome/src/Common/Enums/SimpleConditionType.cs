@@ -1,0 +1,14 @@
+namespace SmartHome.Common.Enums
+{
+    /// <summary>
+    /// Conditions that decide when a tip is shown.
+    /// </summary>
+    public enum SimpleConditionType
+    {
+        None,
+        Internet,
+        Insights,
+        Thermostat,
+        Smartplugs
+    }
+}

@@ -1,0 +1,48 @@
+namespace SmartHome.Common
+{
+	/// <summary>
+	/// Localized service error texts, resolved on every access so the current language applies.
+	/// </summary>
+	public static class ErrorMessages
+	{
+		public static string EsbGeneral
+		{
+			get { return App.Translate("Error.Esb", "General"); }
+		}
+
+		/// <summary>
+		/// Esb5000 has a text but is not returned by EsbMessageFromCode.
+		/// </summary>
+		public static string Esb5000
+		{
+			get { return App.Translate("Error.Esb", 5000.ToString()); }
+		}
+
+		public static string Esb5001
+		{
+			get { return App.Translate("Error.Esb", 5001.ToString()); }
+		}
+
+		public static string Esb5002
+		{
+			get { return App.Translate("Error.Esb", 5002.ToString()); }
+		}
+
+		/// <summary>
+		/// Only 5001 and 5002 get their own text; every other code, including 5000, gives the
+		/// general text.
+		/// </summary>
+		public static string EsbMessageFromCode(int code)
+		{
+			switch (code)
+			{
+				case 5001:
+					return Esb5001;
+				case 5002:
+					return Esb5002;
+				default:
+					return EsbGeneral;
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace SmartHome.Interfaces
+{
+    /// <summary>
+    /// Closes the current dialog.
+    /// </summary>
+    public interface IUserDialogsHelper
+    {
+        void Dismiss();
+    }
+}

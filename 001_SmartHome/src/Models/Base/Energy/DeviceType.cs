@@ -1,0 +1,11 @@
+namespace SmartHome.Models.Base.Energy
+{
+    /// <summary>
+    /// Kinds of device.
+    /// </summary>
+    public enum DeviceType
+    {
+        SmartMeter,
+        SmartPlug
+    }
+}

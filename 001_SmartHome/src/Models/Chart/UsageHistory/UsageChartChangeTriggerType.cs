@@ -1,0 +1,11 @@
+namespace SmartHome.Models.Chart.UsageHistory
+{
+    /// <summary>
+    /// What made the chart change.
+    /// </summary>
+    public enum UsageChartChangeTriggerType
+    {
+        TimeInterval,
+        Unit
+    }
+}

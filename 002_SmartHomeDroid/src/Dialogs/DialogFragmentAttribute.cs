@@ -1,0 +1,11 @@
+using System;
+
+namespace SmartHome.Droid.Dialogs
+{
+    /// <summary>
+    /// Marker attribute with no members.
+    /// </summary>
+    internal class DialogFragmentAttribute : Attribute
+    {
+    }
+}

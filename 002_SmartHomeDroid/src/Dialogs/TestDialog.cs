@@ -1,0 +1,30 @@
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Support.V4.App;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+
+namespace SmartHome.Droid.Dialogs
+{
+    /// <summary>
+    /// Dialog that shows testdialog_layout.
+    /// </summary>
+    class TestDialog : DialogFragment, IDialogInterfaceOnClickListener
+    {
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var v = inflater.Inflate(Resource.Layout.testdialog_layout, null);
+
+            return v;
+        }
+
+        /// <summary>
+        /// Empty handler: clicks on the dialog buttons have no effect.
+        /// </summary>
+        public void OnClick(IDialogInterface dialog, int which)
+        {
+        }
+    }
+}
