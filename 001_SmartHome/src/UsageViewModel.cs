@@ -150,7 +150,7 @@ namespace SmartHome
 		/// Target usage is locked purely on insight authentication, independent of which devices
 		/// exist.
 		/// </summary>
-		public bool TargetUsagesWidgetIsLocked => !_accountService.IsAuthenticatedForInsight;
+		public bool TargetUsagesWidgetIsLocked => !_authenticationService.IsAuthenticatedForInsight;
 
 		public string MonthName
         {
@@ -233,7 +233,7 @@ namespace SmartHome
         /// </summary>
         IBannerViewModel CreateTopbanner()
         {
-			if (!_accountService.IsAuthenticatedForDELTA)
+			if (!_authenticationService.IsAuthenticatedForDELTA)
 			{
 				return new BannerViewModel
 				{
@@ -250,7 +250,7 @@ namespace SmartHome
 				};
 			}
 
-			if (!_accountService.IsAuthenticatedForInsight)
+			if (!_authenticationService.IsAuthenticatedForInsight)
             {
                 return new BannerViewModel
 				{
@@ -346,8 +346,8 @@ namespace SmartHome
                 // Authentication flags are captured once before the request so that every tile and
                 // banner in this pass uses the same state, even if a login or logout message
                 // arrives while the device list is loading.
-                var hasDelta = _accountService.IsAuthenticatedForDELTA;
-				var hasInsights = _accountService.IsAuthenticatedForInsight;
+                var hasDelta = _authenticationService.IsAuthenticatedForDELTA;
+				var hasInsights = _authenticationService.IsAuthenticatedForInsight;
 
 				try
 				{
@@ -383,7 +383,7 @@ namespace SmartHome
 					   ProducingDevices.Clear();
 				   });
 
-					AllDevices = await _dataService.GetAllDevices(userRequest: false, loadUsage: withUsage, energyTypeGroupRequest: groupRequest);
+					AllDevices = await _dataService.GetAllDevices(loadActualMeasurement: false, loadActualUsage: withUsage, energyTypesToGroupOn: groupRequest);
 
 					RaisePropertyChanged(() => TargetUsagesWidgetIsLocked);
 
@@ -600,7 +600,7 @@ namespace SmartHome
 					// product page; once both checks pass, a tap does nothing further.
 					if (item.Device.IsActivationDevice)
 					{
-						if (!_accountService.IsAuthenticatedForDELTA)
+						if (!_authenticationService.IsAuthenticatedForDELTA)
 						{
 							Messenger.Publish(new RequestTabbarNavigationMessage(this)
 							{
@@ -610,7 +610,7 @@ namespace SmartHome
 							return;
 						}
 
-						if (!_accountService.IsAuthenticatedForInsight)
+						if (!_authenticationService.IsAuthenticatedForInsight)
 						{
 							ShowViewModel<ProductViewModel>(new ProductParameter
 							{

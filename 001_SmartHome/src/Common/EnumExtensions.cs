@@ -35,7 +35,7 @@ namespace SmartHome.Common
 
             var attributes = fieldInfo.GetCustomAttributes(typeof(TAttribute), false);
             // The cast avoids enumerating the attribute result twice when it is already a list.
-            var list = attributes as IList<Attribute> ?? attributes.ToList();
+            var list = attributes as IList<Attribute> ?? attributes.Cast<Attribute>().ToList();
             // Only the first matching attribute is used, so a second one on the same member is
             // ignored.
             return !list.Any() ? en.ToString() : ((TAttribute)list.First()).Description;

@@ -10,8 +10,8 @@ namespace SmartHome.Common
         
         // This contains the RESTAPI2.0 v1.2 baseurl. 
 
-        private static Uri RestBaseUriPrd = new Uri("https://service.energyprovider.example/slimwonen/v1.2");
-        private static Uri RestBaseUriDev = new Uri("https://service.energyprovider.example/slimwonen/v1.2dev");
+        public static Uri RestBaseUriPrd = new Uri("https://service.energyprovider.example/slimwonen/v1.2");
+        public static Uri RestBaseUriDev = new Uri("https://service.energyprovider.example/slimwonen/v1.2dev");
 
         /// <summary>
         /// The endpoint choice depends on impersonation, so setting Impersonation.ClusterId
@@ -37,10 +37,10 @@ namespace SmartHome.Common
         }
         
 
-        public static Uri SignUpObledexInsightUri = new
+        public static Uri SignUpDeltaInsightUri = new
                  Uri("https://www.energyprovider.example/slim-wonen");
 
-        public static Uri ForgottenPasswordObledexInsightUri = new Uri("http://www.insightportal.example");
+        public static Uri ForgottenPasswordDeltaInsightUri = new Uri("http://www.insightportal.example");
 
         public static Uri ObledexInsightsVideoUri = new Uri("https://www.energyprovider.example/sites/default/files/videos/Inzicht_Commercial-2.mp4");
 
@@ -51,19 +51,19 @@ namespace SmartHome.Common
         }
 
         public static Uri ActivitiesRssFeedUrl = new Uri("https://www.energyprovider.example/feed/nieuws.xml");
-        public static Uri ObledexOrderProductsUri = new Uri("http://www.comfortguide.example/extra-producten-bestellen.htm");
+        public static Uri DeltaOrderProductsUri = new Uri("http://www.comfortguide.example/extra-producten-bestellen.htm");
 
-        public static Uri ObledexKnowledgeBasePage = new Uri("http://bit.ly/2nwmATU");
+        public static Uri DeltaKnowledgeBasePage = new Uri("http://bit.ly/2nwmATU");
         public static Uri FixThermostatOfflineUrl = new Uri("http://bit.ly/2eg84NN");
         public static Uri WeatherDetailUrl = new Uri("http://www.regionalnews.example/weer/uitgebreid-weerbericht");
 
         public static Uri ObledexOrderInternetUrl = new Uri("http://klantworden.energyprovider.example");
 
         public static Uri RegisterObledexInsightsUri = new Uri("https://www.insightportal.example/");
-        public static Uri OrderObledexInsightsDongleUri = new Uri("https://mijn.energyprovider.example/dongel");
+        public static Uri OrderDeltaInsightsDongleUri = new Uri("https://mijn.energyprovider.example/dongel");
 
-        public static Uri ObledexMoreInfoInsightUrl = new Uri("https://www.energyprovider.example/slim-wonen/energie-besparing/");
-        public static Uri ObledexMoreInfoSmartmetersUrl = new Uri("https://www.gridoperator.example/consument/slimme-meter/prioriteitsaanvragen.htm");
+        public static Uri DeltaMoreInfoInsightUrl = new Uri("https://www.energyprovider.example/slim-wonen/energie-besparing/");
+        public static Uri DeltaMoreInfoSmartmetersUrl = new Uri("https://www.gridoperator.example/consument/slimme-meter/prioriteitsaanvragen.htm");
 
         public static Uri ObledexInternetHelpUri = new Uri("http://bit.ly/2hoGduW");
         public static Uri WifiSupportUrl = new Uri("https://energyprovider.example/wifi");
@@ -150,7 +150,7 @@ namespace SmartHome.Common
             /// Token validity is checked at most once every three minutes.
             /// </summary>
             public static TimeSpan LastTokenCheckTimeThreshold => TimeSpan.FromMinutes(3);
-            public static readonly Uri OAuthBaseUrl = new Uri("https://login.energyprovider.example/openam/oauth2/");
+            public static Uri OAuthBaseUrl = new Uri("https://login.energyprovider.example/openam/oauth2/");
             /// <summary>
             /// A token that expires within five minutes is treated as expired, so it is renewed
             /// before a request can fail.
@@ -182,7 +182,7 @@ namespace SmartHome.Common
                                                             : ESB_CLIENT_SECRET_DEV;
         }
 
-        public static double ThermostatDefaultTemperatureObledex = 0.5;
+        public static double ThermostatDefaultTemperatureDelta = 0.5;
         public static double ThermostatTextSwitcherInterval = 12;
 
         public static class HockeyAppConstants

@@ -3,7 +3,6 @@ using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Messenger;
 using SmartHome.Common;
 using SmartHome.Common.Enums;
-using SmartHome.Common.Extensions;
 using SmartHome.Messages;
 using SmartHome.Models.Profile;
 using SmartHome.Navigation.Parameters;
@@ -217,7 +216,7 @@ namespace SmartHome.ViewModels
         }
         public bool NeedsInsightsBanner
         {
-            get { return !ka.IsAuthenticatedForInsight ; }
+            get { return !_authenticationService.IsAuthenticatedForInsight ; }
         }
 
         /// <summary>
@@ -443,8 +442,8 @@ namespace SmartHome.ViewModels
             try
             {
 
-                DeltaAccount = ka.GetAccountInfo<AccountInfo>(LoginPlatform.DeltaSSO);
-                DeltaProfile = ka.GetAccountInfo<Profile>(LoginPlatform.DeltaInternet);
+                DeltaAccount = _authenticationService.GetAccountInfo<AccountInfo>(LoginPlatform.DeltaSSO);
+                DeltaProfile = _authenticationService.GetAccountInfo<Profile>(LoginPlatform.DeltaInternet);
                 // The main-thread work is not awaited, so the finally block can run before the
                 // products arrive.
                 InvokeOnMainThread(async () =>
@@ -498,7 +497,7 @@ namespace SmartHome.ViewModels
                 {
                     await Task.Run(async () =>
                     {
-                        await ka.RefreshAccountProfiles(true);
+                        await _authenticationService.RefreshAccountProfiles(true);
                     }
                     );
                 }

@@ -3,7 +3,6 @@ using MvvmCross.Localization;
 
 using SmartHome.Services.Interface;
 using SmartHome.Models.Device;
-using SmartHome.Models.Usage;
 using SmartHome.Messages;
 using SmartHome.ViewModels.Interfaces;
 using SmartHome.Common.Enums;

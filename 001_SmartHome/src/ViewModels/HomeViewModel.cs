@@ -66,8 +66,8 @@ namespace SmartHome.ViewModels
 
         #region Properties
 
-        public bool IsAuthenticatedForDelta => ka.IsAuthenticatedForDELTA;
-        public bool IsAuthenticatedForInsight => ka.IsAuthenticatedForInsight;
+        public bool IsAuthenticatedForDelta => _authenticationService.IsAuthenticatedForDELTA;
+        public bool IsAuthenticatedForInsight => _authenticationService.IsAuthenticatedForInsight;
         public bool IsAuthenticatedForDeltaAndHasNoInsights => IsAuthenticatedForDelta && !IsAuthenticatedForInsight;
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace SmartHome.ViewModels
             if (!IsAuthenticatedForInsight)
                 return;
 
-            var profile = ka.GetAccountInfo<Models.Profile.Profile>(LoginPlatform.DeltaInsight);
+            var profile = _authenticationService.GetAccountInfo<Models.Profile.Profile>(LoginPlatform.DeltaInsight);
             if (profile.Attributes?.Insight == null)
                 return;
 
@@ -276,7 +276,7 @@ namespace SmartHome.ViewModels
 
             if (!IsAuthenticatedForInsight)
             {
-                await Task.Run(async () => await ka.RefreshAccountProfiles(false));
+                await Task.Run(async () => await _authenticationService.RefreshAccountProfiles(false));
             }
 
             await Task.Run(async () => await InitializeHome());

@@ -16,7 +16,6 @@ using SmartHome.Services.Helper;
 using SmartHome.Services.Interface;
 using SmartHome.Timers;
 using SmartHome.ViewModels.Interfaces;
-using Account = SmartHome.Services.Helper.Account;
 
 namespace SmartHome.ViewModels
 {
@@ -162,7 +161,7 @@ namespace SmartHome.ViewModels
             {
                 return new MvxCommand(() =>
                 {
-                    if (Account.IsAuthenticatedForDELTA)
+                    if (_authenticationService.IsAuthenticatedForDELTA)
                         ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = 1001 }); 
                     else 
                         Messenger.Publish(new RequestTabbarNavigationMessage(this) { TabbarItemToNavigate = TabbarItem.Account }); 
@@ -284,7 +283,7 @@ namespace SmartHome.ViewModels
 
         private bool GetLockState()
         {
-            return Account.GetAccountInfo<Profile>(LoginPlatform.RenreMex) == null;
+            return _authenticationService.GetAccountInfo<Profile>(LoginPlatform.DeltaInsight) == null;
         }
 
         private void ClearTimer()

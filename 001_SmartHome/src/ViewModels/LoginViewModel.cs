@@ -156,11 +156,11 @@ namespace SmartHome.ViewModels
                 if (UserName.StartsWith(GlobalSettings.Impersonation.DetectionPrefix, StringComparison.OrdinalIgnoreCase))
                 {
                     GlobalSettings.Impersonation.ClusterId = UserName.Substring(GlobalSettings.Impersonation.DetectionPrefix.Length - 1);
-                    isLoggedIn = await ka.LoginAsync(LoginPlatform.DeltaSSO, "ImpersonationAccount", Password);
+                    isLoggedIn = await _authenticationService.LoginAsync(LoginPlatform.DeltaSSO, "ImpersonationAccount", Password);
                 }
                 else
                 {
-                    isLoggedIn = await ka.LoginAsync(LoginPlatform.DeltaSSO, UserName, Password);
+                    isLoggedIn = await _authenticationService.LoginAsync(LoginPlatform.DeltaSSO, UserName, Password);
                 }
 
                 if (!isLoggedIn)
@@ -181,7 +181,7 @@ namespace SmartHome.ViewModels
                 }
                 else
                 {
-                    ka.Logout(LoginPlatform.DeltaSSO);
+                    _authenticationService.Logout(LoginPlatform.DeltaSSO);
                     Measurements?.TrackEvent(ScreenName, "login", "Login", "Login Failed");
                     ShowAlert(errorMessage, title);
                 }

@@ -125,7 +125,7 @@ namespace SmartHome.ViewModels
       {
         return new MvxCommand(() =>
           {
-            ShowViewModel<ProductGroupViewModel>(ProductGroup.WiFi);
+            ShowViewModel<ProductGroupViewModel>(new { productGroup = ProductGroup.WiFi });
           });
       }
     }

@@ -18,7 +18,7 @@ namespace SmartHome.ViewModels
     /// </summary>
     public class ModemSsidsViewModel : BaseViewModel
     {
-        public IMvxCommand OrderHardwareCommand => new MvxCommand(() => { ShowViewModel<ProductGroupViewModel>(ProductGroup.WiFi); });
+        public IMvxCommand OrderHardwareCommand => new MvxCommand(() => { ShowViewModel<ProductGroupViewModel>(new { productGroup = ProductGroup.WiFi }); });
 
         public ModemSsidsList ModemSsids { get; set; }
 

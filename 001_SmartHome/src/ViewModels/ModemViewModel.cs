@@ -311,8 +311,8 @@ namespace SmartHome.ViewModels
                 // Not awaited: the state loads in the background while lock and visibility are
                 // set.
                 LoadModemState();
-                IsLocked = !App.IsAuthenticatedForInternet;
-                IsVisible = (IsLocked || (!IsLocked && App.IsAuthenticatedForInternet)) && IsEnabled;
+                IsLocked = !_authenticationService.IsAuthenticatedForInternet;
+                IsVisible = (IsLocked || (!IsLocked && _authenticationService.IsAuthenticatedForInternet)) && IsEnabled;
             }
             catch (Exception)
             {
@@ -349,7 +349,7 @@ namespace SmartHome.ViewModels
             }
 
             _modemViewRequested = false;
-            if (!App.IsAuthenticatedForInternet)
+            if (!_authenticationService.IsAuthenticatedForInternet)
             {
                 return false;
             }
@@ -503,7 +503,7 @@ namespace SmartHome.ViewModels
         {
             // Users authenticated for DELTA go to the modem product page; everyone else is sent to
             // the Account tab to log in.
-            if (App.IsAuthenticatedForDELTA)
+            if (_authenticationService.IsAuthenticatedForDELTA)
             {
                 ShowViewModel<ProductViewModel>(new ProductParameter
                 {

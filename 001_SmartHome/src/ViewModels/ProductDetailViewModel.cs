@@ -117,7 +117,7 @@ namespace SmartHome.ViewModels
         {
             var jsonConverter = Mvx.Resolve<IMvxJsonConverter>();
             var jsonObject = jsonConverter.SerializeObject(Item);
-            ShowViewModel<OrderConfirmationViewModel>(new { screen = jsonObject });
+            ShowViewModel<OrderConfirmationViewModel>(new { parameter = jsonObject });
         }
 
         public ICommand OrderCommand { get; set; }

@@ -216,7 +216,7 @@ namespace SmartHome.ViewModels
             var itemAsJson = Mvx.Resolve<IMvxJsonConverter>().SerializeObject(item);
 
             // Open up product detail
-            ShowViewModel<ProductDetailViewModel>(new { serializedProduct = itemAsJson });
+            ShowViewModel<ProductDetailViewModel>(new { parameter = itemAsJson, productGroup = _productGroup });
         }
 
         /// <summary>

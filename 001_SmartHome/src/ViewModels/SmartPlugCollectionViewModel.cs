@@ -63,7 +63,7 @@ namespace SmartHome.ViewModels
             SetBusyState(false, null, false);
             // Setting IsLocked also pushes the new state to every plug view model through the
             // overridden setter.
-            IsLocked = !MyAccount.IsAuthenticatedForInsight || !isOnline;
+            IsLocked = !_authenticationService.IsAuthenticatedForInsight || !isOnline;
             IsVisible = IsEnabled; // hide lock icon if overall device is disabled
         }
 
@@ -134,7 +134,7 @@ namespace SmartHome.ViewModels
                 {
                     // Accounts with this authentication go to the product purchase screen; others
                     // are sent to the Account tab to sign in.
-                    if (MyAccount.IsAuthenticatedForDELTA)
+                    if (_authenticationService.IsAuthenticatedForDELTA)
                     {
                         ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = 1001 });
                     }

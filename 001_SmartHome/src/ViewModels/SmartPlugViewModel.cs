@@ -355,7 +355,7 @@ namespace SmartHome.ViewModels
 			{
 				return new MvxCommand(() => 
 					{
-						if (UserSession.IsAuthenticatedForDELTA)
+						if (_authenticationService.IsAuthenticatedForDELTA)
 						{
 							ShowViewModel<ProductViewModel>(new ProductParameter{
 								ProductId = 1001

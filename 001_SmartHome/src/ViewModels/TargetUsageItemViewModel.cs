@@ -44,7 +44,7 @@ namespace SmartHome.ViewModels
                 return;
             }
 
-            SetBusyState();
+            SetBusyState(true);
             // Cleared before the fetch, so the display properties show "---" until goals arrive,
             // and keep showing it if none come back.
             HasPlan = false;

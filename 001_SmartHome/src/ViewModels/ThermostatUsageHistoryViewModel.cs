@@ -107,7 +107,7 @@ namespace SmartHome.ViewModels
         private void OnSuccesfulLogin(SuccesfulLoginMessage loginMessage)
         {
             // Close this
-            Messenger.Publish(new CloseViewModelMessage<UsageHistoryViewModel>(this));
+            Messenger.Publish(new CloseViewModelMessage<ThermostatUsageHistoryViewModel>(this));
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace SmartHome.ViewModels
         private void OnSuccesfulLogout(SuccesfulLogoutMessage logoutMessage)
         {
             // Close this
-            Messenger.Publish(new CloseViewModelMessage<UsageHistoryViewModel>(this));
+            Messenger.Publish(new CloseViewModelMessage<ThermostatUsageHistoryViewModel>(this));
         }
 
         #endregion

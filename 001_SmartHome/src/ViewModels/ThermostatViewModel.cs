@@ -270,7 +270,7 @@ namespace SmartHome.ViewModels
 
 				// Locked unless the user is authenticated for insight and has a real, non-teaser
 				// thermostat.
-				IsLocked = !Settings.IsAuthenticatedForInsight || !hasThermostat;
+				IsLocked = !_authenticationService.IsAuthenticatedForInsight || !hasThermostat;
 				IsVisible = IsEnabled;
 
 				SetBusyState(false);
@@ -442,7 +442,7 @@ namespace SmartHome.ViewModels
 			{
 				return new MvxCommand(() =>
 				{
-					if (Settings.IsAuthenticatedForDELTA)
+					if (_authenticationService.IsAuthenticatedForDELTA)
 					{
 						ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = 1001 });
 					}

@@ -219,7 +219,7 @@ namespace SmartHome.ViewModels
 
         public async Task LoadChartModel(UsageChartChangeTriggerType triggerType)
         {
-            SetBusyState(true, false);
+            SetBusyState(true, showVisualProgress: false);
             try
             {
                 var selectedInterval = (UsageTimeInterval) SelectedTimeInterval.Value;
@@ -286,7 +286,7 @@ namespace SmartHome.ViewModels
             }
             finally
             {
-                SetBusyState(false, false);
+                SetBusyState(false, showVisualProgress: false);
             }
         }
 

@@ -6,6 +6,9 @@ using SmartHome.Common;
 using SmartHome.Models.DeviceUsage;
 using SmartHome.Services.Interface;
 using System.Linq;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using SmartHome.Navigation.Parameters;
 
 namespace SmartHome.ViewModels
 {
@@ -113,7 +116,12 @@ namespace SmartHome.ViewModels
             // The tracked view name joins the screen name and device type, so each device type is
             // counted separately.
             Measurements.TrackView($"{ScreenName}_{Device.Type}");
-            ShowViewModel<IUsageHistoryViewModel>(Device);
+            ShowViewModel<UsageHistoryViewModel>(new UsageHistoryParameter
+            {
+              SerializedDevice = JsonConvert.SerializeObject(Device),
+              IsGroupOfDevices = Device.IsGroupOfDevices,
+              GroupedDeviceIdsAsString = JsonConvert.SerializeObject(Device.DeviceIdsInGroup ?? new List<string>())
+            });
           });
         return _showUsageHistoryCommand;
       }

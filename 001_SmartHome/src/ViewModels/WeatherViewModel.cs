@@ -87,7 +87,7 @@ namespace SmartHome.ViewModels
     {
       SetBusyState(true);
 
-      var deltaProfile = AccountService.GetAccountInfo<Profile>(LoginPlatform.DeltaInsight);
+      var deltaProfile = _authenticationService.GetAccountInfo<Profile>(LoginPlatform.DeltaInsight);
       var isAuthenticatedForDelta = deltaProfile != null;
 
       // Lock state is decided before the network call, so a failed weather request still leaves
@@ -140,7 +140,7 @@ namespace SmartHome.ViewModels
         // bindings.
         return new MvxCommand(() =>
           {
-            if (AccountService.IsAuthenticatedForDELTA)
+            if (_authenticationService.IsAuthenticatedForDELTA)
             {
               // Authenticated users go to the product page; everyone else is sent to the Account
               // tab to sign in.

@@ -5,9 +5,9 @@ namespace SmartHome.Common.Enums
     /// </summary>
     public enum LoginPlatform
     {
-        ObledexSSO,
-        ObledexInsight,
-        ObledexInternet,
+        DeltaSSO,
+        DeltaInsight,
+        DeltaInternet,
         PhilipsHue,
         All
     }

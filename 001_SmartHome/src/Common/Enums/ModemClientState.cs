@@ -7,6 +7,7 @@ namespace SmartHome.Common.Enums
     {
         Enabled,
         Disabled,
-        Selected
+        Selected,
+        NotSelected = Disabled
     }
 }

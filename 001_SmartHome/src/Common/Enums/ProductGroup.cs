@@ -4,5 +4,7 @@ namespace SmartHome.Common.Enums{
     /// </summary>
     public enum ProductGroup {
         WiFi,
+        Wifi = WiFi,
+        wifi = WiFi,
     }
 }

@@ -3,9 +3,9 @@ using System;
 namespace SmartHome.Models.Attributes
 {
     /// <summary>
-    /// Only properties can carry this attribute, and its text goes to the base.
+    /// Only fields (enum members) can carry this attribute, and its text goes to the base.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Field)]
     public class DinrailAttribute : DescriptionAttribute
     {
         public DinrailAttribute(string description) : base(description)

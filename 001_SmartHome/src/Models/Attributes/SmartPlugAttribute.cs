@@ -3,9 +3,9 @@ using System;
 namespace SmartHome.Models.Attributes
 {
     /// <summary>
-    /// A marker with no data, usable only on properties.
+    /// A marker with no data, usable only on fields (enum members).
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Field)]
     public class SmartPlugAttribute : Attribute
     {
     }

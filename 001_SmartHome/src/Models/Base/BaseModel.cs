@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using SmartHome.Models.Base.Mapper;
 
 namespace SmartHome.Models.Base
 {

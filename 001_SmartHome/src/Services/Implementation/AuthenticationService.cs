@@ -19,8 +19,6 @@ namespace SmartHome.Services.Implementation
     using SmartHome.Messages;
     using SmartHome.Models.Authentication;
     using SmartHome.Models.Profile;
-    using SmartHome.Models.Resource;
-    using SmartHome.Models.RestQuery;
     using SmartHome.Services.Helper;
     using SmartHome.Services.Interface;
 
@@ -209,7 +207,7 @@ namespace SmartHome.Services.Implementation
         [Obsolete("Used in version 1.0 for direct syrelin authentication")]
         public string GetBase64EncodedUserNameAndPassword(LoginPlatform loginPlatform)
         {
-            var account = _accountStoreService.FindAccounts(platform: loginPlatform.ToString()).SingleOrDefault();
+            var account = _accountStoreService.FindAccounts(serviceid: loginPlatform.ToString()).SingleOrDefault();
 
             if (account != null)
             {
@@ -263,7 +261,7 @@ namespace SmartHome.Services.Implementation
         {
             try
             {
-                return _accountStoreService.FindAccounts(platform: loginPlatform.ToString()).SingleOrDefault();
+                return _accountStoreService.FindAccounts(serviceid: loginPlatform.ToString()).SingleOrDefault();
             }
             catch (InvalidOperationException)
             { }

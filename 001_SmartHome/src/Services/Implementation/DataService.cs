@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using SmartHome.Common;
 using SmartHome.Common.Enums;
-using SmartHome.Common.Helpers;
 using SmartHome.Models.Base.Energy;
 using SmartHome.Models.Base.Usage.Enums;
 using SmartHome.Models.Device;

@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using SmartHome.Common;
 using SmartHome.Models.Base.Usage.Enums;
 using SmartHome.Models.Chart.Base;
-using SmartHome.Models.Chart.EnergyView;
 using SmartHome.Models.Chart.UsageHistory;
 using SmartHome.Models.Device;
 using SmartHome.Models.DeviceUsage;
@@ -23,7 +22,7 @@ namespace SmartHome.Services.Implementation
         {
             // define bindings
             const string categoryBindingField = "Label";
-            var valueBindingField = unitOfMeasure == UsageUnitOfMeasure.Standard ? "Cost" : "Value";
+            var valueBindingField = unitOfMeasure == UsageUnitOfMeasure.Euro ? "Cost" : "Value";
 
             // calculate number of bars visible
             var numberOfVisibleBars = GetNumberOfVisibleBars(timeInterval);

@@ -1,5 +1,4 @@
 using SmartHome.Common;
-using SmartHome.Common.Helpers;
 
 namespace SmartHome.Services.Implementation
 {

@@ -5,7 +5,6 @@ using SmartHome.Models.Device;
 using SmartHome.Models.DeviceUsage;
 using SmartHome.Models.Profile;
 using SmartHome.Models.SmartPlugs;
-using SmartHome.Models.Stats;
 using SmartHome.Models.Thermostat;
 using SmartHome.Models.Modem;
 using SmartHome.Services.Implementation;

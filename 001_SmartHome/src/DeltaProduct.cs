@@ -1,0 +1,13 @@
+namespace SmartHome
+{
+    public static class DeltaProduct
+    {
+        /// <summary>
+        /// Ids of the products that IProductService.GetConnectableProduct knows.
+        /// </summary>
+        public enum ProductId
+        {
+            InsightLOS = 1001
+        }
+    }
+}

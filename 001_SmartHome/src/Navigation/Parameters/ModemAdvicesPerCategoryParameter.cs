@@ -1,0 +1,8 @@
+namespace SmartHome.Navigation.Parameters
+{
+    public class ModemAdvicesPerCategoryParameter
+    {
+        public string ModemMacAddress { get; set; }
+        public string SerializedListOfModemAdviceCategories { get; set; }
+    }
+}

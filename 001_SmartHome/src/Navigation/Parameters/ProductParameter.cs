@@ -1,0 +1,7 @@
+namespace SmartHome.Navigation.Parameters
+{
+    public class ProductParameter
+    {
+        public int ProductId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SmartHome.Navigation.Parameters
+{
+    public class ThermostatUsageHistoryParameter
+    {
+        public string SerializedThermostat { get; set; }
+    }
+}

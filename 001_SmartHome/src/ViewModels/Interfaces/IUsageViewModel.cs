@@ -1,0 +1,6 @@
+namespace SmartHome.ViewModels.Interfaces
+{
+    public interface IUsageViewModel : IBaseViewModel
+    {
+    }
+}
