@@ -69,6 +69,14 @@ namespace SmartHome.ViewModels
         public string ModemMacAddress { get; set; }
 
         /// <summary>
+        /// The modem chosen by the caller; without one the main modem is used.
+        /// </summary>
+        public void Init(string modemMacAddress)
+        {
+            ModemMacAddress = modemMacAddress;
+        }
+
+        /// <summary>
         /// Gets the items.
         /// </summary>
         public ObservableCollection<ModemClientViewModel> Items { get; }

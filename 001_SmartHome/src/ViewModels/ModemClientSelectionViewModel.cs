@@ -134,6 +134,14 @@ namespace SmartHome.ViewModels
 
         public string ModemMacAddress { get; set; }
 
+        /// <summary>
+        /// The modem chosen by the caller; without one the main modem is used.
+        /// </summary>
+        public void Init(string modemMacAddress)
+        {
+            ModemMacAddress = modemMacAddress;
+        }
+
         public ObservableCollection<ModemClientViewModel> Items { get; }
     }
 }

@@ -428,7 +428,7 @@ namespace SmartHome.ViewModels
                     // arrival.
                     ShowViewModel<InternetControlViewModel>(new
                     {
-                        MacAddress = _modem?.Attributes?.MacAddress,
+                        modemMacAddress = _modem?.Attributes?.MacAddress,
                         PopupMenuRequested = true
                     });
 

@@ -202,20 +202,9 @@ namespace SmartHome.Services.Implementation
             return result;
         }
 
-        /// <summary>
-        /// Tracking must never turn an error result into a failure, so it swallows its own errors.
-        /// </summary>
         private static void Track(string label)
         {
-            try
-            {
-                if (Mvx.CanResolve<IMeasurementHelper>())
-                    Mvx.Resolve<IMeasurementHelper>().TrackEvent(nameof(RestService), MeasurementConstants.EventCategoryErrors, MeasurementConstants.EventServiceError, label);
-            }
-            catch (Exception)
-            {
-                // Analytics is optional.
-            }
+            Mvx.Resolve<IMeasurementHelper>().TrackEvent(nameof(RestService), MeasurementConstants.EventCategoryErrors, MeasurementConstants.EventServiceError, label);
         }
 
         private static string CamelCase(string name)
