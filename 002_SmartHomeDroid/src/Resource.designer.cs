@@ -7,7 +7,59 @@ namespace SmartHome.Droid {
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
+		public class Animation {
+			
+			public const int activity_slide_in_bottom = 2130968576;
+			
+			public const int activity_slide_in_top = 2130968579;
+			
+			public const int activity_slide_out_bottom = 2130968578;
+			
+			public const int activity_slide_out_top = 2130968577;
+			
+			public const int fade = 2130968580;
+			
+			public const int slide_in_right = 2130968581;
+			
+			public const int slide_out_left = 2130968582;
+			
+			static Animation() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animation() {
+			}
+		}
+		
 		public class Id {
+			
+			public const int AccountButton = 2131427695;
+			
+			public const int AgreeTermsView = 2131427694;
+			
+			public const int BadHtmlSnippet = 2131427690;
+			
+			public const int BlockStatus = 2131427709;
+			
+			public const int Co2Annotation = 2131427684;
+			
+			public const int CO2Switcher = 2131427685;
+			
+			public const int error_bar = 2131427683;
+			
+			public const int HistoryText = 2131427689;
+			
+			public const int LiveUsage = 2131427703;
+			
+			public const int LiveUsageUnlock = 2131427704;
+			
+			public const int LoginButton = 2131427692;
+			
+			public const int menu_settings = 2131427688;
+			
+			public const int ModemUnlock = 2131427710;
+			
+			public const int MoistureSwitcher = 2131427686;
 			
 			public const int MvvmCrossTagId = 2131427343;
 			
@@ -453,6 +505,8 @@ namespace SmartHome.Droid {
 			
 			public const int passwordTextInputLayout = 2131427469;
 			
+			public const int PasswordView = 2131427691;
+			
 			public const int phoneEditText = 2131427554;
 			
 			public const int pin = 2131427404;
@@ -500,6 +554,10 @@ namespace SmartHome.Droid {
 			public const int right_side = 2131427622;
 			
 			public const int roomsRecyclerView = 2131427606;
+			
+			public const int RoomTemperature = 2131427698;
+			
+			public const int RouterStatus = 2131427707;
 			
 			public const int satellite = 2131427348;
 			
@@ -549,6 +607,8 @@ namespace SmartHome.Droid {
 			
 			public const int separatorView = 2131427638;
 			
+			public const int SetPoint = 2131427699;
+			
 			public const int setTimeButton = 2131427642;
 			
 			public const int shortcut = 2131427443;
@@ -564,6 +624,10 @@ namespace SmartHome.Droid {
 			public const int siteLink = 2131427590;
 			
 			public const int smallLabel = 2131427509;
+			
+			public const int SmartPlugs = 2131427705;
+			
+			public const int SmartPlugsUnlock = 2131427706;
 			
 			public const int snackbar_action = 2131427516;
 			
@@ -665,9 +729,19 @@ namespace SmartHome.Droid {
 			
 			public const int textinput_error = 2131427341;
 			
+			public const int ThermostatDown = 2131427701;
+			
+			public const int ThermostatUnlock = 2131427702;
+			
+			public const int ThermostatUp = 2131427700;
+			
 			public const int time = 2131427623;
 			
 			public const int timeEditText = 2131427534;
+			
+			public const int Tip = 2131427711;
+			
+			public const int TipsContainer = 2131427687;
 			
 			public const int title = 2131427425;
 			
@@ -695,6 +769,8 @@ namespace SmartHome.Droid {
 			
 			public const int userNameEditText = 2131427607;
 			
+			public const int UserNameView = 2131427693;
+			
 			public const int vertical = 2131427359;
 			
 			public const int viewPager = 2131427543;
@@ -707,9 +783,15 @@ namespace SmartHome.Droid {
 			
 			public const int voltageLayout = 2131427649;
 			
+			public const int WeatherTemperature = 2131427697;
+			
+			public const int WeatherWidget = 2131427696;
+			
 			public const int wide = 2131427354;
 			
 			public const int widgetRecycleView = 2131427587;
+			
+			public const int WifiStatus = 2131427708;
 			
 			public const int withText = 2131427397;
 			
@@ -1079,7 +1161,11 @@ namespace SmartHome.Droid {
 			
 			public const int history_item_layout = 2130903199;
 			
+			public const int item_product = 2130903250;
+			
 			public const int item_radio = 2130903200;
+			
+			public const int item_smartplug = 2130903251;
 			
 			public const int layout_loading_refresh = 2130903201;
 			
@@ -1129,6 +1215,8 @@ namespace SmartHome.Droid {
 			
 			public const int offline_layout = 2130903224;
 			
+			public const int page_account = 2130903246;
+			
 			public const int repetition_layout = 2130903225;
 			
 			public const int room_item_layout = 2130903226;
@@ -1152,6 +1240,12 @@ namespace SmartHome.Droid {
 			public const int support_simple_spinner_dropdown_item = 2130903235;
 			
 			public const int unknown_code_name_item_layout = 2130903236;
+			
+			public const int view_home = 2130903247;
+			
+			public const int view_login = 2130903248;
+			
+			public const int view_splash = 2130903249;
 			
 			public const int widget_boiler_layout = 2130903237;
 			
@@ -1191,6 +1285,8 @@ namespace SmartHome.Droid {
 			
 			public const int device_menu = 2131623940;
 			
+			public const int devices_menu = 2131623944;
+			
 			public const int home_menu = 2131623941;
 			
 			public const int language_menu = 2131623942;
@@ -1202,6 +1298,18 @@ namespace SmartHome.Droid {
 			}
 			
 			private Menu() {
+			}
+		}
+		
+		public class Raw {
+			
+			public const int gtm_default_container = 2131034112;
+			
+			static Raw() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Raw() {
 			}
 		}
 		

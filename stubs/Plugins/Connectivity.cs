@@ -1,5 +1,5 @@
 // Stand-in for Plugin.Connectivity: the network state behind CrossConnectivity.Current and its
-// change event. The default implementation's state is set from outside (by the platform or a test).
+// change event, read from the device's network.
 
 namespace Plugin.Connectivity.Abstractions
 {
@@ -25,57 +25,29 @@ namespace Plugin.Connectivity.Abstractions
 
 namespace Plugin.Connectivity
 {
-    using System;
-
     using Plugin.Connectivity.Abstractions;
 
     /// <summary>
-    /// Gives access to the app's connectivity source.
+    /// Gives access to the app's connectivity source: the device's network.
     /// </summary>
     public static class CrossConnectivity
     {
-        private static IConnectivity _current = new SettableConnectivity();
-
-        public static IConnectivity Current
-        {
-            get { return _current; }
-            set { _current = value ?? throw new ArgumentNullException(nameof(value)); }
-        }
+        public static IConnectivity Current { get; set; } = new DeviceConnectivity();
     }
 
     /// <summary>
-    /// Connectivity whose state is set from outside; connected at first. Setting a different value
-    /// raises ConnectivityChanged on the setting thread.
+    /// Connected while the device's network is up; raises ConnectivityChanged when it changes.
     /// </summary>
-    public class SettableConnectivity : IConnectivity
+    public class DeviceConnectivity : IConnectivity
     {
-        private readonly object _gate = new object();
-        private bool _isConnected = true;
+        public DeviceConnectivity()
+        {
+            Android.App.Device.NetworkChanged += (sender, e) =>
+                ConnectivityChanged?.Invoke(this, new ConnectivityChangedEventArgs { IsConnected = IsConnected });
+        }
 
         public event ConnectivityChangedEventHandler ConnectivityChanged;
 
-        public bool IsConnected
-        {
-            get
-            {
-                lock (_gate)
-                {
-                    return _isConnected;
-                }
-            }
-            set
-            {
-                lock (_gate)
-                {
-                    if (_isConnected == value)
-                    {
-                        return;
-                    }
-                    _isConnected = value;
-                }
-
-                ConnectivityChanged?.Invoke(this, new ConnectivityChangedEventArgs { IsConnected = value });
-            }
-        }
+        public bool IsConnected => Android.App.Device.NetworkUp;
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for Plugin.Settings: key/value preferences behind CrossSettings.Current. The default
-// store is process-wide and in memory; the platform may put its own store behind Current.
+// Stand-in for Plugin.Settings: key/value preferences behind CrossSettings.Current, kept in the
+// device's shared preferences.
 
 namespace Plugin.Settings.Abstractions
 {
@@ -14,7 +14,7 @@ namespace Plugin.Settings.Abstractions
         T GetValueOrDefault<T>(string key, T defaultValue = default(T), string fileName = null);
 
         /// <summary>
-        /// Stores the value under the key; returns true when the stored value changed.
+        /// Stores the value under the key.
         /// </summary>
         bool AddOrUpdateValue<T>(string key, T value, string fileName = null);
     }
@@ -23,81 +23,46 @@ namespace Plugin.Settings.Abstractions
 namespace Plugin.Settings
 {
     using System;
-    using System.Collections.Generic;
-
+    using System.Globalization;
+    using Android.App;
+    using Android.Content;
+    using Android.Preferences;
     using Plugin.Settings.Abstractions;
 
     /// <summary>
-    /// Gives access to the app's settings store.
+    /// Gives access to the app's settings store: the device's shared preferences.
     /// </summary>
     public static class CrossSettings
     {
-        private static ISettings _current = new InMemorySettings();
-
-        public static ISettings Current
-        {
-            get { return _current; }
-            set { _current = value ?? throw new ArgumentNullException(nameof(value)); }
-        }
+        public static ISettings Current { get; set; } = new PreferenceSettings();
     }
 
     /// <summary>
-    /// Thread-safe settings kept in memory for the life of the process. Storing null removes the key.
+    /// Settings kept in the device's shared preferences, one preference file per file name.
     /// </summary>
-    public class InMemorySettings : ISettings
+    public class PreferenceSettings : ISettings
     {
-        private readonly Dictionary<string, Dictionary<string, object>> _files = new Dictionary<string, Dictionary<string, object>>();
+        private static ISharedPreferences Preferences(string fileName) =>
+            fileName == null
+                ? PreferenceManager.GetDefaultSharedPreferences(Application.Context)
+                : Application.Context.GetSharedPreferences(fileName, FileCreationMode.Private);
 
         public T GetValueOrDefault<T>(string key, T defaultValue = default(T), string fileName = null)
         {
-            if (key == null)
-            {
-                throw new ArgumentNullException(nameof(key));
-            }
-
-            lock (_files)
-            {
-                Dictionary<string, object> file;
-                object stored;
-                if (_files.TryGetValue(fileName ?? string.Empty, out file) && file.TryGetValue(key, out stored) && stored is T)
-                {
-                    return (T)stored;
-                }
-            }
-
-            return defaultValue;
+            object stored;
+            return Preferences(fileName).All.TryGetValue(key, out stored)
+                ? (T)Convert.ChangeType(stored, typeof(T), CultureInfo.InvariantCulture)
+                : defaultValue;
         }
 
         public bool AddOrUpdateValue<T>(string key, T value, string fileName = null)
         {
-            if (key == null)
-            {
-                throw new ArgumentNullException(nameof(key));
-            }
-
-            lock (_files)
-            {
-                Dictionary<string, object> file;
-                if (!_files.TryGetValue(fileName ?? string.Empty, out file))
-                {
-                    file = new Dictionary<string, object>();
-                    _files.Add(fileName ?? string.Empty, file);
-                }
-
-                object stored;
-                var existed = file.TryGetValue(key, out stored);
-                if (value == null)
-                {
-                    return file.Remove(key);
-                }
-                if (existed && Equals(stored, value))
-                {
-                    return false;
-                }
-
-                file[key] = value;
-                return true;
-            }
+            var editor = Preferences(fileName).Edit();
+            if (value is bool)
+                editor.PutBoolean(key, (bool)(object)value);
+            else
+                editor.PutString(key, Convert.ToString(value, CultureInfo.InvariantCulture));
+            return editor.Commit();
         }
     }
 }

@@ -51,6 +51,67 @@ namespace Acr.UserDialogs
                 Volatile.Write(ref _instance, value);
             }
         }
+
+        /// <summary>
+        /// Shows the dialogs on the device, on the activity that topActivity gives when they open.
+        /// </summary>
+        public static void Init(Func<Android.App.Activity> topActivity)
+        {
+            Instance = new DeviceUserDialogs(topActivity);
+        }
+    }
+
+    /// <summary>
+    /// Dialogs and toasts on the device's screen.
+    /// </summary>
+    public class DeviceUserDialogs : UserDialogsBase
+    {
+        private readonly Func<Android.App.Activity> _topActivity;
+
+        public DeviceUserDialogs(Func<Android.App.Activity> topActivity)
+        {
+            _topActivity = topActivity;
+        }
+
+        public override IDisposable Alert(AlertConfig config) =>
+            Show(new Android.App.AlertDialog.Builder(_topActivity())
+                .SetTitle(config.Title).SetMessage(config.Message)
+                .SetPositiveButton(config.OkText, (s, e) => config.OnAction?.Invoke()));
+
+        public override IDisposable Confirm(ConfirmConfig config) =>
+            Show(new Android.App.AlertDialog.Builder(_topActivity())
+                .SetTitle(config.Title).SetMessage(config.Message)
+                .SetPositiveButton(config.OkText, (s, e) => config.OnAction?.Invoke(true))
+                .SetNegativeButton(config.CancelText, (s, e) => config.OnAction?.Invoke(false)));
+
+        public override IDisposable Toast(ToastConfig cfg)
+        {
+            Android.App.Device.OnUiThread(() => Android.Widget.Toast.MakeText(_topActivity(), cfg.Message, Android.Widget.ToastLength.Short).Show());
+            return new Closer(null);
+        }
+
+        private static IDisposable Show(Android.App.AlertDialog.Builder builder)
+        {
+            var dialog = builder.Create();
+            Android.App.Device.OnUiThread(dialog.Show);
+            return new Closer(dialog);
+        }
+
+        private sealed class Closer : IDisposable
+        {
+            private readonly Android.App.Dialog _dialog;
+
+            public Closer(Android.App.Dialog dialog)
+            {
+                _dialog = dialog;
+            }
+
+            public void Dispose()
+            {
+                if (_dialog != null)
+                    Android.App.Device.OnUiThread(_dialog.Dismiss);
+            }
+        }
     }
 
     /// <summary>

@@ -13,7 +13,6 @@ using MvvmCross.Platform;
 using MvvmCross.Platform.Core;
 using MvvmCross.Platform.IoC;
 using MvvmCross.Plugins.WebBrowser;
-using Plugin.Connectivity;
 using SmartHome.Common;
 using SmartHome.Common.Enums;
 using SmartHome.Feedback;
@@ -67,7 +66,7 @@ namespace SmartHome.Tests
             Mvx.RegisterSingleton<IAppInfo>(new AppInfo());
             Mvx.RegisterSingleton<IMvxWebBrowserTask>(Browser = new Browser());
             UserDialogs.Instance = Dialogs = new Dialogs();
-            CrossConnectivity.Current = new SettableConnectivity { IsConnected = true };
+            Android.App.Device.NetworkUp = true;
             Navigator = new Navigator();
             Tracked.Clear();
             var store = AccountStore.Create();

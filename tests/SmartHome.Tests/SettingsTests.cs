@@ -9,7 +9,8 @@ namespace SmartHome.Tests
         [Fact]
         public void ChartSelection_DefaultsAndSurvivesAsEnumName()
         {
-            Plugin.Settings.CrossSettings.Current = new Plugin.Settings.InMemorySettings();
+            Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).Edit()
+                .Remove("ChartSelectedTimeIntervalEnumKey").Remove("WiFiVisibilityKey").Commit();
             Assert.Equal(UsageTimeInterval.Day, Settings.ChartSelectedTimeInterval);
             Assert.True(Settings.WiFiVisibility);
 

@@ -8,6 +8,7 @@ using SmartHome.Messages;
 using MvvmCross.Plugins.Messenger;
 using SmartHome.Events;
 using SmartHome.Droid.Helper;
+using SmartHome.ViewModels;
 using Android.Content.Res;
 
 namespace SmartHome.Droid.Views

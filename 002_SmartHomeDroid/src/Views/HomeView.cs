@@ -2,7 +2,6 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using SmartHome.Common;
-using SmartHome.Infrastructure.Analytics;
 using SmartHome.ViewModels;
 using System;
 using Android.Content;
@@ -10,7 +9,6 @@ using Android.OS;
 using Android.Graphics;
 using MvvmCross.Binding.BindingContext;
 using Android.Views.Animations;
-using PCLCrypto;
 
 namespace SmartHome.Droid.Views
 {

@@ -9,9 +9,7 @@ using Android.Widget;
 using MvvmCross.Binding.BindingContext;
 using SmartHome.Common;
 using SmartHome.Droid.Controls;
-using SmartHome.Droid.Utils;
 using SmartHome.Models;
-using SmartHome.Utils;
 using SmartHome.ViewModels;
 
 namespace SmartHome.Droid.Views
@@ -32,13 +30,13 @@ namespace SmartHome.Droid.Views
             historyText.TextFormatted = Html.FromHtml(historyString);
 
             // Wraps the localized terms text inside the current HTML in a link to
-            // GlobalSettings.DradaLorAppUrl.
+            // GlobalSettings.ObledexSlimWonenAppUrl.
             MvxTextView badHtmlTV = FindViewById<MvxTextView>(Resource.Id.BadHtmlSnippet);
             string originalText = App.LocalizationProvider.GetText("", "LoginViewModel", "AgreeTermsUrlText");
             // Replace only matches if the localized text appears in the HtmlText exactly as
             // written.
             badHtmlTV.HtmlText = badHtmlTV.HtmlText.Replace(originalText,
-                string.Format("<a href='{0}'>{1}</a>", GlobalSettings.DradaLorAppUrl, originalText));
+                string.Format("<a href='{0}'>{1}</a>", GlobalSettings.ObledexSlimWonenAppUrl, originalText));
             // Without LinkMovementMethod the inserted link would show but not respond to taps.
             badHtmlTV.MovementMethod = LinkMovementMethod.Instance;
 

@@ -6,7 +6,6 @@ using MvvmCross.Droid.Views;
 using MvvmCross.Platform;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform.Droid.Platform;
-using SmartHome.Utils;
 using Acr.UserDialogs;
 
 namespace SmartHome.Droid.Views

@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SmartHome.Droid.Tests
+{
+    /// <summary>
+    /// The program as the README starts it, in-process: the stand-in server on a free loopback
+    /// port, SMARTHOME_SERVER pointing at it, and the app launched on the device stand-in. One
+    /// device per test run, like one phone.
+    /// </summary>
+    public static class Phone
+    {
+        private static readonly Lazy<string> Boot = new Lazy<string>(() =>
+        {
+            var server = SmartHome.Stubs.EsbServer.Create(Path.Combine(AppContext.BaseDirectory, "Data", "server.json"), 0);
+            server.StartAsync().GetAwaiter().GetResult();
+            Environment.SetEnvironmentVariable(Setup.ServerSetting, server.Urls.First());
+            Device.Start(typeof(Views.SplashScreen).Assembly);
+            return Screen();
+        });
+
+        /// <summary>The screen right after the app started.</summary>
+        public static string BootScreen => Boot.Value;
+
+        /// <summary>The screen once the app is idle.</summary>
+        public static string Screen()
+        {
+            Device.WaitIdle(TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(20));
+            return Device.Screen();
+        }
+
+        public static string Do(Action action)
+        {
+            _ = BootScreen;
+            action();
+            return Screen();
+        }
+    }
+}

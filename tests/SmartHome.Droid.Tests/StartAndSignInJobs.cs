@@ -1,0 +1,46 @@
+using Android.App;
+using Xunit;
+
+namespace SmartHome.Droid.Tests
+{
+    /// <summary>The start and sign-in jobs, by tapping and typing on the device stand-in.</summary>
+    public class StartAndSignInJobs
+    {
+        [Fact]
+        public void Start_ShowsTheTabBarWithTheSignedOutHome()
+        {
+            var screen = Phone.BootScreen;
+
+            Assert.Contains("tabs: [*Home] [Nieuws] [Verbruik] [Apparaten] [Versie] [Instellingen] [Account] [Meer]", screen);
+            Assert.Contains("Nog niet ingelogd", screen);
+            Assert.Contains("Switch [x] \"Lamp\"", screen);
+        }
+
+        [Fact]
+        public void SignIn_RefusesAWrongPasswordAndThenShowsTheUsersHome()
+        {
+            Phone.Do(() => Device.Tab("Account"));
+            Phone.Do(() => Device.Tap("AccountButton"));
+            Phone.Do(() => Device.Type("UserNameView", "jansen"));
+            Phone.Do(() => Device.Type("PasswordView", "fout"));
+            Phone.Do(() => Device.Tap("AgreeTermsView"));
+
+            var refused = Phone.Do(() => Device.Tap("LoginButton"));
+            Assert.Contains("dialog: Inloggen mislukt", refused);
+            Assert.Contains("== LoginView", refused);
+
+            Phone.Do(() => Device.Answer("OK"));
+            Phone.Do(() => Device.Type("PasswordView", "welkom01"));
+            var account = Phone.Do(() => Device.Tap("LoginButton"));
+            Assert.Contains("\"Ingelogd als\"", account);
+
+            var home = Phone.Do(() => Device.Tab("Home"));
+            Assert.DoesNotContain("Nog niet ingelogd", home);
+            Assert.Contains("Switch [x] \"Lamp woonkamer\"", home);
+            Assert.Contains("#RoomTemperature \"Nu 19,5°C\"", home);
+
+            Phone.Do(() => Device.Tab("Account"));
+            Phone.Do(() => Device.Tap("AccountButton"));
+        }
+    }
+}
