@@ -10,7 +10,7 @@ using Android.OS;
 
 namespace Firebase.Analytics
 {
-    public class FirebaseAnalytics : Java.Lang.Object
+    public partial class FirebaseAnalytics : Java.Lang.Object
     {
         public static FirebaseAnalytics GetInstance(Context context) => new FirebaseAnalytics();
 
@@ -27,12 +27,12 @@ namespace Android.Gms.Common.Apis
         void OnResult(Java.Lang.Object result);
     }
 
-    public class Statuses : Java.Lang.Object
+    public partial class Statuses : Java.Lang.Object
     {
         public bool IsSuccess { get; internal set; }
     }
 
-    public class PendingResult : Java.Lang.Object
+    public partial class PendingResult : Java.Lang.Object
     {
         private readonly Java.Lang.Object _result;
 
@@ -53,7 +53,7 @@ namespace Android.Gms.Tagmanager
         Common.Apis.Statuses Status { get; }
     }
 
-    public class TagManagerClass : Java.Lang.Object
+    public partial class TagManagerClass : Java.Lang.Object
     {
         public static TagManagerClass GetInstance(Context context) => new TagManagerClass();
 
@@ -72,7 +72,7 @@ namespace Android.Gms.Tagmanager
         }
     }
 
-    public class DataLayer : Java.Lang.Object
+    public partial class DataLayer : Java.Lang.Object
     {
         public static IDictionary<string, Java.Lang.Object> MapOf(params object[] keysAndValues) =>
             Enumerable.Range(0, keysAndValues.Length / 2).ToDictionary(i => (string)keysAndValues[2 * i], i => (Java.Lang.Object)(string)keysAndValues[2 * i + 1]);

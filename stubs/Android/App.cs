@@ -14,7 +14,7 @@ using Android.Widget;
 namespace Android.App
 {
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ActivityAttribute : Attribute
+    public sealed partial class ActivityAttribute : Attribute
     {
         public string Label { get; set; }
         public bool MainLauncher { get; set; }
@@ -27,14 +27,14 @@ namespace Android.App
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ServiceAttribute : Attribute
+    public sealed partial class ServiceAttribute : Attribute
     {
         public bool Exported { get; set; }
         public bool Enabled { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class IntentFilterAttribute : Attribute
+    public sealed partial class IntentFilterAttribute : Attribute
     {
         public IntentFilterAttribute(string[] actions)
         {
@@ -44,14 +44,14 @@ namespace Android.App
         public string[] Actions { get; }
     }
 
-    public class Application : ContextWrapper
+    public partial class Application : ContextWrapper
     {
         private static readonly Application Current = new Application();
 
         public static Context Context => Current;
     }
 
-    public class Activity : ContextThemeWrapper
+    public partial class Activity : ContextThemeWrapper
     {
         private bool _resumed;
         private string _title;
@@ -93,6 +93,8 @@ namespace Android.App
             OnCreateOptionsMenu(Menu);
             PerformResume();
         }
+
+        internal bool IsResumed => _resumed;
 
         internal virtual void PerformResume()
         {
@@ -181,7 +183,7 @@ namespace Android.App
     }
 
     /// <summary>An activity that shows one child activity per tab.</summary>
-    public class TabActivity : Activity
+    public partial class TabActivity : Activity
     {
         public TabActivity()
         {
@@ -225,13 +227,13 @@ namespace Android.App
         }
     }
 
-    public class ActionBar
+    public partial class ActionBar
     {
         public string Title { get; set; }
     }
 
     /// <summary>A dialog on the device: a title, a message and its buttons.</summary>
-    public class Dialog : Java.Lang.Object, IDialogInterface
+    public partial class Dialog : Java.Lang.Object, IDialogInterface
     {
         internal readonly List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>> Buttons =
             new List<KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
@@ -274,7 +276,7 @@ namespace Android.App
             + string.Concat(Buttons.Select(b => " [" + b.Key + "]"));
     }
 
-    public class AlertDialog : Dialog
+    public partial class AlertDialog : Dialog
     {
         public AlertDialog(Context context) : base(context)
         {
@@ -282,7 +284,7 @@ namespace Android.App
 
         public void SetMessage(string message) => Message = message;
 
-        public class Builder
+        public partial class Builder
         {
             private readonly AlertDialog _dialog;
 
@@ -329,14 +331,14 @@ namespace Android.App
         }
     }
 
-    public class ProgressDialog : AlertDialog
+    public partial class ProgressDialog : AlertDialog
     {
         public ProgressDialog(Context context) : base(context)
         {
         }
     }
 
-    public class DialogClickEventArgs : EventArgs
+    public partial class DialogClickEventArgs : EventArgs
     {
         public DialogClickEventArgs(int which)
         {
@@ -346,7 +348,7 @@ namespace Android.App
         public int Which { get; }
     }
 
-    public class Notification : Java.Lang.Object
+    public partial class Notification : Java.Lang.Object
     {
         public string Title { get; set; }
         public string Text { get; set; }
@@ -354,7 +356,7 @@ namespace Android.App
         public override string ToString() => Title + ": " + Text;
     }
 
-    public class NotificationManager : Java.Lang.Object
+    public partial class NotificationManager : Java.Lang.Object
     {
         internal static readonly Dictionary<int, Notification> Shown = new Dictionary<int, Notification>();
 
@@ -371,7 +373,7 @@ namespace Android.App
         }
     }
 
-    public abstract class Service : ContextWrapper
+    public abstract partial class Service : ContextWrapper
     {
         public virtual void OnCreate()
         {

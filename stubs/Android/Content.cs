@@ -8,7 +8,7 @@ using Android.OS;
 
 namespace Android.Content
 {
-    public abstract class Context : Java.Lang.Object
+    public abstract partial class Context : Java.Lang.Object
     {
         public const string ConnectivityService = "connectivity";
         public const string NotificationService = "notification";
@@ -75,7 +75,7 @@ namespace Android.Content
         }
     }
 
-    public class ContextWrapper : Context
+    public partial class ContextWrapper : Context
     {
         public Context BaseContext => Application.Context;
     }
@@ -85,7 +85,7 @@ namespace Android.Content
         Private = 0
     }
 
-    public class ComponentName : Java.Lang.Object
+    public partial class ComponentName : Java.Lang.Object
     {
         public ComponentName(Type type)
         {
@@ -95,7 +95,7 @@ namespace Android.Content
         public string ClassName { get; }
     }
 
-    public class Intent : Java.Lang.Object
+    public partial class Intent : Java.Lang.Object
     {
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
 
@@ -124,7 +124,7 @@ namespace Android.Content
         public string GetStringExtra(string name) => _extras.TryGetValue(name, out var value) ? value : null;
     }
 
-    public class IntentFilter : Java.Lang.Object
+    public partial class IntentFilter : Java.Lang.Object
     {
         public IntentFilter(string action)
         {
@@ -134,7 +134,7 @@ namespace Android.Content
         internal string[] Actions { get; }
     }
 
-    public abstract class BroadcastReceiver : Java.Lang.Object
+    public abstract partial class BroadcastReceiver : Java.Lang.Object
     {
         internal static readonly List<(BroadcastReceiver Receiver, string[] Filter)> Registered = new List<(BroadcastReceiver, string[])>();
 
@@ -142,7 +142,7 @@ namespace Android.Content
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class BroadcastReceiverAttribute : Attribute
+    public sealed partial class BroadcastReceiverAttribute : Attribute
     {
         public bool Enabled { get; set; }
         public bool Exported { get; set; }
@@ -249,17 +249,17 @@ namespace Android.Content
 
 namespace Android.Content.Res
 {
-    public class Resources : Java.Lang.Object
+    public partial class Resources : Java.Lang.Object
     {
         internal static readonly Resources System = new Resources();
 
         public Util.DisplayMetrics DisplayMetrics { get; } = new Util.DisplayMetrics();
 
-        public class Theme : Java.Lang.Object
+        public partial class Theme : Java.Lang.Object
         {
         }
 
-        public class NotFoundException : Exception
+        public partial class NotFoundException : Exception
         {
             public NotFoundException(string message) : base(message)
             {
@@ -267,7 +267,7 @@ namespace Android.Content.Res
         }
     }
 
-    public class Configuration : Java.Lang.Object
+    public partial class Configuration : Java.Lang.Object
     {
     }
 }
@@ -289,14 +289,14 @@ namespace Android.Content.PM
 
 namespace Android.Net
 {
-    public class ConnectivityManager : Java.Lang.Object
+    public partial class ConnectivityManager : Java.Lang.Object
     {
         public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
 
         public NetworkInfo ActiveNetworkInfo => Device.NetworkUp ? new NetworkInfo() : null;
     }
 
-    public class NetworkInfo : Java.Lang.Object
+    public partial class NetworkInfo : Java.Lang.Object
     {
         public bool IsConnected => Device.NetworkUp;
     }

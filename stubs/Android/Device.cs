@@ -17,7 +17,7 @@ using Android.Widget;
 
 namespace Android.App
 {
-    public static class Device
+    public static partial class Device
     {
         private static readonly BlockingCollection<Action> Queue = new BlockingCollection<Action>();
         private static Thread _uiThread;
@@ -254,9 +254,7 @@ namespace Android.App
             var view = Find(idOrText);
             Run(() =>
             {
-                if (view.Parent is AdapterView list)
-                    list.PerformItemClick(view, list.IndexOfChild(view));
-                else
+                if (view.Parent?.PerformRowTap(view) != true)
                     view.PerformClick();
             });
         }
@@ -349,7 +347,7 @@ namespace Android.App
                 return;
             var id = view.Id == View.NoId ? null : ResourceName("Id", view.Id);
             var content = view.Describe();
-            var row = view.Parent is AdapterView list ? "[" + list.IndexOfChild(view) + "] " : "";
+            var row = view.Parent?.HasRows == true ? "[" + view.Parent.IndexOfChild(view) + "] " : "";
             if (id != null || !string.IsNullOrEmpty(content) || row.Length > 0)
             {
                 text.Append(' ', depth * 2).Append(row).Append(view.GetType().Name);

@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace Java.Lang
 {
-    public class Object : IDisposable, Android.Runtime.IJavaObject
+    public partial class Object : IDisposable, Android.Runtime.IJavaObject
     {
         public Object()
         {
@@ -50,28 +50,28 @@ namespace Java.Lang
     {
     }
 
-    public class String : Object, ICharSequence
+    public partial class String : Object, ICharSequence
     {
         public String(string value) : base(value)
         {
         }
     }
 
-    public class Double : Object
+    public partial class Double : Object
     {
         public Double(double value) : base(value)
         {
         }
     }
 
-    public class Integer : Object
+    public partial class Integer : Object
     {
         public Integer(int value) : base(value)
         {
         }
     }
 
-    public class Boolean : Object
+    public partial class Boolean : Object
     {
         public Boolean(bool value) : base(value)
         {
@@ -92,7 +92,7 @@ namespace Android.Runtime
         TransferLocalRef
     }
 
-    public static class ResourceIdManager
+    public static partial class ResourceIdManager
     {
         /// <summary>Resource ids are the designer's constants here, so there is nothing to update.</summary>
         public static void UpdateIdValues()
@@ -100,13 +100,13 @@ namespace Android.Runtime
         }
     }
 
-    public static class Extensions
+    public static partial class Extensions
     {
         public static T JavaCast<T>(this IJavaObject instance) where T : class, IJavaObject => instance as T;
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    public sealed class RegisterAttribute : Attribute
+    public sealed partial class RegisterAttribute : Attribute
     {
         public RegisterAttribute(string name)
         {
@@ -114,7 +114,7 @@ namespace Android.Runtime
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class PreserveAttribute : Attribute
+    public sealed partial class PreserveAttribute : Attribute
     {
         public bool AllMembers { get; set; }
     }

@@ -7,7 +7,7 @@ using Android.App;
 
 namespace Xamarin.Android.Net
 {
-    public class AndroidClientHandler : HttpClientHandler
+    public partial class AndroidClientHandler : HttpClientHandler
     {
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {

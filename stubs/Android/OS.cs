@@ -6,7 +6,7 @@ using Android.App;
 
 namespace Android.OS
 {
-    public class Bundle : Java.Lang.Object
+    public partial class Bundle : Java.Lang.Object
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
@@ -17,13 +17,13 @@ namespace Android.OS
         public bool ContainsKey(string key) => _values.ContainsKey(key);
     }
 
-    public sealed class Looper : Java.Lang.Object
+    public sealed partial class Looper : Java.Lang.Object
     {
         public static Looper MainLooper { get; } = new Looper();
     }
 
     /// <summary>Posts work to the UI thread.</summary>
-    public class Handler : Java.Lang.Object
+    public partial class Handler : Java.Lang.Object
     {
         public Handler()
         {
@@ -46,9 +46,9 @@ namespace Android.OS
         N = 24
     }
 
-    public static class Build
+    public static partial class Build
     {
-        public static class VERSION
+        public static partial class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.N;
         }

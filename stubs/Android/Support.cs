@@ -6,21 +6,21 @@ using Android.Util;
 
 namespace Android.Support.V4.App
 {
-    public class FragmentActivity : Android.App.Activity
+    public partial class FragmentActivity : Android.App.Activity
     {
     }
 }
 
 namespace Android.Support.V7.App
 {
-    public class AppCompatActivity : V4.App.FragmentActivity
+    public partial class AppCompatActivity : V4.App.FragmentActivity
     {
         public ActionBar SupportActionBar { get; private set; }
 
         public void SetSupportActionBar(Widget.Toolbar toolbar) => SupportActionBar = new ActionBar(toolbar);
     }
 
-    public class ActionBar : Java.Lang.Object
+    public partial class ActionBar : Java.Lang.Object
     {
         private readonly Widget.Toolbar _toolbar;
 
@@ -47,7 +47,7 @@ namespace Android.Support.V7.App
 
 namespace Android.Support.V7.Widget
 {
-    public class Toolbar : Android.Views.ViewGroup
+    public partial class Toolbar : Android.Views.ViewGroup
     {
         public Toolbar(Context context) : base(context)
         {
@@ -65,7 +65,7 @@ namespace Android.Support.V7.Widget
 
 namespace Android.Preferences
 {
-    public static class PreferenceManager
+    public static partial class PreferenceManager
     {
         public static ISharedPreferences GetDefaultSharedPreferences(Context context) =>
             context.GetSharedPreferences("default", FileCreationMode.Private);

@@ -14,7 +14,7 @@ namespace Android.Text
         ModeLegacy = 0
     }
 
-    public static class Html
+    public static partial class Html
     {
         public static ISpanned FromHtml(string source) => new Spanned(WebUtility.HtmlDecode(Regex.Replace(source ?? "", "<[^>]*>", "")));
 
@@ -35,7 +35,7 @@ namespace Android.Text.Method
     {
     }
 
-    public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
+    public partial class LinkMovementMethod : Java.Lang.Object, IMovementMethod
     {
         public static LinkMovementMethod Instance { get; } = new LinkMovementMethod();
     }

@@ -10,9 +10,9 @@ using Android.Util;
 
 namespace Android
 {
-    public static class Resource
+    public static partial class Resource
     {
-        public static class Id
+        public static partial class Id
         {
             public const int Content = 16908290;
             public const int Home = 16908332;
@@ -48,7 +48,7 @@ namespace Android.Util
             _attributes.FirstOrDefault(a => a.Name.LocalName == name && (namespaceUri == null || a.Name.NamespaceName == namespaceUri))?.Value;
     }
 
-    public class DisplayMetrics : Java.Lang.Object
+    public partial class DisplayMetrics : Java.Lang.Object
     {
         public int WidthPixels { get; } = 1080;
         public int HeightPixels { get; } = 1920;
@@ -77,12 +77,12 @@ namespace Android.Views
         Center = 17
     }
 
-    public class ContextThemeWrapper : ContextWrapper
+    public partial class ContextThemeWrapper : ContextWrapper
     {
     }
 
     /// <summary>The activity's window: its decor view is the content frame (Android.Resource.Id.Content).</summary>
-    public class Window : Java.Lang.Object
+    public partial class Window : Java.Lang.Object
     {
         internal Window(Context context)
         {
@@ -99,7 +99,7 @@ namespace Android.Views
         }
     }
 
-    public class View : Java.Lang.Object
+    public partial class View : Java.Lang.Object
     {
         public const int NoId = -1;
 
@@ -176,7 +176,7 @@ namespace Android.Views
         internal protected virtual string Describe() => null;
     }
 
-    public class ViewGroup : View
+    public partial class ViewGroup : View
     {
         private readonly List<View> _children = new List<View>();
 
@@ -224,7 +224,13 @@ namespace Android.Views
 
         internal override View Find(int id) => base.Find(id) ?? _children.Select(c => c.Find(id)).FirstOrDefault(v => v != null);
 
-        public class LayoutParams : Java.Lang.Object
+        /// <summary>Stand-in only: true when the children are the rows of a list (the dump numbers them).</summary>
+        protected internal virtual bool HasRows => false;
+
+        /// <summary>Stand-in only: a tap on one of the rows; false when the group has no rows.</summary>
+        protected internal virtual bool PerformRowTap(View row) => false;
+
+        public partial class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
             public const int WrapContent = -2;
@@ -245,7 +251,7 @@ namespace Android.Views
     }
 
     /// <summary>Builds views from the app's layout files (Resources/layout/&lt;name&gt;.axml).</summary>
-    public class LayoutInflater : Java.Lang.Object
+    public partial class LayoutInflater : Java.Lang.Object
     {
         private static readonly XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
         private readonly Context _context;
@@ -332,7 +338,7 @@ namespace Android.Views
         }
     }
 
-    public class InflateException : Exception
+    public partial class InflateException : Exception
     {
         public InflateException(string message) : base(message)
         {
@@ -371,7 +377,7 @@ namespace Android.Views
     }
 
     /// <summary>Reads the items of a menu file (Resources/menu/&lt;name&gt;.xml).</summary>
-    public class MenuInflater : Java.Lang.Object
+    public partial class MenuInflater : Java.Lang.Object
     {
         private static readonly XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
 
@@ -393,11 +399,11 @@ namespace Android.Views
 
 namespace Android.Views.Animations
 {
-    public class Animation : Java.Lang.Object
+    public partial class Animation : Java.Lang.Object
     {
     }
 
-    public static class AnimationUtils
+    public static partial class AnimationUtils
     {
         /// <summary>Nothing is animated; the animation must exist.</summary>
         public static Animation LoadAnimation(Context context, int id)

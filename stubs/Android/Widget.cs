@@ -10,7 +10,7 @@ using Android.Views;
 
 namespace Android.Widget
 {
-    public class TextView : View
+    public partial class TextView : View
     {
         private string _text;
 
@@ -94,7 +94,7 @@ namespace Android.Widget
             Normal = 0
         }
 
-        public class EditorActionEventArgs : EventArgs
+        public partial class EditorActionEventArgs : EventArgs
         {
             public EditorActionEventArgs(Android.Views.InputMethods.ImeAction actionId, KeyEvent keyEvent)
             {
@@ -109,7 +109,7 @@ namespace Android.Widget
     }
 
     /// <summary>Shows one child at a time; a text switcher makes its text views with its factory.</summary>
-    public class ViewAnimator : FrameLayout
+    public partial class ViewAnimator : FrameLayout
     {
         public ViewAnimator(Context context) : base(context)
         {
@@ -130,7 +130,7 @@ namespace Android.Widget
         public void SetOutAnimation(Context context, int resourceId) => Views.Animations.AnimationUtils.LoadAnimation(context, resourceId);
     }
 
-    public class ViewSwitcher : ViewAnimator
+    public partial class ViewSwitcher : ViewAnimator
     {
         public ViewSwitcher(Context context) : base(context)
         {
@@ -156,7 +156,7 @@ namespace Android.Widget
         }
     }
 
-    public class TextSwitcher : ViewSwitcher
+    public partial class TextSwitcher : ViewSwitcher
     {
         public TextSwitcher(Context context) : base(context)
         {
@@ -179,7 +179,7 @@ namespace Android.Widget
         public void SetText(Java.Lang.ICharSequence text) => SetText(text?.ToString());
     }
 
-    public class EditText : TextView
+    public partial class EditText : TextView
     {
         public EditText(Context context) : base(context)
         {
@@ -190,7 +190,7 @@ namespace Android.Widget
         }
     }
 
-    public class Button : TextView
+    public partial class Button : TextView
     {
         public Button(Context context) : base(context)
         {
@@ -205,7 +205,7 @@ namespace Android.Widget
         }
     }
 
-    public class CompoundButton : Button
+    public partial class CompoundButton : Button
     {
         private bool _checked;
 
@@ -243,7 +243,7 @@ namespace Android.Widget
 
         protected internal override string Describe() => (Checked ? "[x] " : "[ ] ") + base.Describe();
 
-        public class CheckedChangeEventArgs : EventArgs
+        public partial class CheckedChangeEventArgs : EventArgs
         {
             public CheckedChangeEventArgs(bool isChecked)
             {
@@ -254,7 +254,7 @@ namespace Android.Widget
         }
     }
 
-    public class CheckBox : CompoundButton
+    public partial class CheckBox : CompoundButton
     {
         public CheckBox(Context context) : base(context)
         {
@@ -265,7 +265,7 @@ namespace Android.Widget
         }
     }
 
-    public class Switch : CompoundButton
+    public partial class Switch : CompoundButton
     {
         public Switch(Context context) : base(context)
         {
@@ -276,7 +276,7 @@ namespace Android.Widget
         }
     }
 
-    public class ImageView : View
+    public partial class ImageView : View
     {
         public ImageView(Context context) : base(context)
         {
@@ -287,7 +287,7 @@ namespace Android.Widget
         }
     }
 
-    public class ProgressBar : View
+    public partial class ProgressBar : View
     {
         public ProgressBar(Context context) : base(context)
         {
@@ -304,7 +304,7 @@ namespace Android.Widget
         Vertical = 1
     }
 
-    public class LinearLayout : ViewGroup
+    public partial class LinearLayout : ViewGroup
     {
         public LinearLayout(Context context) : base(context)
         {
@@ -325,7 +325,7 @@ namespace Android.Widget
         public Orientation Orientation { get; set; }
     }
 
-    public class FrameLayout : ViewGroup
+    public partial class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context)
         {
@@ -340,7 +340,7 @@ namespace Android.Widget
         }
     }
 
-    public class RelativeLayout : ViewGroup
+    public partial class RelativeLayout : ViewGroup
     {
         public RelativeLayout(Context context) : base(context)
         {
@@ -355,7 +355,7 @@ namespace Android.Widget
         }
     }
 
-    public class ScrollView : FrameLayout
+    public partial class ScrollView : FrameLayout
     {
         public ScrollView(Context context) : base(context)
         {
@@ -367,7 +367,7 @@ namespace Android.Widget
     }
 
     /// <summary>A view whose children are its rows; a tap on a row raises ItemClick.</summary>
-    public class AdapterView : ViewGroup
+    public partial class AdapterView : ViewGroup
     {
         public AdapterView(Context context) : base(context)
         {
@@ -379,6 +379,10 @@ namespace Android.Widget
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
 
+        protected internal override bool HasRows => true;
+
+        protected internal override bool PerformRowTap(View row) => PerformItemClick(row, IndexOfChild(row));
+
         public virtual bool PerformItemClick(View view, int position)
         {
             if (ItemClick == null)
@@ -387,7 +391,7 @@ namespace Android.Widget
             return true;
         }
 
-        public class ItemClickEventArgs : EventArgs
+        public partial class ItemClickEventArgs : EventArgs
         {
             public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
             {
@@ -404,7 +408,7 @@ namespace Android.Widget
         }
     }
 
-    public class AbsListView : AdapterView
+    public partial class AbsListView : AdapterView
     {
         public AbsListView(Context context) : base(context)
         {
@@ -415,7 +419,7 @@ namespace Android.Widget
         }
     }
 
-    public class ListView : AbsListView
+    public partial class ListView : AbsListView
     {
         public ListView(Context context) : base(context)
         {
@@ -426,7 +430,7 @@ namespace Android.Widget
         }
     }
 
-    public class GridView : AbsListView
+    public partial class GridView : AbsListView
     {
         public GridView(Context context) : base(context)
         {
@@ -438,7 +442,7 @@ namespace Android.Widget
     }
 
     /// <summary>The tabs of a TabActivity; each tab shows the activity its content intent names.</summary>
-    public class TabHost : FrameLayout
+    public partial class TabHost : FrameLayout
     {
         private readonly List<TabSpec> _specs = new List<TabSpec>();
         private readonly TabActivity _activity;
@@ -483,7 +487,7 @@ namespace Android.Widget
             TabChanged?.Invoke(this, new TabChangeEventArgs(spec.Tag));
         }
 
-        public class TabSpec : Java.Lang.Object
+        public partial class TabSpec : Java.Lang.Object
         {
             internal TabSpec(string tag)
             {
@@ -508,7 +512,7 @@ namespace Android.Widget
             }
         }
 
-        public class TabChangeEventArgs : EventArgs
+        public partial class TabChangeEventArgs : EventArgs
         {
             public TabChangeEventArgs(string tabId)
             {
@@ -525,7 +529,7 @@ namespace Android.Widget
         Long = 1
     }
 
-    public class Toast : Java.Lang.Object
+    public partial class Toast : Java.Lang.Object
     {
         private readonly string _text;
 
@@ -551,7 +555,7 @@ namespace Android.Views.InputMethods
 
 namespace Android.Views
 {
-    public class KeyEvent : Java.Lang.Object
+    public partial class KeyEvent : Java.Lang.Object
     {
         public KeyEventActions Action { get; set; }
         public Keycode KeyCode { get; set; }
@@ -571,7 +575,7 @@ namespace Android.Views
 
 namespace Android.Text
 {
-    public class TextChangedEventArgs : EventArgs
+    public partial class TextChangedEventArgs : EventArgs
     {
         public TextChangedEventArgs(string text)
         {
@@ -581,7 +585,7 @@ namespace Android.Text
         public string Text { get; }
     }
 
-    public class AfterTextChangedEventArgs : EventArgs
+    public partial class AfterTextChangedEventArgs : EventArgs
     {
     }
 }

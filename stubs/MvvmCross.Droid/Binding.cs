@@ -35,7 +35,7 @@ namespace MvvmCross.Binding.BindingContext
     }
 
     /// <summary>The bindings of one view tree, all fed from one data context.</summary>
-    public class MvxBindingContext : IMvxBindingContext
+    public partial class MvxBindingContext : IMvxBindingContext
     {
         private readonly List<MvxBinding> _bindings = new List<MvxBinding>();
         private object _dataContext;
@@ -58,13 +58,13 @@ namespace MvvmCross.Binding.BindingContext
         }
     }
 
-    public static class MvxBindingContextOwnerExtensions
+    public static partial class MvxBindingContextOwnerExtensions
     {
         public static MvxFluentBindingDescription CreateBinding(this IMvxBindingContextOwner owner, object target = null) =>
             new MvxFluentBindingDescription(owner, target ?? owner);
     }
 
-    public class MvxFluentBindingDescription
+    public partial class MvxFluentBindingDescription
     {
         private readonly IMvxBindingContextOwner _owner;
         private readonly object _target;
@@ -103,7 +103,7 @@ namespace MvvmCross.Binding.Droid.BindingContext
     {
     }
 
-    public static class MvxBindingInflater
+    public static partial class MvxAndroidBindingContextHelpers
     {
         private const string ResAuto = "http://schemas.android.com/apk/res-auto";
 
@@ -144,14 +144,14 @@ namespace MvvmCross.Binding.Droid.BindingContext
 
         /// <summary>Fragments and dialogs inflate their layout bound to their own view model.</summary>
         public static View BindingInflate(this IMvxBindingContextOwner owner, int resourceId, ViewGroup viewGroup) =>
-            Inflate(Application.Context, resourceId, owner.BindingContext);
+            Inflate((owner as Android.Support.V4.App.Fragment)?.Activity ?? Application.Context, resourceId, owner.BindingContext);
     }
 }
 
 namespace MvvmCross.Binding
 {
     /// <summary>One target property bound to one source path.</summary>
-    public sealed class MvxBinding
+    public sealed partial class MvxBinding
     {
         private readonly object _target;
         private readonly string _targetName;
@@ -392,13 +392,13 @@ namespace MvvmCross.Binding.Droid.Views
             foreach (var item in _items?.Cast<object>().ToList() ?? new List<object>())
             {
                 var context = new MvxBindingContext { DataContext = item };
-                _owner.AddView(Binding.Droid.BindingContext.MvxBindingInflater.Inflate(_owner.Context, _template, context));
+                _owner.AddView(Binding.Droid.BindingContext.MvxAndroidBindingContextHelpers.Inflate(_owner.Context, _template, context));
                 Items.Add(item);
             }
         }
     }
 
-    public class MvxListView : ListView, IMvxItemsView
+    public partial class MvxListView : ListView, IMvxItemsView
     {
         private readonly MvxItemsPresenter _presenter;
 
@@ -423,7 +423,7 @@ namespace MvvmCross.Binding.Droid.Views
         }
     }
 
-    public class MvxLinearLayout : LinearLayout, IMvxItemsView
+    public partial class MvxLinearLayout : LinearLayout, IMvxItemsView
     {
         private readonly MvxItemsPresenter _presenter;
 
@@ -440,11 +440,12 @@ namespace MvvmCross.Binding.Droid.Views
 
         public event Action<object> ItemClicked;
 
-        /// <summary>A tap on a row runs the item click.</summary>
-        public override void AddView(View child)
+        protected override bool HasRows => true;
+
+        protected override bool PerformRowTap(View row)
         {
-            base.AddView(child);
-            child.Click += (s, e) => ItemClicked?.Invoke(_presenter.Items[IndexOfChild(child)]);
+            ItemClicked?.Invoke(_presenter.Items[IndexOfChild(row)]);
+            return true;
         }
     }
 }
@@ -454,7 +455,7 @@ namespace MvvmCross.Plugins.Visibility
     using MvvmCross.Platform.Plugins;
 
     /// <summary>True, a non-null object or a non-empty text is shown; anything else is gone.</summary>
-    public class MvxVisibilityValueConverter : MvxValueConverter
+    public partial class MvxVisibilityValueConverter : MvxValueConverter
     {
         public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
             Shown(value) ? ViewStates.Visible : ViewStates.Gone;
@@ -462,13 +463,13 @@ namespace MvvmCross.Plugins.Visibility
         internal static bool Shown(object value) => value is bool flag ? flag : value != null && !(value is string text && text.Length == 0);
     }
 
-    public class MvxInvertedVisibilityValueConverter : MvxValueConverter
+    public partial class MvxInvertedVisibilityValueConverter : MvxValueConverter
     {
         public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
             MvxVisibilityValueConverter.Shown(value) ? ViewStates.Gone : ViewStates.Visible;
     }
 
-    public class PluginLoader : IMvxPluginLoader
+    public partial class PluginLoader : IMvxPluginLoader
     {
         public void EnsureLoaded()
         {

@@ -9,7 +9,7 @@ using MvvmCross.Platform.UI;
 
 namespace MvvmCross.Plugins.Color
 {
-    public class PluginLoader : IMvxPluginLoader
+    public partial class PluginLoader : IMvxPluginLoader
     {
         public void EnsureLoaded() => Mvx.RegisterSingleton<IMvxNativeColor>(new MvxAndroidColor());
 
@@ -22,7 +22,7 @@ namespace MvvmCross.Plugins.Color
 
 namespace MvvmCross.Plugins.WebBrowser
 {
-    public class PluginLoader : IMvxPluginLoader
+    public partial class PluginLoader : IMvxPluginLoader
     {
         public void EnsureLoaded() => Mvx.RegisterSingleton<IMvxWebBrowserTask>(new MvxDeviceWebBrowserTask());
 
@@ -36,7 +36,7 @@ namespace MvvmCross.Plugins.WebBrowser
 
 namespace MvvmCross.Plugins.Json
 {
-    public class PluginLoader : IMvxPluginLoader
+    public partial class PluginLoader : IMvxPluginLoader
     {
         public void EnsureLoaded() => Mvx.RegisterType<IMvxJsonConverter, MvxJsonConverter>();
     }
@@ -44,7 +44,7 @@ namespace MvvmCross.Plugins.Json
 
 namespace MvvmCross.Plugins.Messenger
 {
-    public class PluginLoader : IMvxPluginLoader
+    public partial class PluginLoader : IMvxPluginLoader
     {
         public void EnsureLoaded()
         {
@@ -54,7 +54,7 @@ namespace MvvmCross.Plugins.Messenger
 
 namespace MvvmCross.Plugins.File
 {
-    public class PluginLoader : IMvxPluginLoader
+    public partial class PluginLoader : IMvxPluginLoader
     {
         public void EnsureLoaded()
         {
@@ -64,7 +64,7 @@ namespace MvvmCross.Plugins.File
 
 namespace MvvmCross.Plugins.DownloadCache
 {
-    public class PluginLoader : IMvxPluginLoader
+    public partial class PluginLoader : IMvxPluginLoader
     {
         public void EnsureLoaded()
         {

@@ -34,7 +34,7 @@ namespace MvvmCross.Platform.Plugins
     }
 
     /// <summary>Loads a plugin when the setup runs the bootstraps of the app's assembly.</summary>
-    public abstract class MvxPluginBootstrapAction<TPlugin> : IMvxBootstrapAction where TPlugin : IMvxPluginLoader, new()
+    public abstract partial class MvxPluginBootstrapAction<TPlugin> : IMvxBootstrapAction where TPlugin : IMvxPluginLoader, new()
     {
         public virtual void Run() => new TPlugin().EnsureLoaded();
     }
@@ -42,7 +42,7 @@ namespace MvvmCross.Platform.Plugins
 
 namespace MvvmCross.Droid.Platform
 {
-    public abstract class MvxAndroidSetup
+    public abstract partial class MvxAndroidSetup
     {
         protected MvxAndroidSetup(Context applicationContext)
         {
@@ -80,7 +80,7 @@ namespace MvvmCross.Droid.Platform
         }
     }
 
-    public static class MvxAndroidSetupSingleton
+    public static partial class MvxAndroidSetupSingleton
     {
         private static MvxAndroidSetup _setup;
 
@@ -98,7 +98,7 @@ namespace MvvmCross.Droid.Platform
 
 namespace MvvmCross.Droid.Support.V7.AppCompat
 {
-    public abstract class MvxAppCompatSetup : Platform.MvxAndroidSetup
+    public abstract partial class MvxAppCompatSetup : Platform.MvxAndroidSetup
     {
         protected MvxAppCompatSetup(Context applicationContext) : base(applicationContext)
         {
@@ -112,7 +112,7 @@ namespace MvvmCross.Droid.Views
     /// Runs main-thread work on the device's UI thread, shows a request by starting the activity
     /// whose view model type it names, and closes the activity of a view model.
     /// </summary>
-    public class MvxAndroidViewDispatcher : MvxSingleton<IMvxMainThreadDispatcher>, IMvxViewDispatcher
+    public partial class MvxAndroidViewDispatcher : MvxSingleton<IMvxMainThreadDispatcher>, IMvxViewDispatcher
     {
         public bool RequestMainThreadAction(Action action)
         {

@@ -22,7 +22,7 @@ namespace MvvmCross.Droid.Views
     }
 
     /// <summary>Finds the view of a view model and carries requests to the activities they start.</summary>
-    public static class MvxViews
+    public static partial class MvxViews
     {
         private const string RequestKey = "MvxLaunchData";
         private static readonly Dictionary<string, MvxViewModelRequest> Requests = new Dictionary<string, MvxViewModelRequest>();
@@ -100,10 +100,10 @@ namespace MvvmCross.Droid.Views
 
         public void Load() => ViewModel = MvxViews.LoadViewModel(_activity);
 
-        public View Inflate(int layoutResId) => MvxBindingInflater.Inflate(_activity, layoutResId, BindingContext);
+        public View Inflate(int layoutResId) => MvxAndroidBindingContextHelpers.Inflate(_activity, layoutResId, BindingContext);
     }
 
-    public abstract class MvxActivity : Activity, IMvxAndroidView
+    public abstract partial class MvxActivity : Activity, IMvxAndroidView
     {
         private readonly MvxActivityState _state;
 
@@ -138,7 +138,7 @@ namespace MvvmCross.Droid.Views
         }
     }
 
-    public abstract class MvxActivity<TViewModel> : MvxActivity where TViewModel : class, IMvxViewModel
+    public abstract partial class MvxActivity<TViewModel> : MvxActivity where TViewModel : class, IMvxViewModel
     {
         public new TViewModel ViewModel
         {
@@ -151,7 +151,7 @@ namespace MvvmCross.Droid.Views
     /// Shows its layout; once its OnCreate is done (as MvvmCross runs the setup in the background),
     /// runs the setup and starts the app's first screen.
     /// </summary>
-    public abstract class MvxSplashScreenActivity : MvxActivity
+    public abstract partial class MvxSplashScreenActivity : MvxActivity
     {
         private readonly int _resourceId;
 
@@ -174,7 +174,7 @@ namespace MvvmCross.Droid.Views
         protected virtual void TriggerFirstNavigate() => Mvx.Resolve<IMvxAppStart>().Start();
     }
 
-    public abstract class MvxTabActivity<TViewModel> : TabActivity, IMvxAndroidView where TViewModel : class, IMvxViewModel
+    public abstract partial class MvxTabActivity<TViewModel> : TabActivity, IMvxAndroidView where TViewModel : class, IMvxViewModel
     {
         private readonly MvxActivityState _state;
 
@@ -218,7 +218,7 @@ namespace MvvmCross.Droid.Views
 
 namespace MvvmCross.Droid.Support.V7.AppCompat
 {
-    public abstract class MvxAppCompatActivity : AppCompatActivity, Views.IMvxAndroidView
+    public abstract partial class MvxAppCompatActivity : AppCompatActivity, Views.IMvxAndroidView
     {
         private readonly Views.MvxActivityState _state;
 
@@ -252,7 +252,7 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
         }
     }
 
-    public abstract class MvxAppCompatActivity<TViewModel> : MvxAppCompatActivity where TViewModel : class, IMvxViewModel
+    public abstract partial class MvxAppCompatActivity<TViewModel> : MvxAppCompatActivity where TViewModel : class, IMvxViewModel
     {
         public new TViewModel ViewModel
         {

@@ -40,5 +40,33 @@ namespace SmartHome.Droid.Tests
             action();
             return Screen();
         }
+
+        /// <summary>Back to the tab bar (pressing Back), on the given tab.</summary>
+        public static string Tab(string tab)
+        {
+            _ = BootScreen;
+            while (!(Device.Top is TabActivity))
+                Do(Device.Back);
+            return Do(() => Device.Tab(tab));
+        }
+
+        /// <summary>Signs in through the Account tab and the login screen, unless already signed in.</summary>
+        public static void SignIn(string user = "jansen", string password = "welkom01")
+        {
+            if (Tab("Account").Contains("\"Ingelogd als\""))
+                return;
+            Do(() => Device.Tap("AccountButton"));
+            Do(() => Device.Type("UserNameView", user));
+            Do(() => Device.Type("PasswordView", password));
+            Do(() => Device.Tap("AgreeTermsView"));
+            Assert.Contains("\"Ingelogd als\"", Do(() => Device.Tap("LoginButton")));
+        }
+
+        /// <summary>Signs out through the Account tab, unless already signed out.</summary>
+        public static void SignOut()
+        {
+            if (Tab("Account").Contains("\"Ingelogd als\""))
+                Do(() => Device.Tap("AccountButton"));
+        }
     }
 }

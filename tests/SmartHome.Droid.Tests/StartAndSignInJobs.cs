@@ -19,7 +19,7 @@ namespace SmartHome.Droid.Tests
         [Fact]
         public void SignIn_RefusesAWrongPasswordAndThenShowsTheUsersHome()
         {
-            Phone.Do(() => Device.Tab("Account"));
+            Phone.SignOut();
             Phone.Do(() => Device.Tap("AccountButton"));
             Phone.Do(() => Device.Type("UserNameView", "jansen"));
             Phone.Do(() => Device.Type("PasswordView", "fout"));
@@ -34,13 +34,10 @@ namespace SmartHome.Droid.Tests
             var account = Phone.Do(() => Device.Tap("LoginButton"));
             Assert.Contains("\"Ingelogd als\"", account);
 
-            var home = Phone.Do(() => Device.Tab("Home"));
+            var home = Phone.Tab("Home");
             Assert.DoesNotContain("Nog niet ingelogd", home);
             Assert.Contains("Switch [x] \"Lamp woonkamer\"", home);
             Assert.Contains("#RoomTemperature \"Nu 19,5°C\"", home);
-
-            Phone.Do(() => Device.Tab("Account"));
-            Phone.Do(() => Device.Tap("AccountButton"));
         }
     }
 }
