@@ -14,8 +14,8 @@ namespace SmartHome.Droid
         /// </summary>
         protected override int Convert(bool value, Type targetType, object parameter, CultureInfo culture)
         {
-            return (value ? Smarthome.Resource.Drawable.ButtonBackgroundAuthenticate :
-                Smarthome.Resource.Drawable.ButtonBackgroundLogout);
+            return (value ? Resource.Drawable.ButtonBackgroundAuthenticate :
+                Resource.Drawable.ButtonBackgroundLogout);
         }
 	}
 }

@@ -13,9 +13,9 @@ namespace SmartHome.Droid
             // Unauthenticated products get the active background whatever their connection state;
             // only authenticated, disconnected ones are dark.
             if (!value.IsAuthenticated)
-                return Smarthome.Resource.Drawable.LightBackgroundActive;
+                return Resource.Drawable.LightBackgroundActive;
 
-            return (value.Connected ? Smarthome.Resource.Drawable.LightBackgroundActive : Smarthome.Resource.Drawable.LightBackgroundDarkstyle);
+            return (value.Connected ? Resource.Drawable.LightBackgroundActive : Resource.Drawable.LightBackgroundDarkstyle);
         }
 	}
 }

@@ -9,6 +9,14 @@ namespace SmartHome.Droid {
 		
 		public class Animation {
 			
+			public const int abc_fade_out = 2130968606;
+			
+			public const int abc_slide_in_bottom = 2130968607;
+			
+			public const int abc_slide_in_top = 2130968605;
+			
+			public const int abc_slide_out_bottom = 2130968608;
+			
 			public const int activity_slide_in_bottom = 2130968576;
 			
 			public const int activity_slide_in_top = 2130968579;
@@ -19,9 +27,23 @@ namespace SmartHome.Droid {
 			
 			public const int fade = 2130968580;
 			
+			public const int hold = 2130968610;
+			
+			public const int side_slide_in_from_left_activity = 2130968604;
+			
+			public const int side_slide_in_from_right_activity = 2130968602;
+			
+			public const int side_slide_out_to_left_activity = 2130968603;
+			
+			public const int side_slide_out_to_right_activity = 2130968601;
+			
+			public const int slide_in_left = 2130968609;
+			
 			public const int slide_in_right = 2130968581;
 			
 			public const int slide_out_left = 2130968582;
+			
+			public const int slide_out_right = 2130968611;
 			
 			static Animation() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -31,23 +53,131 @@ namespace SmartHome.Droid {
 			}
 		}
 		
+		public class Color {
+			
+			public const int actual_temp_darker = 2131361793;
+			
+			public const int greenchart = 2131361799;
+			
+			public const int greenchart_light = 2131361800;
+			
+			public const int mainColor = 2131361792;
+			
+			public const int set_temp_darker = 2131361794;
+			
+			public const int splineBehind = 2131361795;
+			
+			public const int yellowchart = 2131361797;
+			
+			public const int yellowchart_light = 2131361798;
+			
+			public const int zenritroPrimaryColor = 2131361796;
+			
+			static Color() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color() {
+			}
+		}
+		
+		public class Drawable {
+			
+			public const int boiler = 2130837513;
+			
+			public const int ButtonBackgroundAuthenticate = 2130837506;
+			
+			public const int ButtonBackgroundLogout = 2130837507;
+			
+			public const int fan = 2130837511;
+			
+			public const int LightBackgroundActive = 2130837508;
+			
+			public const int LightBackgroundDarkstyle = 2130837509;
+			
+			public const int line_divider = 2130837504;
+			
+			public const int notification_icon_background = 2130837510;
+			
+			public const int QUAVIREX_huisje_640 = 2130837505;
+			
+			public const int socket = 2130837512;
+			
+			static Drawable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable() {
+			}
+		}
+		
 		public class Id {
 			
 			public const int AccountButton = 2131427695;
 			
+			public const int actionbar = 2131427724;
+			
+			public const int ActivationLoginButton = 2131427746;
+			
+			public const int advicesListView = 2131427712;
+			
 			public const int AgreeTermsView = 2131427694;
+			
+			public const int AppVersion = 2131427745;
 			
 			public const int BadHtmlSnippet = 2131427690;
 			
+			public const int BlackListSwitch = 2131427725;
+			
 			public const int BlockStatus = 2131427709;
+			
+			public const int body_layout = 2131427729;
+			
+			public const int btnSetEntityIcon = 2131427752;
+			
+			public const int cameraSurfaceView = 2131427753;
+			
+			public const int chartLayout = 2131427769;
+			
+			public const int chartview = 2131427768;
+			
+			public const int clientDetailLayout = 2131427723;
+			
+			public const int clientLayout = 2131427722;
 			
 			public const int Co2Annotation = 2131427684;
 			
 			public const int CO2Switcher = 2131427685;
 			
+			public const int ConfirmButton = 2131427727;
+			
+			public const int delete = 2131427754;
+			
+			public const int device_select_recyclerView = 2131427755;
+			
 			public const int error_bar = 2131427683;
 			
+			public const int fab = 2131427716;
+			
+			public const int FeedbackButton = 2131427744;
+			
+			public const int feedHeader = 2131427766;
+			
+			public const int FeedItemsListView = 2131427763;
+			
+			public const int feedTimeLabel = 2131427764;
+			
+			public const int feedTitle = 2131427765;
+			
+			public const int frameLayoutChartView = 2131427767;
+			
+			public const int frameLayoutModemClientSelection = 2131427717;
+			
 			public const int HistoryText = 2131427689;
+			
+			public const int houseImage = 2131427732;
+			
+			public const int listViewClients = 2131427721;
 			
 			public const int LiveUsage = 2131427703;
 			
@@ -55,11 +185,21 @@ namespace SmartHome.Droid {
 			
 			public const int LoginButton = 2131427692;
 			
+			public const int MainContentLayoutId = 2131296379;
+			
 			public const int menu_settings = 2131427688;
+			
+			public const int modemAdviceContentLayout = 2131427714;
+			
+			public const int modemAdviceDetailLayout = 2131427713;
 			
 			public const int ModemUnlock = 2131427710;
 			
 			public const int MoistureSwitcher = 2131427686;
+			
+			public const int more = 2131427756;
+			
+			public const int MoreList = 2131427742;
 			
 			public const int MvvmCrossTagId = 2131427343;
 			
@@ -477,6 +617,8 @@ namespace SmartHome.Droid {
 			
 			public const int next_step_button_container1 = 2131427493;
 			
+			public const int NextSetPoint = 2131427749;
+			
 			public const int noInternetTextView = 2131427636;
 			
 			public const int none = 2131427346;
@@ -492,6 +634,10 @@ namespace SmartHome.Droid {
 			public const int offlineImageView = 2131427635;
 			
 			public const int onlineLayout = 2131427547;
+			
+			public const int OrderButton = 2131427726;
+			
+			public const int OrderHardware = 2131427751;
 			
 			public const int packed = 2131427412;
 			
@@ -519,9 +665,15 @@ namespace SmartHome.Droid {
 			
 			public const int pressureLayout = 2131427653;
 			
+			public const int ProductName = 2131427748;
+			
+			public const int ProductRecyclerView = 2131427718;
+			
 			public const int progress_circular = 2131427334;
 			
 			public const int progress_horizontal = 2131427335;
+			
+			public const int progressBarVideo = 2131427733;
 			
 			public const int propertiesRecyclerView = 2131427585;
 			
@@ -559,6 +711,14 @@ namespace SmartHome.Droid {
 			
 			public const int RouterStatus = 2131427707;
 			
+			public const int RssViewPager = 2131427761;
+			
+			public const int rv_controllers = 2131427758;
+			
+			public const int rvDeviceInfo = 2131296409;
+			
+			public const int rvMainRuCodes = 2131427757;
+			
 			public const int satellite = 2131427348;
 			
 			public const int scheduleLayout = 2131427533;
@@ -566,6 +726,8 @@ namespace SmartHome.Droid {
 			public const int screen = 2131427385;
 			
 			public const int scroll = 2131427401;
+			
+			public const int scroll_view = 2131427730;
 			
 			public const int scrollIndicatorDown = 2131427434;
 			
@@ -611,9 +773,15 @@ namespace SmartHome.Droid {
 			
 			public const int setTimeButton = 2131427642;
 			
+			public const int SettingsList = 2131427743;
+			
 			public const int shortcut = 2131427443;
 			
 			public const int showCustom = 2131427380;
+			
+			public const int showDevices = 2131427759;
+			
+			public const int showEvents = 2131427760;
 			
 			public const int showHome = 2131427381;
 			
@@ -621,11 +789,15 @@ namespace SmartHome.Droid {
 			
 			public const int signalLayout = 2131427507;
 			
+			public const int SignUpButton = 2131427747;
+			
 			public const int siteLink = 2131427590;
 			
 			public const int smallLabel = 2131427509;
 			
 			public const int SmartPlugs = 2131427705;
+			
+			public const int SmartPlugsBannerButton = 2131427741;
 			
 			public const int SmartPlugsUnlock = 2131427706;
 			
@@ -650,6 +822,10 @@ namespace SmartHome.Droid {
 			public const int src_in = 2131427387;
 			
 			public const int src_over = 2131427388;
+			
+			public const int ssidsTabs = 2131427720;
+			
+			public const int ssidsViewPager = 2131427719;
 			
 			public const int standard = 2131427353;
 			
@@ -678,6 +854,14 @@ namespace SmartHome.Droid {
 			public const int switch3 = 2131427559;
 			
 			public const int tabMode = 2131427377;
+			
+			public const int tabswitcher = 2131427762;
+			
+			public const int target_usage_title = 2131427731;
+			
+			public const int TargetUsages = 2131427736;
+			
+			public const int TargetUsageUnlock = 2131427737;
 			
 			public const int temperatureLayout = 2131427650;
 			
@@ -731,6 +915,10 @@ namespace SmartHome.Droid {
 			
 			public const int ThermostatDown = 2131427701;
 			
+			public const int ThermostatHistory = 2131427772;
+			
+			public const int ThermostatOfflineBanner = 2131427750;
+			
 			public const int ThermostatUnlock = 2131427702;
 			
 			public const int ThermostatUp = 2131427700;
@@ -738,6 +926,8 @@ namespace SmartHome.Droid {
 			public const int time = 2131427623;
 			
 			public const int timeEditText = 2131427534;
+			
+			public const int TimeIntervals = 2131427770;
 			
 			public const int Tip = 2131427711;
 			
@@ -757,13 +947,25 @@ namespace SmartHome.Droid {
 			
 			public const int topPanel = 2131427437;
 			
+			public const int TotalPrice = 2131427728;
+			
 			public const int touch_outside = 2131427513;
 			
 			public const int transition_current_scene = 2131427338;
 			
 			public const int transition_scene_layoutid_cache = 2131427339;
 			
+			public const int UnitOfMeasures = 2131427771;
+			
 			public const int up = 2131427337;
+			
+			public const int UsageBannerButton = 2131427740;
+			
+			public const int UsageMeters = 2131427735;
+			
+			public const int UsagePlugs = 2131427739;
+			
+			public const int UsageProducers = 2131427738;
 			
 			public const int useLogo = 2131427383;
 			
@@ -772,6 +974,8 @@ namespace SmartHome.Droid {
 			public const int UserNameView = 2131427693;
 			
 			public const int vertical = 2131427359;
+			
+			public const int videoView = 2131427734;
 			
 			public const int viewPager = 2131427543;
 			
@@ -786,6 +990,8 @@ namespace SmartHome.Droid {
 			public const int WeatherTemperature = 2131427697;
 			
 			public const int WeatherWidget = 2131427696;
+			
+			public const int WhiteListListView = 2131427715;
 			
 			public const int wide = 2131427354;
 			
@@ -895,6 +1101,8 @@ namespace SmartHome.Droid {
 			
 			public const int abc_select_dialog_material = 2130903066;
 			
+			public const int about = 2130903274;
+			
 			public const int access_point_item_layout = 2130903067;
 			
 			public const int action_item_layout = 2130903068;
@@ -908,6 +1116,8 @@ namespace SmartHome.Droid {
 			public const int activity_reset_password = 2130903072;
 			
 			public const int activity_sign_up = 2130903073;
+			
+			public const int activityfeed = 2130903299;
 			
 			public const int alarm_id_item_layout = 2130903074;
 			
@@ -963,9 +1173,25 @@ namespace SmartHome.Droid {
 			
 			public const int device_type_item_layout = 2130903100;
 			
+			public const int dialog_meteo_select_fragment = 2130903279;
+			
 			public const int electro_log_item_layout = 2130903101;
 			
+			public const int element_item_boiler = 2130903280;
+			
+			public const int element_item_electro = 2130903281;
+			
+			public const int element_item_meteo = 2130903282;
+			
+			public const int element_item_sensor = 2130903283;
+			
+			public const int element_item_undefined = 2130903284;
+			
 			public const int event_item_layout = 2130903102;
+			
+			public const int feedgroup = 2130903301;
+			
+			public const int feeditem = 2130903300;
 			
 			public const int fragment_action_add_info = 2130903103;
 			
@@ -977,9 +1203,13 @@ namespace SmartHome.Droid {
 			
 			public const int fragment_actions = 2130903107;
 			
+			public const int fragment_activitiesview = 2130903298;
+			
 			public const int fragment_add_action = 2130903108;
 			
 			public const int fragment_add_camera = 2130903109;
+			
+			public const int fragment_add_controller = 2130903285;
 			
 			public const int fragment_add_room = 2130903110;
 			
@@ -1087,6 +1317,8 @@ namespace SmartHome.Droid {
 			
 			public const int fragment_device_learn_by_step = 2130903162;
 			
+			public const int fragment_device_learn_by_step_dialog = 2130903286;
+			
 			public const int fragment_device_meteo_add_info = 2130903163;
 			
 			public const int fragment_device_scan_qr_code = 2130903164;
@@ -1098,6 +1330,8 @@ namespace SmartHome.Droid {
 			public const int fragment_device_weather_station = 2130903167;
 			
 			public const int fragment_devices = 2130903168;
+			
+			public const int fragment_deviceselecttype_dialog = 2130903287;
 			
 			public const int fragment_events = 2130903169;
 			
@@ -1121,6 +1355,8 @@ namespace SmartHome.Droid {
 			
 			public const int fragment_login_social = 2130903179;
 			
+			public const int fragment_login_social_dialog = 2130903288;
+			
 			public const int fragment_message_info = 2130903180;
 			
 			public const int fragment_message_new = 2130903181;
@@ -1139,6 +1375,8 @@ namespace SmartHome.Droid {
 			
 			public const int fragment_repetion_select = 2130903188;
 			
+			public const int fragment_repetition_select_dialog = 2130903289;
+			
 			public const int fragment_room_info = 2130903189;
 			
 			public const int fragment_rooms = 2130903190;
@@ -1146,6 +1384,12 @@ namespace SmartHome.Droid {
 			public const int fragment_select_value = 2130903191;
 			
 			public const int fragment_settings = 2130903192;
+			
+			public const int fragment_settingschangeemail = 2130903290;
+			
+			public const int fragment_settingschangepassword = 2130903291;
+			
+			public const int fragment_settingsprofile = 2130903292;
 			
 			public const int fragment_user_change_email = 2130903193;
 			
@@ -1157,17 +1401,47 @@ namespace SmartHome.Droid {
 			
 			public const int fragment_view_camera = 2130903197;
 			
+			public const int fragment_view_chart = 2130903302;
+			
 			public const int graph_item_layout = 2130903198;
 			
 			public const int history_item_layout = 2130903199;
 			
+			public const int internetcontrol = 2130903253;
+			
+			public const int item_blockedclient = 2130903259;
+			
+			public const int item_message_my_info = 2130903293;
+			
+			public const int item_message_other_info = 2130903294;
+			
+			public const int item_modemadvicecategory = 2130903258;
+			
+			public const int item_modemclient = 2130903260;
+			
+			public const int item_modemssidclient = 2130903265;
+			
+			public const int item_orderline = 2130903262;
+			
 			public const int item_product = 2130903250;
+			
+			public const int item_productgroup = 2130903261;
 			
 			public const int item_radio = 2130903200;
 			
+			public const int item_setting = 2130903273;
+			
 			public const int item_smartplug = 2130903251;
 			
+			public const int item_targetusage = 2130903268;
+			
+			public const int item_usagetile = 2130903267;
+			
 			public const int layout_loading_refresh = 2130903201;
+			
+			public const int layout_show_camera = 2130903295;
+			
+			public const int LiveUsageHistoryView = 2130903303;
 			
 			public const int local_controller_item_layout = 2130903202;
 			
@@ -1182,6 +1456,12 @@ namespace SmartHome.Droid {
 			public const int meteo_item_layout = 2130903207;
 			
 			public const int meteo_log_item_layout = 2130903208;
+			
+			public const int ModemAdvicesView = 2130903252;
+			
+			public const int modemssid = 2130903264;
+			
+			public const int ModemSsidsView = 2130903263;
 			
 			public const int notification_action = 2130903209;
 			
@@ -1215,7 +1495,19 @@ namespace SmartHome.Droid {
 			
 			public const int offline_layout = 2130903224;
 			
+			public const int orderconfirmation = 2130903257;
+			
 			public const int page_account = 2130903246;
+			
+			public const int page_accountinfo = 2130903276;
+			
+			public const int page_activation = 2130903277;
+			
+			public const int page_modemclients = 2130903254;
+			
+			public const int productdetail = 2130903256;
+			
+			public const int productgroup = 2130903255;
 			
 			public const int repetition_layout = 2130903225;
 			
@@ -1231,6 +1523,12 @@ namespace SmartHome.Droid {
 			
 			public const int selector_items_layout = 2130903231;
 			
+			public const int selectorwithclock_dialog = 2130903296;
+			
+			public const int settings = 2130903275;
+			
+			public const int settings_view = 2130903271;
+			
 			public const int sign_up_first_step_layout = 2130903232;
 			
 			public const int sign_up_second_step_layout = 2130903233;
@@ -1239,13 +1537,27 @@ namespace SmartHome.Droid {
 			
 			public const int support_simple_spinner_dropdown_item = 2130903235;
 			
+			public const int testdialog_layout = 2130903297;
+			
 			public const int unknown_code_name_item_layout = 2130903236;
+			
+			public const int view_devices = 2130903269;
 			
 			public const int view_home = 2130903247;
 			
 			public const int view_login = 2130903248;
 			
+			public const int view_more = 2130903272;
+			
+			public const int view_product = 2130903278;
+			
 			public const int view_splash = 2130903249;
+			
+			public const int view_usage = 2130903266;
+			
+			public const int view_usage_history = 2130903304;
+			
+			public const int view_version = 2130903270;
 			
 			public const int widget_boiler_layout = 2130903237;
 			
@@ -1275,6 +1587,8 @@ namespace SmartHome.Droid {
 		
 		public class Menu {
 			
+			public const int context_menu = 2131623946;
+			
 			public const int controller_edit_menu = 2131623936;
 			
 			public const int controller_item_menu = 2131623937;
@@ -1288,6 +1602,8 @@ namespace SmartHome.Droid {
 			public const int devices_menu = 2131623944;
 			
 			public const int home_menu = 2131623941;
+			
+			public const int home_popup_menu = 2131623945;
 			
 			public const int language_menu = 2131623942;
 			
@@ -1458,6 +1774,18 @@ namespace SmartHome.Droid {
 			private String() {
 			}
 		}
+		public class Xml {
+			
+			public const int settingspreferences = 2131099648;
+			
+			static Xml() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Xml() {
+			}
+		}
+		
 	}
 }
 #pragma warning restore 1591

@@ -254,8 +254,13 @@ namespace Android.App
             var view = Find(idOrText);
             Run(() =>
             {
-                if (view.Parent?.PerformRowTap(view) != true)
-                    view.PerformClick();
+                if (view.Parent?.PerformRowTap(view) == true || view.PerformClick() || !view.Enabled)
+                    return;
+                // A view that takes no click passes the tap on to the nearest view around it that
+                // does: the list row it is in, or a layout with a click handler (a tile).
+                for (var outer = view.Parent; outer != null; outer = outer.Parent)
+                    if (outer.Parent?.PerformRowTap(outer) == true || outer.PerformClick())
+                        return;
             });
         }
 

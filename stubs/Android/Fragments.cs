@@ -9,6 +9,8 @@ using Android.Views;
 
 namespace Android.Support.V4.App
 {
+    using View = Android.Views.View;
+
     public partial class Fragment : Java.Lang.Object
     {
         public Fragment()
@@ -43,7 +45,7 @@ namespace Android.Support.V4.App
         {
         }
 
-        public virtual void OnConfigurationChanged(Content.Res.Configuration newConfig)
+        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig)
         {
         }
 

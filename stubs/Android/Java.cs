@@ -17,11 +17,11 @@ namespace Java.Lang
 
         protected Object(object value)
         {
-            Value = value;
+            BoxedValue = value;
         }
 
         /// <summary>The .NET value a wrapper such as Java.Lang.String or Double carries.</summary>
-        protected internal object Value { get; }
+        internal object BoxedValue { get; }
 
         public IntPtr Handle => IntPtr.Zero;
 
@@ -34,16 +34,16 @@ namespace Java.Lang
         {
         }
 
-        public override string ToString() => Value == null ? base.ToString() : Convert.ToString(Value, CultureInfo.InvariantCulture);
+        public override string ToString() => BoxedValue == null ? base.ToString() : Convert.ToString(BoxedValue, CultureInfo.InvariantCulture);
 
         public static implicit operator Object(string value) => value == null ? null : new String(value);
         public static implicit operator Object(double value) => new Double(value);
         public static implicit operator Object(int value) => new Integer(value);
         public static implicit operator Object(bool value) => new Boolean(value);
         public static explicit operator string(Object value) => value?.ToString();
-        public static explicit operator int(Object value) => Convert.ToInt32(value.Value, CultureInfo.InvariantCulture);
-        public static explicit operator double(Object value) => Convert.ToDouble(value.Value, CultureInfo.InvariantCulture);
-        public static explicit operator bool(Object value) => Convert.ToBoolean(value.Value, CultureInfo.InvariantCulture);
+        public static explicit operator int(Object value) => Convert.ToInt32(value.BoxedValue, CultureInfo.InvariantCulture);
+        public static explicit operator double(Object value) => Convert.ToDouble(value.BoxedValue, CultureInfo.InvariantCulture);
+        public static explicit operator bool(Object value) => Convert.ToBoolean(value.BoxedValue, CultureInfo.InvariantCulture);
     }
 
     public interface ICharSequence

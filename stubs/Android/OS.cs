@@ -61,7 +61,7 @@ namespace Android.OS
 
 namespace Android.Graphics
 {
-    public struct Color
+    public partial struct Color
     {
         private readonly int _argb;
 

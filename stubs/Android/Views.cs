@@ -208,6 +208,7 @@ namespace Android.Views
             child.Parent?.RemoveView(child);
             _children.Add(child);
             child.Parent = this;
+            child.LayoutParameters = child.LayoutParameters ?? GenerateDefaultLayoutParams();
         }
 
         public virtual void RemoveView(View child)

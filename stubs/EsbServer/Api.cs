@@ -114,7 +114,6 @@ namespace SmartHome.Stubs
                     measurement = new { value = Math.Round(d.Index, 3), unit = d.IndexUnit, timestamp = EsbServer.Stamp(d.Readings.End) },
                 },
             }).ToList());
-            Get("/devices/{id}", c => DeviceJson(FindDevice(c)));
             Get("/devices/{id}/state", c => PlugState(FindDevice(c)));
             Put("/devices/{id}/state", c =>
             {
@@ -180,7 +179,6 @@ namespace SmartHome.Stubs
             });
 
             // Modems
-            Get("/modems", c => c.User.Modems.Select(ModemJson).ToList());
             Get("/modems/{mac}", c => ModemJson(FindModem(c)));
             Get("/modems/{mac}/state", c =>
             {

@@ -392,7 +392,9 @@ namespace MvvmCross.Binding.Droid.Views
             foreach (var item in _items?.Cast<object>().ToList() ?? new List<object>())
             {
                 var context = new MvxBindingContext { DataContext = item };
-                _owner.AddView(Binding.Droid.BindingContext.MvxAndroidBindingContextHelpers.Inflate(_owner.Context, _template, context));
+                var row = Binding.Droid.BindingContext.MvxAndroidBindingContextHelpers.Inflate(_owner.Context, _template, context);
+                // A list or grid view shows each item in a list item view holding the template.
+                _owner.AddView(_owner is AbsListView ? new MvxListItemView(_owner.Context, row, item) : row);
                 Items.Add(item);
             }
         }

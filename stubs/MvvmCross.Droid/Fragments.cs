@@ -36,7 +36,7 @@ namespace MvvmCross.Droid.Support.V4
             }
         }
 
-        protected virtual void OnViewModelSet()
+        public virtual void OnViewModelSet()
         {
         }
     }

@@ -62,11 +62,13 @@ namespace SmartHome.Droid.Tests
             Assert.Contains("\"Ingelogd als\"", Do(() => Device.Tap("LoginButton")));
         }
 
-        /// <summary>Signs out through the Account tab, unless already signed out.</summary>
+        /// <summary>Signs out through the Account tab (confirming), unless already signed out.</summary>
         public static void SignOut()
         {
-            if (Tab("Account").Contains("\"Ingelogd als\""))
-                Do(() => Device.Tap("AccountButton"));
+            if (!Tab("Account").Contains("\"Ingelogd als\""))
+                return;
+            Do(() => Device.Tap("AccountButton"));
+            Do(() => Device.Answer("Afmelden"));
         }
     }
 }

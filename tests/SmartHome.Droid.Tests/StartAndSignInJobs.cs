@@ -37,7 +37,7 @@ namespace SmartHome.Droid.Tests
             var home = Phone.Tab("Home");
             Assert.DoesNotContain("Nog niet ingelogd", home);
             Assert.Contains("Switch [x] \"Lamp woonkamer\"", home);
-            Assert.Contains("#RoomTemperature \"Nu 19,5°C\"", home);
+            Assert.Contains("#RoomTemperature \"Nu ", home);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Windows.Input;
+using MvvmCross.Core.ViewModels;
 
 using SmartHome.Models.Settings;
 using SmartHome.ViewModels.Interfaces;
@@ -70,9 +72,19 @@ namespace SmartHome.ViewModels
             {
                 // Set collection items
                 Settings = new ObservableCollection<Setting>(_settings);
+                RaisePropertyChanged(() => Settings);
             });
 
         }
         #endregion
+
+        /// <summary>
+        /// Runs the tapped setting's action, as the More page does.
+        /// </summary>
+        public ICommand OnItemClickedCommand => new MvxCommand<Setting>(selectedItem =>
+        {
+            if (selectedItem.ViewModelRequest != null && !selectedItem.Disabled)
+                selectedItem.ViewModelRequest();
+        });
     }
 }

@@ -62,7 +62,7 @@ namespace SmartHome.Droid.Views
             mediaController.SetMediaPlayer(_videoView);
             _videoView.SetMediaController(mediaController);
 
-            Android.Net.Uri uri = Android.Net.Uri.Parse(GlobalSettings.WelveVioVideoUri.ToString());
+            Android.Net.Uri uri = Android.Net.Uri.Parse(GlobalSettings.ObledexInsightsVideoUri.ToString());
             _videoView.SetVideoURI(uri);
             _videoView.SetOnPreparedListener(new OnPreparedListener(_progressBar, _videoView));
             // Start may be called before preparation finishes. Playback is started again in

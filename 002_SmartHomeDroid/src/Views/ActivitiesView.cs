@@ -15,7 +15,6 @@ using SmartHome.Navigation.Parameters;
 using SmartHome.ViewModels;
 
 using MvvmCross.Platform;
-using MvvmCross.Core.Navigation;
 
 namespace SmartHome.Droid.Views
 {
@@ -132,7 +131,7 @@ namespace SmartHome.Droid.Views
             public void OnPageSelected(int position)
             {
                 var month = _viewmodel.ActivityFeed?.DistinctYearMonths?.ElementAt(position).Value.ToLower();
-                _viewmodel.TrackView($"{_viewmodel.ScreenName}_{month}");
+                _viewmodel.Measurements.TrackView($"{_viewmodel.ScreenName}_{month}", null);
             }
         }
     }

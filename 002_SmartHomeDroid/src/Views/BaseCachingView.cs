@@ -9,6 +9,7 @@ using MvvmCross.Plugins.Messenger;
 using MvvmCross.Platform;
 using SmartHome.Messages;
 using SmartHome.Services.Interface;
+using SmartHome.ViewModels;
 
 namespace SmartHome.Droid.Views
 {

@@ -1,5 +1,4 @@
 using Android.Content;
-using Android.Text.Format;
 using Android.Views;
 using Android.Widget;
 using Com.Telerik.Android.Common;

@@ -1,9 +1,8 @@
 using Android.App;
 using Android.OS;
 using SmartHome.Common;
-using SmartHome.Common.Devices;
 using Android.Views;
-using SmartHome.Common.Analytics;
+using SmartHome.ViewModels;
 
 namespace SmartHome.Droid.Views
 {

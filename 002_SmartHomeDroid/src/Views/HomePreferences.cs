@@ -37,7 +37,7 @@ namespace SmartHome.Droid.Views
 
             // The cast assumes every watched preference holds a bool. The null-conditional skips
             // tracking when no measurement helper is resolved.
-            MvvmCross.Platform.Mvx.Resolve<Services.Interface.IMeasurementHelper>()?.TrackEvent("HomeSettings", "widgets", ((bool)e.NewValue) ? "on" : "off", eventControl);
+            MvvmCross.Platform.Mvx.Resolve<IMeasurementHelper>()?.TrackEvent("HomeSettings", "widgets", ((bool)e.NewValue) ? "on" : "off", eventControl);
 
         }
     }

@@ -8,7 +8,6 @@ using MvvmCross.Droid.Support.V7.AppCompat;
 using Acr.UserDialogs;
 using Android.Content;
 using MvvmCross.Platform;
-using SmartHome.Services.Interfaces;
 using SmartHome.Services;
 
 namespace SmartHome.Droid.Views

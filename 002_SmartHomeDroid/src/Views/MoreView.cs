@@ -4,9 +4,6 @@ using Android.OS;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
 using SmartHome.Common;
-using SmartHome.Common.Analytics;
-using SmartHome.Infrastructure.Analytics;
-using SmartHome.Utils;
 using SmartHome.ViewModels;
 
 namespace SmartHome.Droid.Views

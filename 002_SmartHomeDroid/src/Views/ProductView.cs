@@ -21,7 +21,7 @@ namespace SmartHome.Droid.Views
         {
             SetContentView(Resource.Layout.view_product);
             // Falls back to a localized label when there is no view model, product or name.
-            Title = (this.ViewModel?.Product?.Name ?? App.LocalizationProvider.GetText(AttributeNames.ProductFallbackRoomName, AttributeValues.ProductDisambiguationType, "label"));
+            Title = (this.ViewModel?.Product?.Name ?? App.LocalizationProvider.GetText("", "ProductViewModel", "label"));
         }
 
         protected override void OnCreate(Bundle bundle)

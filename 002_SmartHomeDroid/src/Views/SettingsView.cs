@@ -4,8 +4,6 @@ using Android.Net;
 using Android.OS;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
-using SmartHome.API.Models.AppSettings;
-using SmartHome.Droid.Views.ViewCells;
 using SmartHome.ViewModels;
 
 namespace SmartHome.Droid.Views

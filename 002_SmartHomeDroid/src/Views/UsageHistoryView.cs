@@ -18,13 +18,11 @@ using SmartHome.ViewModels;
 using MvvmCross.Plugins.Messenger;
 using SmartHome.Messages;
 using SmartHome.Models.Chart.UsageHistory;
-using Java.Time;
 using SmartHome.Droid.Models.Charts;
 using SmartHome.Models.Chart.Base;
 using System;
 using Android.Graphics;
 using Android.Support.V4.Content.Res;
-using Android.Database.Sqlite;
 
 namespace SmartHome.Droid.Views
 {

@@ -4,10 +4,8 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using SmartHome.Common;
-using SmartHome.Infrastructure.Analytics;
 using SmartHome.Models;
 using Android.Gms.Tagmanager;
-using SmartHome.Common.Analytics;
 
 namespace SmartHome.Droid.Views
 {

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using MvvmCross.Droid.Views.Attributes;
 using MvvmCross.Droid.Views;
-using SmartHome.Core.Models.Enums;
 using SmartHome.Core.ViewModels.Devices;
 using SmartHome.Droid.Controls;
 

@@ -4,7 +4,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Runtime;
-using Android.Telephony;
 using Android.Views;
 using Android.Widget;
 using Com.Telerik.Android.Common;

@@ -1,6 +1,5 @@
 using Android.Views;
 using Android.Widget;
-using Android.Database;
 using Java.Lang;
 using String = System.String;
 
