@@ -131,13 +131,18 @@ namespace Android.App
             return result;
         }
 
+        private static readonly PropertyInfo PendingWorkItems = typeof(ThreadPool).GetProperty("PendingWorkItemCount");
+
+        /// <summary>Work the app queued to run in the background and that has not started yet.</summary>
+        private static long PendingBackgroundWork() => (long?)PendingWorkItems?.GetValue(null) ?? 0;
+
         internal static void RequestStarted() => Interlocked.Increment(ref _requests);
 
         internal static void RequestEnded() => Interlocked.Decrement(ref _requests);
 
         /// <summary>
-        /// Waits until the UI thread has had nothing to do and no request was in flight for the
-        /// quiet time, at most max.
+        /// Waits until the UI thread has had nothing to do, no request was in flight and no
+        /// background work was waiting to start for the quiet time, at most max.
         /// </summary>
         public static void WaitIdle(TimeSpan quiet, TimeSpan max)
         {
@@ -146,7 +151,7 @@ namespace Android.App
             while (DateTime.Now < end)
             {
                 Thread.Sleep(20);
-                if (Queue.Count > 0 || _busy > 0 || _requests > 0)
+                if (Queue.Count > 0 || _busy > 0 || _requests > 0 || PendingBackgroundWork() > 0)
                     quietSince = DateTime.Now;
                 else if (DateTime.Now - quietSince >= quiet)
                     return;

@@ -34,11 +34,26 @@ namespace SmartHome.Droid.Tests
             return Device.Screen();
         }
 
+        /// <summary>
+        /// Does what the user does once the app is idle, and gives the screen after it. A view to
+        /// tap or type into that is not there yet (a list still loading) is waited for, up to 10 s.
+        /// </summary>
         public static string Do(Action action)
         {
             _ = BootScreen;
-            action();
-            return Screen();
+            var end = DateTime.Now.AddSeconds(10);
+            while (true)
+            {
+                try
+                {
+                    action();
+                    return Screen();
+                }
+                catch (ArgumentException) when (DateTime.Now < end)
+                {
+                    Screen();
+                }
+            }
         }
 
         /// <summary>Back to the tab bar (pressing Back), on the given tab.</summary>
