@@ -62,20 +62,6 @@ namespace SmartHome.Droid.Tests
             return Device.Run(() => Device.Browser.Skip(before).LastOrDefault());
         }
 
-        /// <summary>The screen once it shows what the condition waits for, within 15 s.</summary>
-        private static string WaitFor(Func<string, bool> condition)
-        {
-            var end = DateTime.Now.AddSeconds(15);
-            var screen = Phone.Screen();
-            while (!condition(screen) && DateTime.Now < end)
-            {
-                Thread.Sleep(250);
-                screen = Phone.Screen();
-            }
-            Assert.True(condition(screen), screen);
-            return screen;
-        }
-
         /// <summary>
         /// Shows a view model's screen the way the app's navigation does (ShowViewModel), for the
         /// screens no button of the app leads to (newcomer, account info).
@@ -151,7 +137,7 @@ namespace SmartHome.Droid.Tests
         {
             Phone.SignIn();
             Phone.Tab("Home");
-            var home = WaitFor(s => Regex.IsMatch(s, "#LiveUsage \"[\\d.]+(,\\d)?\""));
+            var home = Phone.Until(s => Regex.IsMatch(s, "#LiveUsage \"[\\d.]+(,\\d)?\""));
 
             Assert.Contains("TextView \"Actueel verbruik\"", home);
             Assert.DoesNotContain("#LiveUsageUnlock", home);
@@ -215,7 +201,7 @@ namespace SmartHome.Droid.Tests
                 GlobalSettings.RestBaseUriPrd = new Uri(new Uri(maintenance.Urls.First()), server.PathAndQuery);
                 Phone.Tab("Usage");
                 Phone.Tab("Home");
-                WaitFor(screen => screen.Contains("#error_bar \"Er zijn (nog) geen gegevens beschikbaar.\""));
+                Phone.Until(screen => screen.Contains("#error_bar \"Er zijn (nog) geen gegevens beschikbaar.\""));
             }
             finally
             {
@@ -290,7 +276,7 @@ namespace SmartHome.Droid.Tests
         {
             Phone.SignIn();
             Phone.Tab("Usage");
-            var usage = WaitFor(s => s.Contains("\"Lamp woonkamer\"") && Regex.IsMatch(s, "\"€ \\d+,\\d\\d \\| \\d+,\\d m³\""));
+            var usage = Phone.Until(s => s.Contains("\"Lamp woonkamer\"") && Regex.IsMatch(s, "\"€ \\d+,\\d\\d \\| \\d+,\\d m³\""));
 
             Assert.Matches("\"Elektriciteit\"\\s+TextView \"Vandaag\"\\s+TextView \"€ \\d+,\\d\\d \\| \\d+,\\d kWh\"", usage);
             Assert.Matches("\"Gas\"\\s+TextView \"Vandaag\"\\s+TextView \"€ \\d+,\\d\\d \\| \\d+,\\d m³\"", usage);
@@ -318,7 +304,7 @@ namespace SmartHome.Droid.Tests
             Phone.SignIn();
             Phone.Tab("Usage");
 
-            var usage = WaitFor(s => s.Contains("\"" + (int)goals["electricity"] + " kWh\"") && s.Contains("\"" + (int)goals["gas"] + " m³\""));
+            var usage = Phone.Until(s => s.Contains("\"" + (int)goals["electricity"] + " kWh\"") && s.Contains("\"" + (int)goals["gas"] + " m³\""));
 
             Assert.Contains("#target_usage_title \"Doelverbruik " + Month + " " + DateTime.Today.Year + "\"", usage);
             Assert.Contains("TextView \"Doel voor " + Month + "\"", usage);
@@ -332,7 +318,7 @@ namespace SmartHome.Droid.Tests
         {
             Phone.SignIn();
             Phone.Tab("Usage");
-            WaitFor(s => s.Contains("TextView \"Doel voor " + Month + "\""));
+            Phone.Until(s => s.Contains("TextView \"Doel voor " + Month + "\""));
 
             Assert.Contains("dialog: Doelverbruik: Je stelt je doelverbruik in", Tap("Doel voor " + Month));
             Assert.Null(PageOpenedBy(() => Device.Answer("Annuleren")));

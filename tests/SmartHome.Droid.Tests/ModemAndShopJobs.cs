@@ -225,17 +225,8 @@ namespace SmartHome.Droid.Tests
         /// <summary>Does the action, then waits until the screen shows the text (data the screen loads in the background).</summary>
         private static string DoUntil(System.Action action, string text) => Until(Phone.Do(action), text);
 
-        /// <summary>The screen once it shows the text, waiting at most 10 s; fails when it does not.</summary>
-        private static string Until(string screen, string text)
-        {
-            for (var wait = 0; wait < 50 && !screen.Contains(text); wait++)
-            {
-                Thread.Sleep(200);
-                screen = Phone.Screen();
-            }
-            Assert.Contains(text, screen);
-            return screen;
-        }
+        /// <summary>The screen once it shows the text (the screen given may not yet), within 10 s.</summary>
+        private static string Until(string screen, string text) => screen.Contains(text) ? screen : Phone.Until(s => s.Contains(text), 10);
 
         /// <summary>Taps the button with this text in the row of the list that shows the row text.</summary>
         private static string TapInRow(string listId, string rowText, string buttonText)

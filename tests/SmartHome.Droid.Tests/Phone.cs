@@ -56,6 +56,20 @@ namespace SmartHome.Droid.Tests
             }
         }
 
+        /// <summary>The screen once it shows what the condition waits for (data loaded in the background), within the time.</summary>
+        public static string Until(Func<string, bool> condition, int seconds = 15)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            var screen = Screen();
+            while (!condition(screen) && DateTime.Now < end)
+            {
+                System.Threading.Thread.Sleep(250);
+                screen = Screen();
+            }
+            Assert.True(condition(screen), screen);
+            return screen;
+        }
+
         /// <summary>Back to the tab bar (pressing Back), on the given tab.</summary>
         public static string Tab(string tab)
         {
