@@ -39,6 +39,10 @@ namespace SmartHome.Droid
             Mvx.RegisterSingleton<IFeedbackHelper>(new FeedbackHelper(ApplicationContext));
             Mvx.RegisterSingleton<IHttpClientHelper>(new HttpClientHelper());
 
+            // "@string/Type.Name" in the resource files are the app's texts.
+            Android.App.Device.Strings = name => App.LocalizationProvider.GetText(string.Empty,
+                name.Substring(0, name.LastIndexOf('.')), name.Substring(name.LastIndexOf('.') + 1));
+
             var server = Environment.GetEnvironmentVariable(ServerSetting);
             if (!string.IsNullOrEmpty(server))
             {

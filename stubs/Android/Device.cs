@@ -28,6 +28,12 @@ namespace Android.App
         internal static readonly List<Activity> Stack = new List<Activity>();
 
         public static Assembly App { get; private set; }
+
+        /// <summary>
+        /// The app's string resources by name, for "@string/name" in its resource files; the
+        /// platform setup points it at the app's texts.
+        /// </summary>
+        public static Func<string, string> Strings { get; set; }
         public static List<string> Errors { get; } = new List<string>();
         public static List<string> Toasts { get; } = new List<string>();
         public static List<string> Browser { get; } = new List<string>();
@@ -221,6 +227,10 @@ namespace Android.App
 
         public static int? ResourceId(string kind, string name) =>
             (int?)ResourceClass(kind)?.GetField(name)?.GetRawConstantValue();
+
+        /// <summary>A text attribute of a resource file: literal, or "@string/name" from the app's strings.</summary>
+        internal static string Text(string value) =>
+            value != null && value.StartsWith("@string/") ? Strings?.Invoke(value.Substring(8)) : value;
 
         /// <summary>The text of a resource file, e.g. ("layout", "Layout", id) reads Resources/layout/&lt;name&gt;.axml.</summary>
         internal static string ReadResource(string folder, string kind, int id)

@@ -36,7 +36,7 @@ namespace Android.Support.V7.Preferences
             {
                 var key = element.Attribute(android + "key")?.Value;
                 if (key != null)
-                    _preferences.Add(new Preference(key, element.Attribute(android + "title")?.Value, element.Attribute(android + "defaultValue")?.Value == "true"));
+                    _preferences.Add(new Preference(key, Android.App.Device.Text(element.Attribute(android + "title")?.Value), element.Attribute(android + "defaultValue")?.Value == "true"));
             }
         }
 

@@ -392,7 +392,7 @@ namespace Android.Views
                 ((Menu)menu).Items.Add(new MenuItem
                 {
                     ItemId = LayoutInflater.ResourceReference(item.Attribute(AndroidNs + "id").Value, "Id"),
-                    Title = item.Attribute(AndroidNs + "title")?.Value
+                    Title = Device.Text(item.Attribute(AndroidNs + "title")?.Value)
                 });
         }
     }
