@@ -17,8 +17,6 @@ cd "$root"
 
 build() { local out; out="$(dotnet build "$1" -v q -nologo 2>&1)" || { echo "$out" >&2; exit 1; }; }
 build SmartHome.sln
-# While the host is not in the solution, build it on its own (quick when it is up to date).
-grep -q 'AndroidHost.csproj' SmartHome.sln || build stubs/AndroidHost/AndroidHost.csproj
 
 dotnet run --no-build --project stubs/EsbServer -- stubs/EsbServer/data.json "$port" >&2 &
 server=$!
@@ -32,4 +30,5 @@ done
 (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null || { echo "run-app: no server on port $port after 20 s" >&2; exit 1; }
 
 export SMARTHOME_SERVER="http://127.0.0.1:$port"
+export WEATHER_SERVER="$SMARTHOME_SERVER"
 dotnet run --no-build --project stubs/AndroidHost -- "${args[@]}"

@@ -12,6 +12,6 @@ namespace SmartHome
         /// </summary>
         string UserId { get; set; }
         void TrackView(string screenName, Dictionary<string, object> additionalParameters = null);
-        void TrackEvent(string screenName, string category, string action, string label = null);
+        void TrackEvent(string screenName, string category, string action, string label = "");
     }
 }

@@ -107,11 +107,11 @@ namespace SmartHome.Droid
 			if (additionalParameters != null && additionalParameters.Any())
 			{
 				// A key that repeats "event", "screenName" or "userID" makes Dictionary.Add throw;
-				// a null value (e.g. TrackEvent without a label) is sent as null.
+				// a null value throws on ToString.
 				foreach (var item in additionalParameters)
 				{
-					pushData.Add(item.Key, item.Value?.ToString());
-					bundle.PutString(item.Key, item.Value?.ToString());
+					pushData.Add(item.Key, item.Value.ToString());
+					bundle.PutString(item.Key, item.Value.ToString());
 				}
 			}
 

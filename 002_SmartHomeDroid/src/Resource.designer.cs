@@ -987,6 +987,8 @@ namespace SmartHome.Droid {
 			
 			public const int voltageLayout = 2131427649;
 			
+			public const int WeatherIcon = 2131427773;
+			
 			public const int WeatherTemperature = 2131427697;
 			
 			public const int WeatherWidget = 2131427696;
@@ -1748,6 +1750,18 @@ namespace SmartHome.Droid {
 			public const int drawer_open = 2131230784;
 			
 			public const int fab_scroll_shrink_grow_autohide_behavior = 2131230782;
+			
+			public const int home_setting_live_usage = 2131230788;
+			
+			public const int home_setting_smartplugs = 2131230789;
+			
+			public const int home_setting_thermostat = 2131230790;
+			
+			public const int home_setting_weather = 2131230791;
+			
+			public const int home_setting_wifi = 2131230792;
+			
+			public const int home_settings_title = 2131230793;
 			
 			public const int library_name = 2131230781;
 			

@@ -3,6 +3,8 @@ using Android.Content;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Droid.Support.V7.AppCompat;
 using MvvmCross.Platform;
+using Plugin.Iconize;
+using Plugin.Iconize.Fonts;
 using SmartHome.Common;
 using SmartHome.Feedback;
 using SmartHome.Interfaces;
@@ -38,10 +40,7 @@ namespace SmartHome.Droid
             Mvx.RegisterSingleton<IAppInfo>(new AppInfo());
             Mvx.RegisterSingleton<IFeedbackHelper>(new FeedbackHelper(ApplicationContext));
             Mvx.RegisterSingleton<IHttpClientHelper>(new HttpClientHelper());
-
-            // "@string/Type.Name" in the resource files are the app's texts.
-            Android.App.Device.Strings = name => App.LocalizationProvider.GetText(string.Empty,
-                name.Substring(0, name.LastIndexOf('.')), name.Substring(name.LastIndexOf('.') + 1));
+            Iconize.With(new WeatherIconsModule());
 
             var server = Environment.GetEnvironmentVariable(ServerSetting);
             if (!string.IsNullOrEmpty(server))
@@ -52,7 +51,6 @@ namespace SmartHome.Droid
                 GlobalSettings.OAuth.OAuthBaseUrl = OnServer(serverUri, GlobalSettings.OAuth.OAuthBaseUrl);
                 GlobalSettings.ActivitiesRssFeedUrl = OnServer(serverUri, GlobalSettings.ActivitiesRssFeedUrl);
                 GlobalSettings.TipsFeedUrl = OnServer(serverUri, GlobalSettings.TipsFeedUrl);
-                YahooWeatherNET.WeatherReport.BaseAddress = serverUri;
             }
         }
 

@@ -54,15 +54,6 @@ namespace Android.Content
             return new ComponentName(intent.Component);
         }
 
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
-        {
-            BroadcastReceiver.Registered.Add((receiver, filter.Actions));
-            return null;
-        }
-
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver) =>
-            BroadcastReceiver.Registered.RemoveAll(r => r.Receiver == receiver);
-
         /// <summary>Preferences kept in memory for the life of the process, one set per name.</summary>
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
         {
@@ -124,20 +115,8 @@ namespace Android.Content
         public string GetStringExtra(string name) => _extras.TryGetValue(name, out var value) ? value : null;
     }
 
-    public partial class IntentFilter : Java.Lang.Object
-    {
-        public IntentFilter(string action)
-        {
-            Actions = new[] { action };
-        }
-
-        internal string[] Actions { get; }
-    }
-
     public abstract partial class BroadcastReceiver : Java.Lang.Object
     {
-        internal static readonly List<(BroadcastReceiver Receiver, string[] Filter)> Registered = new List<(BroadcastReceiver, string[])>();
-
         public abstract void OnReceive(Context context, Intent intent);
     }
 
@@ -159,9 +138,6 @@ namespace Android.Content
         bool Contains(string key);
         string GetString(string key, string defValue);
         bool GetBoolean(string key, bool defValue);
-        int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
-        float GetFloat(string key, float defValue);
         ISharedPreferencesEditor Edit();
     }
 
@@ -169,9 +145,6 @@ namespace Android.Content
     {
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor PutBoolean(string key, bool value);
-        ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
         ISharedPreferencesEditor Remove(string key);
         void Apply();
         bool Commit();
@@ -198,9 +171,6 @@ namespace Android.Content
 
         public string GetString(string key, string defValue) => Get(key, defValue);
         public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
-        public int GetInt(string key, int defValue) => Get(key, defValue);
-        public long GetLong(string key, long defValue) => Get(key, defValue);
-        public float GetFloat(string key, float defValue) => Get(key, defValue);
 
         public ISharedPreferencesEditor Edit() => new Editor(this);
 
@@ -222,9 +192,6 @@ namespace Android.Content
 
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
             public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-            public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
-            public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
-            public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
             public ISharedPreferencesEditor Remove(string key) => Put(key, null);
 
             public void Apply() => Commit();

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Xml.Linq;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
@@ -29,11 +30,6 @@ namespace Android.App
 
         public static Assembly App { get; private set; }
 
-        /// <summary>
-        /// The app's string resources by name, for "@string/name" in its resource files; the
-        /// platform setup points it at the app's texts.
-        /// </summary>
-        public static Func<string, string> Strings { get; set; }
         public static List<string> Errors { get; } = new List<string>();
         public static List<string> Toasts { get; } = new List<string>();
         public static List<string> Browser { get; } = new List<string>();
@@ -198,11 +194,9 @@ namespace Android.App
 
         #region Broadcasts
 
-        /// <summary>Delivers the intent to the receivers the app registered or declared for its action.</summary>
+        /// <summary>Delivers the intent to the receivers the app declared for its action.</summary>
         public static void Broadcast(Intent intent)
         {
-            foreach (var receiver in BroadcastReceiver.Registered.Where(r => r.Filter.Contains(intent.Action)).Select(r => r.Receiver).ToList())
-                receiver.OnReceive(Application.Context, intent);
             foreach (var type in (App?.GetTypes() ?? System.Type.EmptyTypes).Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && !t.IsAbstract
                          && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action))))
                 ((BroadcastReceiver)Activator.CreateInstance(type)).OnReceive(Application.Context, intent);
@@ -228,9 +222,15 @@ namespace Android.App
         public static int? ResourceId(string kind, string name) =>
             (int?)ResourceClass(kind)?.GetField(name)?.GetRawConstantValue();
 
-        /// <summary>A text attribute of a resource file: literal, or "@string/name" from the app's strings.</summary>
-        internal static string Text(string value) =>
-            value != null && value.StartsWith("@string/") ? Strings?.Invoke(value.Substring(8)) : value;
+        /// <summary>A text attribute of a resource file: literal, or "@string/name" from the app's Resources/values/strings.xml.</summary>
+        internal static string Text(string value)
+        {
+            if (value == null || !value.StartsWith("@string/"))
+                return value;
+            using (var stream = App.GetManifestResourceStream("Resources/values/strings.xml"))
+                return XDocument.Load(stream).Root.Elements("string").FirstOrDefault(s => (string)s.Attribute("name") == value.Substring(8))?.Value
+                       ?? throw new Content.Res.Resources.NotFoundException("Resource " + value.Substring(1) + " not found");
+        }
 
         /// <summary>The text of a resource file, e.g. ("layout", "Layout", id) reads Resources/layout/&lt;name&gt;.axml.</summary>
         internal static string ReadResource(string folder, string kind, int id)

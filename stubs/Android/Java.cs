@@ -112,10 +112,4 @@ namespace Android.Runtime
         {
         }
     }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed partial class PreserveAttribute : Attribute
-    {
-        public bool AllMembers { get; set; }
-    }
 }

@@ -25,9 +25,6 @@ namespace Android.Util
     /// <summary>The XML attributes a view was inflated with.</summary>
     public interface IAttributeSet
     {
-        int AttributeCount { get; }
-        string GetAttributeName(int index);
-        string GetAttributeValue(int index);
         string GetAttributeValue(string namespaceUri, string name);
     }
 
@@ -40,10 +37,6 @@ namespace Android.Util
             _attributes = element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToList();
         }
 
-        public int AttributeCount => _attributes.Count;
-        public string GetAttributeName(int index) => _attributes[index].Name.LocalName;
-        public string GetAttributeValue(int index) => _attributes[index].Value;
-
         public string GetAttributeValue(string namespaceUri, string name) =>
             _attributes.FirstOrDefault(a => a.Name.LocalName == name && (namespaceUri == null || a.Name.NamespaceName == namespaceUri))?.Value;
     }
@@ -51,8 +44,6 @@ namespace Android.Util
     public partial class DisplayMetrics : Java.Lang.Object
     {
         public int WidthPixels { get; } = 1080;
-        public int HeightPixels { get; } = 1920;
-        public float Density { get; } = 3;
     }
 }
 

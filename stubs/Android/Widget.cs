@@ -342,10 +342,6 @@ namespace Android.Widget
 
     public partial class RelativeLayout : ViewGroup
     {
-        public RelativeLayout(Context context) : base(context)
-        {
-        }
-
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -462,8 +458,6 @@ namespace Android.Widget
             get { return _specs.IndexOf(CurrentSpec); }
             set { Select(_specs[value]); }
         }
-
-        public string CurrentTabTag => CurrentSpec?.Tag;
 
         public TabSpec NewTabSpec(string tag) => new TabSpec(tag);
 

@@ -1,6 +1,8 @@
 // Part of the ESB stand-in (see Program.cs): the "slimwonen" REST API the app reaches through
 // RestService (paths of 001_SmartHome/src/Common/RestConstants.cs). Every call needs an
-// X-Client-Id header and a bearer token from the OAuth endpoint, and acts on that token's user.
+// X-Client-Id header and a bearer token from the OAuth endpoint. v1.2 acts on that token's user;
+// v1.2dev takes only the support account's token with the DEV client id and acts on the customer
+// whose cluster id the X-Cluster-Id header carries.
 // Answers are {"meta":{..},"data":..}; errors are {"errors":[{"code","title","detail"}]}.
 using System;
 using System.Collections.Generic;
@@ -52,13 +54,8 @@ namespace SmartHome.Stubs
 
         public string Route(string name) => Http.Request.RouteValues[name]?.ToString() ?? "";
 
-        /// <summary>Query value by name (any case), also accepted as filter[name].</summary>
-        public string Query(string name)
-        {
-            var q = Http.Request.Query;
-            var value = q[name].FirstOrDefault();
-            return string.IsNullOrEmpty(value) ? q[$"filter[{name}]"].FirstOrDefault() : value;
-        }
+        /// <summary>Query value by name (any case).</summary>
+        public string Query(string name) => Http.Request.Query[name].FirstOrDefault();
 
         /// <summary>A member of the JSON object body (name in any case); 400 when absent or of another kind.</summary>
         public JsonNode Body(string name, JsonValueKind kind)
@@ -80,11 +77,11 @@ namespace SmartHome.Stubs
         static readonly string[] Intervals = { "quarter", "hour", "day", "month" };
         const int MaxBuckets = 20000;
 
-        public static void Map(RouteGroupBuilder g, Store s)
+        public static void Map(RouteGroupBuilder g, Store s, bool dev)
         {
-            void Get(string path, Func<Call, object> h) => g.MapGet(path, (HttpContext http) => Handle(http, s, h));
-            void Put(string path, Func<Call, object> h) => g.MapPut(path, (HttpContext http) => Handle(http, s, h));
-            void Post(string path, Func<Call, object> h) => g.MapPost(path, (HttpContext http) => Handle(http, s, h));
+            void Get(string path, Func<Call, object> h) => g.MapGet(path, (HttpContext http) => Handle(http, s, dev, h));
+            void Put(string path, Func<Call, object> h) => g.MapPut(path, (HttpContext http) => Handle(http, s, dev, h));
+            void Post(string path, Func<Call, object> h) => g.MapPost(path, (HttpContext http) => Handle(http, s, dev, h));
 
             Get("/users/profiles", c => new
             {
@@ -218,7 +215,6 @@ namespace SmartHome.Stubs
                 var productId = c.Body("productId", JsonValueKind.String).GetValue<string>();
                 var product = s.Products.FirstOrDefault(p => p.Id == productId) ?? throw ApiError.NotFound($"product '{productId}'");
                 var orderId = (++s.LastOrderId).ToString(CultureInfo.InvariantCulture);
-                c.User.Orders.Add((orderId, product.Id));
                 return new { type = "orders", id = orderId };
             });
             Get("/goalusage", c => c.User.Goals.OrderBy(x => x.Month).Select(x => new
@@ -228,25 +224,25 @@ namespace SmartHome.Stubs
                 attributes = new { year = c.Now.Year, month = x.Month, electricity = x.Electricity, gas = x.Gas },
             }).ToList());
 
-            g.MapFallback((HttpContext http) => Handle(http, s, c => throw ApiError.NotFound($"path '{http.Request.Path}'")));
+            g.MapFallback((HttpContext http) => Handle(http, s, dev, c => throw ApiError.NotFound($"path '{http.Request.Path}'")));
         }
 
         /// <summary>Platform status, client id and token checks, then the handler under the store lock.</summary>
-        static async Task Handle(HttpContext http, Store s, Func<Call, object> handler)
+        static async Task Handle(HttpContext http, Store s, bool dev, Func<Call, object> handler)
         {
             var hasBody = http.Request.ContentLength > 0 || http.Request.Headers.TransferEncoding.Count > 0;
             var body = hasBody ? await new StreamReader(http.Request.Body).ReadToEndAsync() : null;
-            await Answer(http, s, handler, body).ExecuteAsync(http);
+            await Answer(http, s, dev, handler, body).ExecuteAsync(http);
         }
 
-        static IResult Answer(HttpContext http, Store s, Func<Call, object> handler, string body)
+        static IResult Answer(HttpContext http, Store s, bool dev, Func<Call, object> handler, string body)
         {
             try
             {
                 lock (s)
                 {
                     var now = DateTime.Now;
-                    var user = Authorize(http, s);
+                    var user = Authorize(http, s, dev);
                     user.Advance(now);
                     var data = handler(new Call(http, user, body, now));
                     var size = data is System.Collections.ICollection list ? list.Count : 1;
@@ -259,7 +255,7 @@ namespace SmartHome.Stubs
             }
         }
 
-        static User Authorize(HttpContext http, Store s)
+        static User Authorize(HttpContext http, Store s, bool dev)
         {
             switch ((s.PlatformStatus ?? "ok").ToLowerInvariant())
             {
@@ -279,7 +275,13 @@ namespace SmartHome.Stubs
                 s.AccessTokens.Remove(key);
                 throw new ApiError(401, "Unauthorized", "the access token has expired");
             }
-            return token.User;
+            if (!dev)
+                return token.User.Support ? throw new ApiError(403, "Forbidden", "the support account has no data of its own") : token.User;
+            if (!token.User.Support || http.Request.Headers["X-Client-Id"].FirstOrDefault() != s.DevClientId)
+                throw new ApiError(403, "Forbidden", "v1.2dev takes the support account with the DEV client id");
+            var cluster = http.Request.Headers["X-Cluster-Id"].FirstOrDefault();
+            return s.Users.FirstOrDefault(u => !u.Support && u.ClusterId != null && string.Equals(u.ClusterId, cluster, StringComparison.OrdinalIgnoreCase))
+                ?? throw new ApiError(403, "Forbidden", $"no customer with cluster id '{cluster}'");
         }
 
         // ---- devices ----
@@ -365,7 +367,7 @@ namespace SmartHome.Stubs
         static DateTime Date(Call c, string name)
         {
             var text = c.Query(name);
-            if (DateTime.TryParseExact(text, new[] { "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-ddTHH:mm", "yyyy-MM-dd" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out var value))
+            if (DateTime.TryParseExact(text, "yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var value))
                 return value;
             throw ApiError.BadRequest($"{name} must be a local time yyyy-MM-ddTHH:mm:ss");
         }

@@ -71,8 +71,8 @@ namespace SmartHome.Stubs
             app.MapGet("/feed/nieuws.xml", () => Rss(store, store.News));
             app.MapGet("/feed/slimwonen.xml", () => Rss(store, store.Tips));
             app.MapGet("/weather", http => Weather(http, store).ExecuteAsync(http));
-            Api.Map(app.MapGroup("/slimwonen/v1.2"), store);
-            Api.Map(app.MapGroup("/slimwonen/v1.2dev"), store);
+            Api.Map(app.MapGroup("/slimwonen/v1.2"), store, false);
+            Api.Map(app.MapGroup("/slimwonen/v1.2dev"), store, true);
             return app;
         }
 

@@ -15,6 +15,8 @@ namespace SmartHome.Stubs
     {
         public string PlatformStatus { get; set; } = "ok";
         public int TokenLifetimeSeconds { get; set; } = 3600;
+        /// <summary>The ESB client id the app sends to v1.2dev while impersonating.</summary>
+        public string DevClientId { get; set; }
         /// <summary>Days of readings before start-up (rounded back to the 1st of that month); 1130 covers 3 years of months.</summary>
         public int HistoryDays { get; set; } = 1130;
         public List<User> Users { get; set; } = new();
@@ -102,13 +104,15 @@ namespace SmartHome.Stubs
     {
         public string Name { get; set; }
         public string Password { get; set; }
+        /// <summary>The support account signs in for a customer (v1.2dev) and has no data of its own.</summary>
+        public bool Support { get; set; }
+        public string ClusterId { get; set; }
         public InsightPart Insight { get; set; }
         public InternetPart Internet { get; set; }
         public List<Device> Devices { get; set; } = new();
         public List<Thermostat> Thermostats { get; set; } = new();
         public List<Modem> Modems { get; set; } = new();
         public List<Goal> Goals { get; set; } = new();
-        [JsonIgnore] public List<(string Id, string ProductId)> Orders { get; } = new();
 
         /// <summary>Adds the readings that completed since the last call.</summary>
         public void Advance(DateTime now)

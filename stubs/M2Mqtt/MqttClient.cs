@@ -47,7 +47,7 @@ namespace uPLibrary.Networking.M2Mqtt
             _client.ApplicationMessageReceivedAsync += e =>
             {
                 var message = e.ApplicationMessage;
-                MqttMsgPublishReceived?.Invoke(this, new MqttMsgPublishEventArgs(message.Topic, message.Payload.ToArray(), (byte)message.QualityOfServiceLevel));
+                MqttMsgPublishReceived?.Invoke(this, new MqttMsgPublishEventArgs(message.Topic, message.Payload.ToArray()));
                 return Task.CompletedTask;
             };
             _client.DisconnectedAsync += e =>
@@ -162,8 +162,6 @@ namespace uPLibrary.Networking.M2Mqtt.Messages
 {
     public partial class MqttMsgBase
     {
-        public const byte QOS_LEVEL_AT_MOST_ONCE = 0x00;
-        public const byte QOS_LEVEL_AT_LEAST_ONCE = 0x01;
         public const byte QOS_LEVEL_EXACTLY_ONCE = 0x02;
     }
 
@@ -174,16 +172,14 @@ namespace uPLibrary.Networking.M2Mqtt.Messages
 
     public partial class MqttMsgPublishEventArgs : EventArgs
     {
-        public MqttMsgPublishEventArgs(string topic, byte[] message, byte qosLevel)
+        public MqttMsgPublishEventArgs(string topic, byte[] message)
         {
             Topic = topic;
             Message = message;
-            QosLevel = qosLevel;
         }
 
         public string Topic { get; }
         public byte[] Message { get; }
-        public byte QosLevel { get; }
     }
 }
 

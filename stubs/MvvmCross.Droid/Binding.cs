@@ -456,21 +456,6 @@ namespace MvvmCross.Plugins.Visibility
 {
     using MvvmCross.Platform.Plugins;
 
-    /// <summary>True, a non-null object or a non-empty text is shown; anything else is gone.</summary>
-    public partial class MvxVisibilityValueConverter : MvxValueConverter
-    {
-        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
-            Shown(value) ? ViewStates.Visible : ViewStates.Gone;
-
-        internal static bool Shown(object value) => value is bool flag ? flag : value != null && !(value is string text && text.Length == 0);
-    }
-
-    public partial class MvxInvertedVisibilityValueConverter : MvxValueConverter
-    {
-        public override object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
-            MvxVisibilityValueConverter.Shown(value) ? ViewStates.Gone : ViewStates.Visible;
-    }
-
     public partial class PluginLoader : IMvxPluginLoader
     {
         public void EnsureLoaded()

@@ -1,18 +1,16 @@
 // Stand-in for Plugin.Iconize: icons looked up by key in the icon modules registered with
-// Iconize.With.
+// Iconize.With, and for its weather-icons module (the keys only, no font).
 
 namespace Plugin.Iconize
 {
     using System.Collections.Generic;
 
     /// <summary>
-    /// One font icon: its key (such as "wi-cloud") and its character in the icon font.
+    /// One font icon, by its key (such as "wi-cloud").
     /// </summary>
     public interface IIcon
     {
         string Key { get; }
-
-        char Character { get; }
     }
 
     /// <summary>
@@ -68,6 +66,38 @@ namespace Plugin.Iconize
             }
 
             return null;
+        }
+    }
+}
+
+namespace Plugin.Iconize.Fonts
+{
+    using System.Collections.Generic;
+    using System.Linq;
+
+    /// <summary>
+    /// The Weather Icons font: the keys the app's weather tile maps the weather codes to.
+    /// </summary>
+    public class WeatherIconsModule : IIconModule
+    {
+        private static readonly string[] Keys =
+        {
+            "wi-cloud", "wi-cloudy", "wi-cloudy-gusts", "wi-cloudy-windy", "wi-day-cloudy", "wi-day-sunny",
+            "wi-day-sunny-overcast", "wi-fog", "wi-hail", "wi-lightning", "wi-night-clear", "wi-night-cloudy",
+            "wi-rain-mix", "wi-showers", "wi-snow", "wi-sprinkle", "wi-storm-showers", "wi-thermometer",
+            "wi-thunderstorm", "wi-tornado",
+        };
+
+        public IEnumerable<IIcon> Icons => Keys.Select(key => (IIcon)new Icon(key));
+
+        private class Icon : IIcon
+        {
+            public Icon(string key)
+            {
+                Key = key;
+            }
+
+            public string Key { get; }
         }
     }
 }

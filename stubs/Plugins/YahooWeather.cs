@@ -2,7 +2,7 @@
 // stand-ins' own weather server. Nothing of the retired Yahoo API is reproduced.
 //
 // Protocol (the stand-in weather server implements the other side):
-//   Request:  GET {BaseAddress}/weather?location={location, RFC 3986 percent-encoded}
+//   Request:  GET {WEATHER_SERVER}/weather?location={location, RFC 3986 percent-encoded}
 //             e.g. GET http://127.0.0.1:5080/weather?location=Middelburg%2CNL
 //   Answer:   200 with a JSON body
 //             {"condition":{"temperature":"12","code":"26"}}
@@ -35,36 +35,30 @@ namespace YahooWeatherNET
         private readonly string _location;
 
         /// <summary>
+        /// The environment variable with the weather server's address, e.g. http://127.0.0.1:5080.
+        /// </summary>
+        public const string ServerSetting = "WEATHER_SERVER";
+
+        /// <summary>
         /// The key and secret are accepted for the callers' sake; the stand-in server needs neither.
         /// </summary>
         public WeatherReport(string consumerKey, string consumerSecret, string location)
         {
-            ConsumerKey = consumerKey;
-            ConsumerSecret = consumerSecret;
             _location = location;
         }
-
-        /// <summary>
-        /// Address of the weather server; set by the app's start before any query.
-        /// </summary>
-        public static Uri BaseAddress { get; set; }
-
-        public string ConsumerKey { get; }
-
-        public string ConsumerSecret { get; }
 
         /// <summary>
         /// Fetches the current condition for the location.
         /// </summary>
         public async Task<WeatherItem> Query()
         {
-            var baseAddress = BaseAddress;
-            if (baseAddress == null)
+            var baseAddress = Environment.GetEnvironmentVariable(ServerSetting);
+            if (string.IsNullOrEmpty(baseAddress))
             {
-                throw new InvalidOperationException("WeatherReport.BaseAddress has not been set.");
+                throw new InvalidOperationException(ServerSetting + " has not been set.");
             }
 
-            var address = new Uri(baseAddress.AbsoluteUri.TrimEnd('/') + "/weather?location=" + Uri.EscapeDataString(_location ?? string.Empty));
+            var address = new Uri(baseAddress.TrimEnd('/') + "/weather?location=" + Uri.EscapeDataString(_location ?? string.Empty));
             string body;
             using (var response = await Client.GetAsync(address).ConfigureAwait(false))
             {

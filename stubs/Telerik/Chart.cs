@@ -99,8 +99,7 @@ namespace Com.Telerik.Widget.Chart.Engine.Axes
 
     public enum AxisLabelLayoutMode
     {
-        Outer = 0,
-        Inner = 1
+        Outer = 0
     }
 }
 
@@ -108,21 +107,17 @@ namespace Com.Telerik.Widget.Chart.Engine.Axes.Common
 {
     public enum AxisLabelFitMode
     {
-        None = 0,
-        MultiLine = 1,
-        Rotate = 2
+        MultiLine = 1
     }
 
     public enum AxisLastLabelVisibility
     {
         Visible = 0,
-        Hidden = 1,
-        Clip = 2
+        Hidden = 1
     }
 
     public enum AxisHorizontalLocation
     {
-        Left = 0,
         Right = 1
     }
 }
@@ -403,8 +398,7 @@ namespace Com.Telerik.Widget.Chart.Visualization.Behaviors
     public enum ChartSelectionMode
     {
         None = 0,
-        Single = 1,
-        Multiple = 2
+        Single = 1
     }
 
     public static partial class ChartPanZoomMode

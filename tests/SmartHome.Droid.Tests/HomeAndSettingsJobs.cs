@@ -81,6 +81,7 @@ namespace SmartHome.Droid.Tests
 
             Assert.Contains("TextView \"Middelburg\"", home);
             Assert.Contains("#WeatherTemperature \"12°\"", home);
+            Assert.Contains("#WeatherIcon \"wi-day-cloudy\"", home);
             Assert.Equal(GlobalSettings.WeatherDetailUrl.ToString(), PageOpenedBy(() => Device.Tap("WeatherWidget")));
         }
 
@@ -201,7 +202,7 @@ namespace SmartHome.Droid.Tests
                 GlobalSettings.RestBaseUriPrd = new Uri(new Uri(maintenance.Urls.First()), server.PathAndQuery);
                 Phone.Tab("Usage");
                 Phone.Tab("Home");
-                Phone.Until(screen => screen.Contains("#error_bar \"Er zijn (nog) geen gegevens beschikbaar.\""));
+                Phone.Until(screen => screen.Contains("#error_bar \"De service is in onderhoud. Probeer het later opnieuw.\""));
             }
             finally
             {

@@ -10,8 +10,8 @@ namespace SmartHome.Droid.Tests
 {
     /// <summary>
     /// The program as the README starts it, in-process: the stand-in server on a free loopback
-    /// port, SMARTHOME_SERVER pointing at it, and the app launched on the device stand-in. One
-    /// device per test run, like one phone.
+    /// port, SMARTHOME_SERVER and WEATHER_SERVER pointing at it, and the app launched on the
+    /// device stand-in. One device per test run, like one phone.
     /// </summary>
     public static class Phone
     {
@@ -20,6 +20,7 @@ namespace SmartHome.Droid.Tests
             var server = SmartHome.Stubs.EsbServer.Create(Path.Combine(AppContext.BaseDirectory, "Data", "server.json"), 0);
             server.StartAsync().GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable(Setup.ServerSetting, server.Urls.First());
+            Environment.SetEnvironmentVariable(YahooWeatherNET.WeatherReport.ServerSetting, server.Urls.First());
             Device.Start(typeof(Views.SplashScreen).Assembly);
             return Screen();
         });

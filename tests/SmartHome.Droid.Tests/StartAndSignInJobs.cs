@@ -16,12 +16,15 @@ namespace SmartHome.Droid.Tests
             Assert.Contains("Switch [x] \"Lamp\"", screen);
         }
 
-        [Fact]
-        public void SignIn_RefusesAWrongPasswordAndThenShowsTheUsersHome()
+        /// <summary>A support sign-in (##k and a cluster id) shows that customer's home: jansen's.</summary>
+        [Theory]
+        [InlineData("jansen", "welkom01")]
+        [InlineData("##k1234", "support03")]
+        public void SignIn_RefusesAWrongPasswordAndThenShowsTheUsersHome(string user, string password)
         {
             Phone.SignOut();
             Phone.Do(() => Device.Tap("AccountButton"));
-            Phone.Do(() => Device.Type("UserNameView", "jansen"));
+            Phone.Do(() => Device.Type("UserNameView", user));
             Phone.Do(() => Device.Type("PasswordView", "fout"));
             Phone.Do(() => Device.Tap("AgreeTermsView"));
 
@@ -30,14 +33,17 @@ namespace SmartHome.Droid.Tests
             Assert.Contains("== LoginView", refused);
 
             Phone.Do(() => Device.Answer("OK"));
-            Phone.Do(() => Device.Type("PasswordView", "welkom01"));
+            Phone.Do(() => Device.Type("PasswordView", password));
             var account = Phone.Do(() => Device.Tap("LoginButton"));
             Assert.Contains("\"Ingelogd als\"", account);
+            Assert.Contains($"TextView \"{user}\"", account);
 
             var home = Phone.Tab("Home");
             Assert.DoesNotContain("Nog niet ingelogd", home);
             Assert.Contains("Switch [x] \"Lamp woonkamer\"", home);
             Assert.Contains("#RoomTemperature \"Nu ", home);
+            Phone.SignOut();
+            Assert.Contains("Nog niet ingelogd", Phone.Tab("Home"));
         }
     }
 }

@@ -82,7 +82,7 @@ namespace SmartHome.Tests
             GlobalSettings.OAuth.OAuthBaseUrl = new Uri(server + "/openam/oauth2/");
             GlobalSettings.ActivitiesRssFeedUrl = new Uri(server + "/feed/nieuws.xml");
             GlobalSettings.TipsFeedUrl = new Uri(server + "/feed/slimwonen.xml");
-            YahooWeatherNET.WeatherReport.BaseAddress = new Uri(server);
+            Environment.SetEnvironmentVariable(YahooWeatherNET.WeatherReport.ServerSetting, server);
         }
 
         public static T Resolve<T>() where T : class => Mvx.Resolve<T>();

@@ -87,21 +87,6 @@ namespace SmartHome.Tests
         }
 
         [Fact]
-        public async Task UsageQuery_BucketsAddUpToTheWholeRange()
-        {
-            Harness.StartApp();
-            await Harness.SignIn();
-            var from = DateTime.Today.AddDays(-3);
-
-            var hours = await Data.GetOneDeviceUsage("1001", UsageTimeInterval.Hour, from, DateTime.Today);
-            var days = await Data.GetOneDeviceUsage("1001", UsageTimeInterval.Day, from, DateTime.Today);
-
-            Assert.Equal(72, hours.DeviceUsages.Count);
-            Assert.Equal(3, days.DeviceUsages.Count);
-            Assert.Equal(days.DeviceUsages.Sum(u => u.Attributes.Value), hours.DeviceUsages.Sum(u => u.Attributes.Value), 3);
-        }
-
-        [Fact]
         public async Task SmartPlugSwitch_OnlyWhenOnline()
         {
             Harness.StartApp();

@@ -50,14 +50,6 @@ namespace SmartHome.Timers
             TaskScheduler.Default);
         }
 
-        /// <summary>
-        /// A one-shot timer: calls back once after the due time unless cancelled before.
-        /// </summary>
-        internal Timer(Action<object> callback, object state, int millisecondsDueTime)
-            : this(callback, state, millisecondsDueTime, 0, oneTimeRun: true)
-        {
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing)

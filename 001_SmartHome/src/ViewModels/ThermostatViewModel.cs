@@ -293,7 +293,7 @@ namespace SmartHome.ViewModels
 			// Passes the previous timer as state; ProcessNewTemperature does not read it.
 			thermostatRequestTimer = new Timer(ProcessNewTemperature,
 				thermostatRequestTimer,
-				(int)(GlobalSettings.ThermostatMinimumSecondsBetweenRequest * 1000));
+				(int)(GlobalSettings.ThermostatMinimumSecondsBetweenRequest * 1000), 0, true);
 		}
 
 		private void ProcessNewTemperature(object requestTimerState)

@@ -20,7 +20,7 @@ namespace SmartHome.Services.Implementation
 {
     /// <summary>
     /// Sends every call to the ESB REST API: the base URI plus the request type's path, the bearer
-    /// token and the ESB client credentials. Returns null when offline or when the transport fails,
+    /// token and the ESB client credentials, and while impersonating, the customer's cluster id. Returns null when offline or when the transport fails,
     /// and a new T flagged through IHasErrorData when the server answers with an error.
     /// </summary>
     public class RestService : IRestService
@@ -29,6 +29,7 @@ namespace SmartHome.Services.Implementation
 
         private const string ClientIdHeader = "X-Client-Id";
         private const string ClientSecretHeader = "X-Client-Secret";
+        private const string ClusterIdHeader = "X-Cluster-Id";
 
         private readonly IAuthenticationService _authenticationService;
         private readonly IConnectivityService _connectivityService;
@@ -140,6 +141,8 @@ namespace SmartHome.Services.Implementation
                 request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token.AccessToken);
             request.Headers.TryAddWithoutValidation(ClientIdHeader, GlobalSettings.ESB.ESB_CLIENT_ID);
             request.Headers.TryAddWithoutValidation(ClientSecretHeader, GlobalSettings.ESB.ESB_CLIENT_SECRET);
+            if (GlobalSettings.Impersonation.ImpersonationModeEnabled)
+                request.Headers.TryAddWithoutValidation(ClusterIdHeader, GlobalSettings.Impersonation.ClusterId);
             request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue(MediaConstants.ApplicationJson));
             if (serializedData != null)
                 request.Content = new StringContent(serializedData, Encoding.UTF8, MediaConstants.ApplicationJson);
