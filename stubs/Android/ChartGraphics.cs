@@ -2,8 +2,6 @@
 // rectangle: kept, nothing is painted), the support library's ResourcesCompat (colours read from
 // the app's Resources/values/colors.xml), frame layout parameters with margins and the
 // framework's colour resources.
-using System.Linq;
-using System.Xml.Linq;
 using Android.App;
 
 namespace Android
@@ -80,9 +78,7 @@ namespace Android.Support.V4.Content.Res
         public static int GetColor(Android.Content.Res.Resources res, int id, Android.Content.Res.Resources.Theme theme)
         {
             var name = Device.ResourceName("Color", id);
-            var file = Device.App.GetManifestResourceNames().FirstOrDefault(n => n == "Resources/values/colors.xml");
-            var value = file == null ? null : XDocument.Load(Device.App.GetManifestResourceStream(file)).Root
-                .Elements("color").FirstOrDefault(c => (string)c.Attribute("name") == name)?.Value.Trim();
+            var value = Device.ValueResource("color", name)?.Trim();
             if (value == null)
                 throw new Android.Content.Res.Resources.NotFoundException(string.Format("Resource color/{0} (0x{1:x8}) not found", name, id));
             var argb = System.Convert.ToUInt32(value.TrimStart('#'), 16);

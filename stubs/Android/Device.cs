@@ -223,13 +223,15 @@ namespace Android.App
             (int?)ResourceClass(kind)?.GetField(name)?.GetRawConstantValue();
 
         /// <summary>A text attribute of a resource file: literal, or "@string/name" from the app's Resources/values/strings.xml.</summary>
-        internal static string Text(string value)
+        internal static string Text(string value) =>
+            value == null || !value.StartsWith("@string/") ? value
+            : ValueResource("string", value.Substring(8)) ?? throw new Content.Res.Resources.NotFoundException("Resource " + value.Substring(1) + " not found");
+
+        /// <summary>The text of the &lt;kind name="…"&gt; entry in the app's Resources/values/&lt;kind&gt;s.xml, or null.</summary>
+        internal static string ValueResource(string kind, string name)
         {
-            if (value == null || !value.StartsWith("@string/"))
-                return value;
-            using (var stream = App.GetManifestResourceStream("Resources/values/strings.xml"))
-                return XDocument.Load(stream).Root.Elements("string").FirstOrDefault(s => (string)s.Attribute("name") == value.Substring(8))?.Value
-                       ?? throw new Content.Res.Resources.NotFoundException("Resource " + value.Substring(1) + " not found");
+            using (var stream = App.GetManifestResourceStream("Resources/values/" + kind + "s.xml"))
+                return stream == null ? null : XDocument.Load(stream).Root.Elements(kind).FirstOrDefault(e => (string)e.Attribute("name") == name)?.Value;
         }
 
         /// <summary>The text of a resource file, e.g. ("layout", "Layout", id) reads Resources/layout/&lt;name&gt;.axml.</summary>
