@@ -569,6 +569,9 @@ namespace SmartHome
 				catch (Exception)
 				{
 					SetBusyState(false);
+					// The sections were cleared above, so the failure is shown instead of an empty
+					// screen; a refresh loads them again.
+					Messenger.Publish(new ServiceErrorMessage(this));
 				}
 			}
 		}

@@ -6,6 +6,9 @@ using System.Xml.Linq;
 using Newtonsoft.Json;
 using SmartHome.Models.Authentication;
 using SmartHome.Models.Base.Energy;
+using SmartHome.Models.Device;
+using SmartHome.Models.DeviceUsage;
+using SmartHome.Models.Modem;
 using SmartHome.Models.Tips;
 using SmartHome.Services.Interface;
 using Xunit;
@@ -67,6 +70,23 @@ namespace SmartHome.Tests
             Assert.Equal("Stroomverbruik", group.Attributes.Name);
             Assert.Single(devices.ProducingDevices);
             Assert.Equal(2, devices.SmartplugDevices.Count());
+
+            // A usage record without attributes counts as no usage.
+            Device Meter(string id) => new Device { Id = id, Attributes = new DeviceAttributes { DeviceType = DeviceType.SmartMeter, EnergyType = EnergyType.Gas }, ActualUsage = new DeviceUsage() };
+            var meters = new DeviceList { Devices = new List<Device> { Meter("a"), Meter("b") } };
+            Assert.True(meters.GroupDevicesForEnergyType(EnergyType.Gas, false));
+            Assert.Null(meters.Devices.Single().ActualUsage);
+        }
+
+        [Fact]
+        public void DistinctWifiAdvices_CountAnAdviceOfSeveralSsidsOnce()
+        {
+            var category = "{\"advices\":[{\"code\":\"CHANNEL_OVERLAP\"}]}";
+            var modem = new Modem { ModemState = JsonConvert.DeserializeObject<ModemState>(
+                "{\"attributes\":{\"ssids\":[{\"adviceCategories\":[" + category + "]},{\"adviceCategories\":[" + category + "," + category + "]}]}}") };
+
+            Assert.Equal(1, modem.AmountOfDistinctWifiAdvices);
+            Assert.Equal(3, modem.AmountOfWifiAdvices);
         }
 
         [Fact]

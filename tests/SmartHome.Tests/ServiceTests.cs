@@ -46,6 +46,10 @@ namespace SmartHome.Tests
             Assert.True(Auth.IsAuthenticatedForDELTA);
             Assert.True(Auth.IsAuthenticatedForInsight);
             Assert.True(Auth.IsAuthenticatedForInternet);
+            Assert.False(Auth.IsAuthenticatedForPhilips);
+            // The lighting platform's account is stored beside the main one.
+            await Harness.Resolve<IAccountStoreService>().SaveAsync(new Xamarin.Auth.Account { Username = "jansen" }, LoginPlatform.PhilipsHue.ToString());
+            Assert.True(Auth.IsAuthenticatedForPhilips);
         }
 
         [Fact]
@@ -74,6 +78,7 @@ namespace SmartHome.Tests
             Assert.True(devices.HasError);
             Assert.Equal(ErrorConstants.ESB.FpInMaintenanceCode, errors.Last().EsbExceptions.Single().Code);
             Assert.True(GlobalSettings.FpPlatformIsUnavailable);
+            Assert.Null(await Data.GetSyreLinProfile());
             GC.KeepAlive(token);
         }
 

@@ -239,6 +239,25 @@ namespace SmartHome.Tests
             }
         }
 
+        [Fact]
+        public async Task TargetUsage_WithoutAGoalForThisMonth_TargetsNothingThisMonth()
+        {
+            var data = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Data", "server.json")));
+            var goals = data["users"][0]["goals"].AsArray();
+            goals.Remove(goals.Single(g => (int)g["month"] == DateTime.Today.Month));
+            var file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, data.ToJsonString());
+            Harness.StartApp(file);
+            await Harness.SignIn();
+
+            var target = new TargetUsageItemViewModel(Data, EnergyType.Gas);
+            target.Load();
+            Harness.WaitFor(() => !target.IsBusy && target.HasPlan);
+
+            Assert.Equal(0, target.TargetMonth);
+            Assert.Equal(goals.Sum(g => (double)g["gas"]), target.TargetYear);
+        }
+
         // ---- J20 modem tile ----
 
         private static async Task<ModemViewModel> LoadModem()
@@ -282,6 +301,32 @@ namespace SmartHome.Tests
             Assert.Empty(Harness.Dialogs.Shown);
         }
 
+        // ---- J21/J22 Wi-Fi networks and modem advice, refreshed ----
+
+        [Fact]
+        public async Task ModemScreens_Refresh_TellTheViewOfTheFilledLists()
+        {
+            Harness.StartApp();
+            await Harness.SignIn();
+            var mac = (await Data.GetMainModem()).Attributes.MacAddress;
+            var advices = Harness.Load<ModemAdvicesViewModel>(new ModemAdvicesPerCategoryParameter { ModemMacAddress = mac, SerializedListOfModemAdviceCategories = "[]" });
+            var network = Harness.Load<ModemSsidViewModel>(new Dictionary<string, string> { ["ModemSsidPageTitleKey"] = "Jansen-Thuis" });
+            network.ParentViewModel = Harness.Load<ModemSsidsViewModel>(new ModemSsidsParameter { ModemMacAddress = mac, SerializedListOfSsids = "[]" });
+            var told = new List<string>();
+            advices.PropertyChanged += (sender, e) => told.Add(e.PropertyName + "=" + advices.AdviceCategories.Count);
+            network.PropertyChanged += (sender, e) => told.Add(e.PropertyName + "=" + network.SsidClients.Count);
+
+            foreach (var screen in new BaseViewModel[] { advices, network })
+            {
+                screen.RefreshCommand.Execute(null);
+                Harness.WaitFor(() => !screen.IsRefreshing && !screen.IsBusy);
+            }
+
+            // channels, firewall and clients have advice; three clients use Jansen-Thuis
+            Assert.Equal(new[] { "AdviceCategories=3", "PageDescription=3", "SsidClients=3", "SsidHasConnectedClients=3", "PageDescription=3" },
+                told.Where(t => !t.StartsWith("Is")));
+        }
+
         // ---- J34 usage history ----
 
         [Fact]
@@ -317,6 +362,21 @@ namespace SmartHome.Tests
 
                 Assert.InRange(history.ChartModel.Data.Count, before, after);
             }
+        }
+
+        [Fact]
+        public async Task UsageHistory_OfAMeterWithoutAUnit_IsShownInEuro()
+        {
+            Harness.StartApp();
+            await Harness.SignIn();
+            SmartHome.Helpers.Settings.ChartSelectedUnitOfMeasure = UsageUnitOfMeasure.kWh;
+            var meter = new Models.Device.Device { Id = "1001", Attributes = new Models.Device.DeviceAttributes { DeviceType = DeviceType.SmartMeter } };
+            var history = Harness.Load<UsageHistoryViewModel>(new UsageHistoryParameter { SerializedDevice = JsonConvert.SerializeObject(meter), GroupedDeviceIdsAsString = "[]" });
+
+            await history.LoadChartModel(UsageChartChangeTriggerType.TimeInterval);
+
+            Assert.Equal(UsageUnitOfMeasure.Euro, history.SelectedUnitOfMeasure.Value);
+            Assert.NotEmpty(history.ChartModel.Data);
         }
     }
 }

@@ -444,11 +444,12 @@ namespace SmartHome.ViewModels
 
                 DeltaAccount = _authenticationService.GetAccountInfo<AccountInfo>(LoginPlatform.DeltaSSO);
                 DeltaProfile = _authenticationService.GetAccountInfo<Profile>(LoginPlatform.DeltaInternet);
-                // The main-thread work is not awaited, so the finally block can run before the
-                // products arrive.
-                InvokeOnMainThread(async () =>
+                // The products are fetched here, so a failure reaches the catch below and the
+                // busy state lasts until they arrive; only the setters run on the main thread.
+                var products = await _productService.GetConnectableProducts();
+                InvokeOnMainThread(() =>
                     {
-                        AllProducts = new ObservableCollection<Product>(await _productService.GetConnectableProducts());
+                        AllProducts = new ObservableCollection<Product>(products);
                         // The account entry goes after the products; a placeholder AccountInfo is
                         // used when logged out, so the account row is always present.
                         DataSource = new ObservableCollection<object>(AllProducts)

@@ -133,7 +133,8 @@ namespace SmartHome.ViewModels
         /// </summary>
         public void Load()
         {
-            // Must be invoked from non-UI
+            // Must be invoked from non-UI. A load that fails still clears the busy state, so later
+            // loads are not dropped.
             Task.Run(async () =>
             {
                 // A second Load started while one is busy is dropped unless _ignoreBusy was set by
@@ -216,24 +217,24 @@ namespace SmartHome.ViewModels
 
                     foreach (var client in clients)
                     {
-                        // Items is read on this worker thread while removals queued above may not
-                        // have run yet on the main thread.
-                        if (Items.SingleOrDefault(c => c.Client.MacAddress.Equals(client.Client.MacAddress)) != null)
-                        {
-                            // Client already there
-                            continue;
-                        }
-                        // Only newly added items are subscribed, so each item in Items carries the
-                        // handler once.
-                        client.Released += ItemOnReleased;
+                        // Items is read on the main thread, after the removals queued above, not
+                        // on this worker thread while they run.
                         InvokeOnMainThread(() =>
                         {
+                            if (Items.SingleOrDefault(c => c.Client.MacAddress.Equals(client.Client.MacAddress)) != null)
+                            {
+                                // Client already there
+                                return;
+                            }
+                            // Only newly added items are subscribed, so each item in Items carries
+                            // the handler once.
+                            client.Released += ItemOnReleased;
                             Items.Add(client);
                         });
                     }
                 }
                 SetBusyState(false);
-            });
+            }).ContinueWith(load => SetBusyState(false), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>

@@ -151,8 +151,8 @@ namespace SmartHome.ViewModels
                 }
 
                 // A user name starting with the detection prefix signs in with the fixed
-                // impersonation account, and the remainder of the name is stored as the cluster
-                // id.
+                // impersonation account, and the name from the prefix's closing k on is stored as
+                // the cluster id, e.g. ##k1234 gives k1234.
                 if (UserName.StartsWith(GlobalSettings.Impersonation.DetectionPrefix, StringComparison.OrdinalIgnoreCase))
                 {
                     GlobalSettings.Impersonation.ClusterId = UserName.Substring(GlobalSettings.Impersonation.DetectionPrefix.Length - 1);

@@ -51,18 +51,22 @@ namespace SmartHome.ViewModels
         }
 
         /// <summary>
-        /// Replaces the whole list instead of changing it in place, so the previous category view
-        /// models are dropped.
+        /// Replaces the whole list, once it is filled, instead of changing it in place, so the
+        /// previous category view models are dropped, and tells the view that the list and its
+        /// description changed.
         /// </summary>
         private void BuildAdvices(IEnumerable<ModemAdviceCategory> categories)
         {
-            AdviceCategories = new List<IModemAdviceCategoryViewModel>();
+            var adviceCategories = new List<IModemAdviceCategoryViewModel>();
             foreach (var category in categories)
             {
                 var categoryViewModel = Mvx.Resolve<IModemAdviceCategoryViewModel>();
                 categoryViewModel.Initialize(category);
-                AdviceCategories.Add(categoryViewModel);
+                adviceCategories.Add(categoryViewModel);
             }
+            AdviceCategories = adviceCategories;
+            RaisePropertyChanged(() => AdviceCategories);
+            RaisePropertyChanged(() => PageDescription);
         }
 
         protected override async Task OnRefresh()
@@ -70,18 +74,24 @@ namespace SmartHome.ViewModels
             SetBusyState(true);
             // Categories are rebuilt on a worker thread; when the modem state or its advice is
             // null the current list stays as it is.
-            await Task.Run(async () =>
+            try
             {
-                var modemInfo = await Mvx.Resolve<IDataService>().GetModemState(ModemMacAddress);   
-                if (modemInfo?.Attributes?.RouterAdvices != null)
+                await Task.Run(async () =>
                 {
-                    // Only categories that have advice are kept on refresh, unlike Init, which
-                    // keeps every category.
-                    var categories = modemInfo.Attributes.RouterAndClientAdvicesPerCategory.Where(advcat => advcat.HasAdvices);
-                    BuildAdvices(categories);
-                }
-            });
-            SetBusyState(false);
+                    var modemInfo = await Mvx.Resolve<IDataService>().GetModemState(ModemMacAddress);   
+                    if (modemInfo?.Attributes?.RouterAdvices != null)
+                    {
+                        // Only categories that have advice are kept on refresh, unlike Init, which
+                        // keeps every category.
+                        var categories = modemInfo.Attributes.RouterAndClientAdvicesPerCategory.Where(advcat => advcat.HasAdvices);
+                        BuildAdvices(categories);
+                    }
+                });
+            }
+            finally
+            {
+                SetBusyState(false);
+            }
         }
 
         public IMvxCommand OnCategorySelected

@@ -73,9 +73,10 @@ namespace SmartHome.ViewModels
       set
       {
         SetProperty(ref _ssidClients, value);
-        // SsidHasConnectedClients is derived from the collection instance, so it is raised when
-        // the collection is replaced, not when items are added.
+        // SsidHasConnectedClients and PageDescription are derived from the collection instance, so
+        // they are raised when the collection is replaced, not when items are added.
         RaisePropertyChanged(() => SsidHasConnectedClients);
+        RaisePropertyChanged(() => PageDescription);
       }
     }
 
@@ -153,15 +154,17 @@ namespace SmartHome.ViewModels
 
     void RefreshClients(ModemSsidsList modemSsids)
     {
-      // A fresh collection is assigned so bindings and SsidHasConnectedClients are notified; a
-      // network name that is absent gives an empty list.
-      SsidClients = new ObservableCollection<ModemSsidClientViewModel>();
+      // A fresh collection is filled first and then assigned, so bindings, SsidHasConnectedClients
+      // and PageDescription are notified of the full list and the bound collection is not changed
+      // off the UI thread; a network name that is absent gives an empty list.
+      var ssidClients = new ObservableCollection<ModemSsidClientViewModel>();
       var updatedClients = modemSsids.GetClientsForSsid(SsidName);
 
       foreach (var client in updatedClients)
       {
-        SsidClients.Add(new ModemSsidClientViewModel { ModemSsidClient = client });
+        ssidClients.Add(new ModemSsidClientViewModel { ModemSsidClient = client });
       }
+      SsidClients = ssidClients;
     }
 
     void OnModemSsidsRefreshedMessage(ModemSsidsRefreshedMessage message)

@@ -59,23 +59,29 @@ namespace SmartHome.ViewModels
         {
             base.OnRefresh();
             SetBusyState(true);
-            await Task.Run(async () =>
+            try
             {
-                var modemState = await Mvx.Resolve<IDataService>().GetModemState(ModemMacAddress);
-                // When the modem returns no SSIDs, the previous list and its earlier message stay
-                // in place.
-                if (modemState?.Attributes?.Ssids == null) return;
+                await Task.Run(async () =>
                 {
-                    ModemSsids = new ModemSsidsList
+                    var modemState = await Mvx.Resolve<IDataService>().GetModemState(ModemMacAddress);
+                    // When the modem returns no SSIDs, the previous list and its earlier message stay
+                    // in place.
+                    if (modemState?.Attributes?.Ssids == null) return;
                     {
-                        Ssids = modemState.Attributes.Ssids
-                    };
-                    Messenger.Publish(new ModemSsidsLoadedMessage(this, ModemSsids));
-                }
-            });
-            // Runs only after the background fetch has finished, so the busy state covers the
-            // whole request.
-            SetBusyState(false);
+                        ModemSsids = new ModemSsidsList
+                        {
+                            Ssids = modemState.Attributes.Ssids
+                        };
+                        Messenger.Publish(new ModemSsidsLoadedMessage(this, ModemSsids));
+                    }
+                });
+            }
+            finally
+            {
+                // Runs only after the background fetch has finished or failed, so the busy state
+                // covers the whole request.
+                SetBusyState(false);
+            }
         }
     }
 }

@@ -272,10 +272,10 @@ namespace SmartHome.ViewModels
 							// Check if we are in sync
 							smartplugInSync = latestDeviceState?.Attributes.IsSwitchedOn == newRequestedState;
 
-							// Polling happens only when the service accepted the request; with
-							// retries R and delay D the wait is at most R × D, e.g. 5 × 1000 ms =
-							// 5 s.
-							if (taskResult.Result && smartplugInSync == false) {
+							// Polling happens only when the service accepted the request; a
+							// request that failed counts as not accepted. With retries R and delay
+							// D the wait is at most R × D, e.g. 5 × 1000 ms = 5 s.
+							if (taskResult.Status == TaskStatus.RanToCompletion && taskResult.Result && smartplugInSync == false) {
 								while (smartplugInSync == false &&
 									smartplugStateTryCount < GlobalSettings.SmartplugDefaultProcessRetries)
 								{

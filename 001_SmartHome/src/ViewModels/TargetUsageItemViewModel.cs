@@ -63,15 +63,15 @@ namespace SmartHome.ViewModels
             {
                 case EnergyType.Electricity:
                     TargetYear = goals.Sum(g => g.Attributes.Electricity ?? 0);
-                    // First throws if no goal has the current month's number. A missing
-                    // Electricity value counts as zero.
-                    TargetMonth = goals.First(g => g.Attributes.Month == DateTime.Today.Month).Attributes.Electricity ?? 0;
+                    // No goal for the current month, or a missing Electricity value, counts as
+                    // zero.
+                    TargetMonth = goals.FirstOrDefault(g => g.Attributes.Month == DateTime.Today.Month)?.Attributes.Electricity ?? 0;
                     goals.Where(g => g.Attributes.Month < DateTime.Today.Month).Sum(g => g.Attributes.Electricity ?? 0);
                     break;
 
                 case EnergyType.Gas:
                     TargetYear = goals.Sum(g => g.Attributes.Gas ?? 0);
-                    TargetMonth = goals.First(g => g.Attributes.Month == DateTime.Today.Month).Attributes.Gas ?? 0;
+                    TargetMonth = goals.FirstOrDefault(g => g.Attributes.Month == DateTime.Today.Month)?.Attributes.Gas ?? 0;
                     goals.Where(g => g.Attributes.Month < DateTime.Today.Month).Sum(g => g.Attributes.Gas ?? 0);
                     break;
 
@@ -169,7 +169,7 @@ namespace SmartHome.ViewModels
 
             foreach (var monthTask in monthUsageTasks)
             {
-                monthValue = AddUsage(true, await monthTask, monthValue);
+                monthValue = AddUsage(EnergyType == EnergyType.Electricity, await monthTask, monthValue);
             }
 
             UsageMonthTillToday = Convert.ToDouble(monthValue);

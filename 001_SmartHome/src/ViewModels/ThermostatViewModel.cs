@@ -52,9 +52,8 @@ namespace SmartHome.ViewModels
 			{
 				SetProperty(ref _thermostat, value);
 
-				// Assumes a non-null thermostat with attributes; assigning null throws here after
-				// the property has already changed.
-				IsOffline = !_thermostat.Attributes.IsOnline;
+				// No thermostat counts as offline.
+				IsOffline = !(_thermostat?.Attributes.IsOnline ?? false);
 			}
 		}
 
@@ -324,7 +323,9 @@ namespace SmartHome.ViewModels
 							// match.
 							setPointInSync = latestThermostatState?.Attributes.SetPoint == newRequestedSetPoint;
 
-							if (taskResult.Result && !setPointInSync)
+							// A set-point request that failed counts as refused, so the state read
+							// above is shown at once.
+							if (taskResult.Status == TaskStatus.RanToCompletion && taskResult.Result && !setPointInSync)
 							{
 								// The retry count comes from the smartplug setting, not a
 								// thermostat one; with N retries and delay D the wait is at most
@@ -356,6 +357,11 @@ namespace SmartHome.ViewModels
 								SetBusyState(false);
 							}
 						});
+				}
+				else
+				{
+					// The set point went away (the thermostat went offline), so nothing is sent.
+					SetBusyState(false);
 				}
 			}
 			catch (Exception)

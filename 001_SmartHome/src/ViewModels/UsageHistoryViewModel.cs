@@ -167,10 +167,10 @@ namespace SmartHome.ViewModels
             }
             if (_selectedUnitOfMeasure == null)
             {
-                // Falls back to the device's unit; when that is Unknown no item matches and the
-                // unit stays null.
+                // Falls back to the device's unit; when that is Unknown it is not offered, and
+                // Euro is taken.
                 SelectedUnitOfMeasure =
-                    UnitOfMeasures.SingleOrDefault(uom => (UsageUnitOfMeasure) uom.Value == CurrentDeviceUnitOfMeasure);
+                    UnitOfMeasures.SingleOrDefault(uom => (UsageUnitOfMeasure) uom.Value == CurrentDeviceUnitOfMeasure) ?? UnitOfMeasures.First();
             }
         }
 

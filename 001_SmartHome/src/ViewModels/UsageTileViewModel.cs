@@ -146,7 +146,8 @@ namespace SmartHome.ViewModels
                                  // Continuations run off the UI thread; the busy state is cleared
                                  // here, not in the try block, because the request is still
                                  // pending when the try block ends.
-                                 Device.ActualUsage = usageTask.Result?.DeviceUsages?.FirstOrDefault();
+                                 // A failed request shows no usage.
+                                 Device.ActualUsage = usageTask.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? usageTask.Result?.DeviceUsages?.FirstOrDefault() : null;
                                  RaisePropertyChanged(() => ActualUsage);
                                  SetBusyState(false);
                                });
@@ -156,7 +157,7 @@ namespace SmartHome.ViewModels
           _dataService.GetOneDeviceAccumulatedUsage(Device.Id, Services.Implementation.AccumulatedUsagePeriod.Today)
                                .ContinueWith(usageTask =>
                                {
-                                 Device.ActualUsage = usageTask.Result;
+                                 Device.ActualUsage = usageTask.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? usageTask.Result : null;
                                  RaisePropertyChanged(() => ActualUsage);
                                  SetBusyState(false);
                                });

@@ -170,11 +170,12 @@ namespace SmartHome.Models.Device
             };
 
             // Set new virtual device's actual usage to be the sum of all device usage in the grouping
-            if (smartMeterDevicesToGroup.Any(device => device.ActualUsage != null))
+            if (smartMeterDevicesToGroup.Any(device => device.ActualUsage?.Attributes != null))
             {
                 // Only devices with usage attributes count. Value and Cost are summed, for example
                 // 1.5 + 2.25 = 3.75. Unit and the timestamps come from the first such device, and
-                // units are not converted. ActualUsage stays null when no device has usage.
+                // units are not converted. ActualUsage stays null when no device has usage
+                // attributes.
                 newVirtualDevice.ActualUsage = new DeviceUsage.DeviceUsage
                 {
                     Attributes = new DeviceUsageAttributes

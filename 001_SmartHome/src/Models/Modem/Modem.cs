@@ -62,9 +62,11 @@ namespace SmartHome.Models.Modem
         {
             get
             {
+                // An advice code reported by several SSIDs or categories counts once.
                 return ModemState?.Attributes?.Ssids?
                     .Where(ssid => ssid.SsidsAdviceCategories != null)
-                    .Sum(ssid => ssid.SsidsAdviceCategories.Where(cat => cat.Advices != null).Sum(c => c.Advices.Count)) ?? 0;
+                    .SelectMany(ssid => ssid.SsidsAdviceCategories.Where(cat => cat.Advices != null).SelectMany(c => c.Advices))
+                    .Select(advice => advice.Code).Distinct().Count() ?? 0;
             }
         }
 

@@ -247,7 +247,7 @@ namespace SmartHome.Services.Implementation
 
         public bool IsCurrentUserAuthenticatedForPlatform(LoginPlatform loginPlatform)
         {
-            if (loginPlatform != LoginPlatform.DeltaSSO && loginPlatform != LoginPlatform.DeltaInsight && loginPlatform != LoginPlatform.DeltaInternet)
+            if (loginPlatform != LoginPlatform.DeltaSSO && loginPlatform != LoginPlatform.DeltaInsight && loginPlatform != LoginPlatform.DeltaInternet && loginPlatform != LoginPlatform.PhilipsHue)
                 return false;
 
             return GetAccountForPlatform(loginPlatform) != null;

@@ -1089,9 +1089,8 @@ namespace SmartHome.Services.Implementation
         public async Task<InsightProfileAttributes> GetSyreLinProfile()
         {
             var profileData = await _restService.GetData<ProfileData>(RestRequestType.Profile);
-            // Only profileData is null-checked. A response with a null Profile or null Attributes
-            // throws here.
-            var profileAttributes = profileData?.Profile.Attributes.Insight;
+            // An error response, with no Profile or Attributes, gives null.
+            var profileAttributes = profileData?.Profile?.Attributes?.Insight;
             return profileAttributes;
         }
 
