@@ -13,9 +13,9 @@ namespace SmartHome
 		{
 			float alpha = 0.75f; //set the default alpha value
 
-			//use the supplied alpha value, if it was set as a parameter
-			if (parameter != null)
-				float.TryParse (parameter.ToString (), out alpha); 
+			//use the supplied alpha value, if it was set as a parameter and reads as a number
+			if (parameter != null && float.TryParse (parameter.ToString (), out var parsedAlpha))
+				alpha = parsedAlpha; 
 
 			if (value)
 				return alpha;

@@ -27,11 +27,12 @@ namespace SmartHome.Common
         public static string GetDescription<TAttribute>(this Enum en) where TAttribute : DescriptionAttribute
         {
             // GetRuntimeField looks the field up by the value's name, so a value with no named
-            // member (such as a combined or undefined number) yields no field.
+            // member (such as a combined or undefined number) yields no field, and the name is
+            // returned.
             var fieldInfo = en.GetType()
                 .GetRuntimeField(en.ToString());
 
-            if (fieldInfo.Name.Length <= 0) return en.ToString();
+            if (fieldInfo == null || fieldInfo.Name.Length <= 0) return en.ToString();
 
             var attributes = fieldInfo.GetCustomAttributes(typeof(TAttribute), false);
             // The cast avoids enumerating the attribute result twice when it is already a list.

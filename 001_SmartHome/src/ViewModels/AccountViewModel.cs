@@ -473,6 +473,7 @@ namespace SmartHome.ViewModels
             catch (Exception)
             {
                 SetBusyState(false);
+                Messenger.Publish(new ServiceErrorMessage(this));
                 return;
             }
             finally

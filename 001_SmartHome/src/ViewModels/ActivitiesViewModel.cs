@@ -90,7 +90,10 @@ namespace SmartHome.ViewModels
                             );
                         }
                     }
-                    catch (Exception) { }
+                    catch (Exception)
+                    {
+                        _messenger.Publish(new ServiceErrorMessage(this));
+                    }
                     finally
                     {
                         // Busy is always cleared, including after an exception.

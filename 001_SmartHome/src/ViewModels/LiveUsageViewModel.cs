@@ -207,7 +207,7 @@ namespace SmartHome.ViewModels
 
             decimal liveUsage = 0;
             // Each device call returns 0 when skipped or canceled, so a partial cancel still
-            // yields a sum without error.
+            // yields a sum without error; a sum from a canceled round is not shown.
             var tasks = devices.Select(GetLiveUsageByDevice).ToArray();
             await Task.WhenAll(tasks);
 
@@ -215,6 +215,7 @@ namespace SmartHome.ViewModels
             {
                 liveUsage = liveUsage + task.Result;
             }
+            if (IsCanceled) return;
             LiveUsage = liveUsage;
         }
 

@@ -20,7 +20,7 @@ namespace SmartHome.ViewModels
     {
         #region Variables
 
-        private string _userName;
+        private string _userName = string.Empty;
         private string _password;
         private bool _agreeWithTerms;
         private MvxCommand _resetPasswordCommand;
@@ -89,12 +89,10 @@ namespace SmartHome.ViewModels
             {
                 if (_loginCommand == null)
                 {
-                    // This event is tracked once, when the command is first created, not on each
-                    // tap.
-                    Measurements.TrackEvent(ScreenName, "buttons", "click",string.Format("Login_{0}", LoginPlatform.DeltaInsight.GetTranslatedEnumValue()));
-
+                    // The click is tracked on each tap.
                     _loginCommand = new MvxCommand(async () =>
                     {
+                        Measurements.TrackEvent(ScreenName, "buttons", "click",string.Format("Login_{0}", LoginPlatform.DeltaInsight.GetTranslatedEnumValue()));
                         await Login();
                     });
                 }

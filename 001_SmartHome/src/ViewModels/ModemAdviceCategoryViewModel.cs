@@ -130,8 +130,9 @@ namespace SmartHome.ViewModels
                     if (AdviceCategory.AdviceCategoryType == ModemAdviceCategoryType.Client)
                         value += $"\n- {advice.ClientName}";
 
+                // The first client's leading newline is dropped.
                 if (!string.IsNullOrEmpty(value))
-                    value = value.Substring(0, value.Length);
+                    value = value.Substring(1);
                 return(value);
             }
         }

@@ -100,7 +100,7 @@ namespace SmartHome.ViewModels
                             AmountOfActiveWifiClients);
                 }
 
-                return ModemRouterStatus.OK.GetTranslatedEnumValue( AmountOfActiveWifiClients);
+                return ModemWifiStatus.OK.GetTranslatedEnumValue( AmountOfActiveWifiClients);
             }
         }
 

@@ -196,11 +196,12 @@ namespace SmartHome.ViewModels
             }
             catch (Exception)
             {
+                Messenger.Publish(new ServiceErrorMessage(this));
             }
             finally
             {
-                // Any failure in fetching or charting is swallowed above, so the view keeps its
-                // old chart and only the busy state changes.
+                // Any failure in fetching or charting is reported above, and the view keeps its
+                // old chart.
                 SetBusyState(false);
             }
 

@@ -283,6 +283,7 @@ namespace SmartHome.ViewModels
             }
             catch (Exception ex)
             {
+                Messenger.Publish(new ServiceErrorMessage(this));
             }
             finally
             {
@@ -293,7 +294,7 @@ namespace SmartHome.ViewModels
         public Task ChangeUnitOfMeasure(SelectionItem selectedUnitOfMeasure)
         {
             // StartNew with an async lambda returns the outer task, which finishes at the first
-            // await rather than when the chart has loaded.
+            // await; Unwrap gives the task that finishes when the chart has loaded.
             return Task.Factory.StartNew(
                 async () =>
                 {
@@ -308,7 +309,7 @@ namespace SmartHome.ViewModels
                     }
 
                     canProcessUnitOfmeasure = true;
-                });
+                }).Unwrap();
         }
 
         public Task ChangeTimeInterval(SelectionItem selectedTimeInterval)
@@ -326,7 +327,7 @@ namespace SmartHome.ViewModels
                     }
 
                     canProcessTimeInterval = true;
-                });
+                }).Unwrap();
         }
 
         public override void Dispose()

@@ -65,7 +65,7 @@ namespace SmartHome.Services.Implementation
         private void VerifyConnectivityChanges(bool isConnected)
         {
             // Every offline report raises a new alert, even when the previous check was already
-            // offline, so repeated drops or retries can stack alerts.
+            // offline; the new alert replaces the previous one, so they do not stack.
             if (!isConnected)
             {
                 NotifyOfflineStatus();
@@ -88,6 +88,7 @@ namespace SmartHome.Services.Implementation
                        
             try
             {
+                 offlineDialog?.Dispose();
                  offlineDialog = _userDialogs.Alert(new AlertConfig()
                 {
                     Title = title,
