@@ -88,6 +88,7 @@ namespace Android.App
         internal void PerformCreate()
         {
             OnCreate(null);
+            Window.DecorView.DispatchAttached(true);
             OnStart();
             Menu = new Menu();
             OnCreateOptionsMenu(Menu);
@@ -118,6 +119,7 @@ namespace Android.App
             IsFinishing = true;
             PerformPause();
             OnDestroy();
+            Window.DecorView.DispatchAttached(false);
         }
 
         protected virtual void OnCreate(Bundle savedInstanceState)

@@ -62,7 +62,6 @@ namespace Android.Net.Wifi
     public partial class WifiManager : Java.Lang.Object
     {
         public const string NetworkStateChangedAction = "android.net.wifi.STATE_CHANGE";
-        public const string WifiStateChangedAction = "android.net.wifi.WIFI_STATE_CHANGED";
     }
 }
 

@@ -163,6 +163,32 @@ namespace Android.Views
         {
         }
 
+        /// <summary>The view has come into a created activity's window.</summary>
+        protected virtual void OnAttachedToWindow()
+        {
+        }
+
+        /// <summary>The view has left it: removed from its parent, or its activity destroyed.</summary>
+        protected virtual void OnDetachedFromWindow()
+        {
+        }
+
+        internal bool Attached { get; private set; }
+
+        /// <summary>Tells the view and the views in it that they came into or left a window.</summary>
+        internal void DispatchAttached(bool attached)
+        {
+            if (Attached == attached)
+                return;
+            Attached = attached;
+            foreach (var child in (this as ViewGroup)?.Children.ToList() ?? new List<View>())
+                child.DispatchAttached(attached);
+            if (attached)
+                OnAttachedToWindow();
+            else
+                OnDetachedFromWindow();
+        }
+
         /// <summary>What the screen dump shows of the view besides its type and id.</summary>
         internal protected virtual string Describe() => null;
     }
@@ -200,12 +226,17 @@ namespace Android.Views
             _children.Add(child);
             child.Parent = this;
             child.LayoutParameters = child.LayoutParameters ?? GenerateDefaultLayoutParams();
+            if (Attached)
+                child.DispatchAttached(true);
         }
 
         public virtual void RemoveView(View child)
         {
             if (_children.Remove(child))
+            {
                 child.Parent = null;
+                child.DispatchAttached(false);
+            }
         }
 
         public virtual void RemoveAllViews()

@@ -151,7 +151,7 @@ namespace SmartHome.Droid.Tests
         }
 
         [Fact]
-        public void NewsItem_OpensItsLinkInTheBrowser()
+        public void NewsItem_OpensItsLinkInTheBrowserEachTimeItIsTapped()
         {
             Phone.Tab("Activities");
             Phone.Do(() => Device.Tap(DateTime.Today.AddDays(-9).ToString("MMMM", Dutch)));
@@ -162,6 +162,9 @@ namespace SmartHome.Droid.Tests
             Assert.Equal(opened + 1, Device.Browser.Count);
             Assert.Equal("https://www.energyprovider.example/nieuws/tarieven", Device.Browser.Last());
             Assert.Contains("browser: https://www.energyprovider.example/nieuws/tarieven", screen);
+
+            Phone.Do(() => Device.Tap("Energietarieven per 1 januari"));
+            Assert.Equal(opened + 2, Device.Browser.Count);
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace SmartHome.Droid.Tests
         private static readonly Lazy<MqttServer> Broker = new Lazy<MqttServer>(StartBrokerAndBoot);
 
         /// <summary>
-        /// Once per run, like one phone: the broker (which takes only jansen's login), the login
+        /// Once per run, like one phone: the broker (which takes only jansen's login), a login
         /// stored as the app stores it, then the boot; returns once the service has subscribed.
         /// </summary>
         private static MqttServer StartBrokerAndBoot()
@@ -41,9 +41,12 @@ namespace SmartHome.Droid.Tests
                 .WithDefaultEndpointBoundIPAddress(IPAddress.Loopback).WithDefaultEndpointPort(port).Build();
             var server = new MqttServerFactory().CreateMqttServer(options);
             var subscribed = new TaskCompletionSource<string>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var refused = new SemaphoreSlim(0);
             server.ValidatingConnectionAsync += e =>
             {
                 e.ReasonCode = e.UserName == "jansen" && e.Password == "welkom01" ? MqttConnectReasonCode.Success : MqttConnectReasonCode.BadUserNameOrPassword;
+                if (e.ReasonCode != MqttConnectReasonCode.Success)
+                    refused.Release();
                 return Task.CompletedTask;
             };
             server.ClientSubscribedTopicAsync += e =>
@@ -55,10 +58,16 @@ namespace SmartHome.Droid.Tests
             Environment.SetEnvironmentVariable(AndroidMqttService.BrokerSetting, "tcp://127.0.0.1:" + port);
 
             _ = Phone.BootScreen;
+            // Booted with a wrong password, then none (signed out), then the right one: the service
+            // retries on its timer from the failed first connect on, and connects once it can.
             var stored = new AndroidDataContainer(Application.Context);
             stored.AddValue("LoginKey", "jansen");
-            stored.AddValue("PasswordKey", "welkom01");
+            stored.AddValue("PasswordKey", "fout");
             Device.Boot();
+            Assert.True(refused.Wait(TimeSpan.FromSeconds(30)) && refused.Wait(TimeSpan.FromSeconds(10)), "the notification service did not retry");
+            stored.AddValue("PasswordKey", "");
+            Thread.Sleep(3500);
+            stored.AddValue("PasswordKey", "welkom01");
 
             Assert.True(subscribed.Task.Wait(TimeSpan.FromSeconds(30)), "the notification service did not subscribe");
             Assert.Equal(Topic + "#", subscribed.Task.Result);

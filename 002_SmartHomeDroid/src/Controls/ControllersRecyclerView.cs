@@ -48,8 +48,7 @@ namespace SmartHome.Droid.Controls
                 if (ReferenceEquals(adapter, value))
                     return;
 
-                // Only RemoveControllerCommand is copied to the new adapter; ShowDevicesCommand
-                // and ShowEventsCommand are not, and must be set again after a swap.
+                // The items, template, clicks and commands are copied to the new adapter.
                 if (value != null && adapter != null)
                 {
                     value.ItemsSource = adapter.ItemsSource;
@@ -57,6 +56,8 @@ namespace SmartHome.Droid.Controls
                     value.ItemClick = adapter.ItemClick;
                     value.ItemLongClick = adapter.ItemLongClick;
                     value.RemoveControllerCommand = adapter.RemoveControllerCommand;
+                    value.ShowDevicesCommand = adapter.ShowDevicesCommand;
+                    value.ShowEventsCommand = adapter.ShowEventsCommand;
                     // Passing false to SwapAdapter asks the view not to remove and recycle the
                     // existing views.
                     SwapAdapter(value, false);

@@ -150,6 +150,24 @@ namespace SmartHome.Droid.Controls
         }
 
         /// <summary>
+        /// Starts again the alternation that a detach stopped, when both texts are set.
+        /// </summary>
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            ProcessTexts();
+        }
+
+        /// <summary>
+        /// The timer holds this view, so it stops once the view leaves the window.
+        /// </summary>
+        protected override void OnDetachedFromWindow()
+        {
+            ClearTimer();
+            base.OnDetachedFromWindow();
+        }
+
+        /// <summary>
         /// The handler is detached before stopping so a tick racing with disposal cannot call back
         /// into this view.
         /// </summary>

@@ -65,6 +65,10 @@ namespace SmartHome.Droid.Services
                 dataContainer.AddValue(CLIENT_ID_KEY, clientId);
             }
 
+            // The receiver reports only changes, so the state at start is read here.
+            var activeNetwork = (GetSystemService(ConnectivityService) as ConnectivityManager).ActiveNetworkInfo;
+            hasInternet = activeNetwork != null && activeNetwork.IsConnected;
+
             TryConnectToMqtt();
         }
 
@@ -92,12 +96,17 @@ namespace SmartHome.Droid.Services
         }
 
         /// <summary>
-        /// async void: exceptions outside the try would not reach the caller. Without stored login
-        /// and password it returns with isConnecting still true, so timer ticks skip from then on.
+        /// async void: exceptions outside the try would not reach the caller. Runs one connect at a
+        /// time, as timer ticks and online broadcasts come on different threads.
         /// </summary>
         async void TryConnectToMqtt()
         {
-            isConnecting = true;
+            lock(this)
+            {
+                if (isConnecting)
+                    return;
+                isConnecting = true;
+            }
 
             var login = dataContainer.GetValue(LOGIN_KEY);
             var passord = dataContainer.GetValue(PASSWORD_KEY);
@@ -148,6 +157,7 @@ namespace SmartHome.Droid.Services
             }
             else
             {
+                isConnecting = false;
                 log.Trace(TAG, $"[{TAG}][TryConnectToMqtt] login info inccorect.");
             }
         }
@@ -378,9 +388,8 @@ namespace SmartHome.Droid.Services
             {
                 Log.Debug(TAG, "[NotificationService][InternetReceiver][OnReceive] action: " + intent.Action);
 
-                // Wi-Fi network state broadcasts pass the filter but do not match here; only
-                // connectivity changes report.
-                if (intent.Action == WifiManager.WifiStateChangedAction || intent.Action == ConnectivityManager.ConnectivityAction)
+                // Wi-Fi network state and connectivity changes both report.
+                if (intent.Action == WifiManager.NetworkStateChangedAction || intent.Action == ConnectivityManager.ConnectivityAction)
                 {
                     var systemService = context.GetSystemService(ConnectivityService);
                     var connectivityManager = systemService as ConnectivityManager;

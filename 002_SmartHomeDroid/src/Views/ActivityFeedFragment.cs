@@ -215,8 +215,8 @@ namespace SmartHome.Droid.Views
         }
 
         /// <summary>
-        /// Opens an item only when exactly one row is selected; deselecting back to none does
-        /// nothing.
+        /// Opens an item only when exactly one row is selected, then clears the selection so the
+        /// next tap on the same row opens it again; deselecting back to none does nothing.
         /// </summary>
         public void OnItemIsSelectedChanged(int position, bool newValue)
         {
@@ -225,6 +225,7 @@ namespace SmartHome.Droid.Views
             if (selectedItems.Count == 1)
             {
                 ((FeedItem)selectedItems[0]).ViewModel.OpenCommand.Execute();
+                this.selectionBehavior.EndSelection();
             }
         }
 

@@ -129,6 +129,11 @@ namespace SmartHome.Droid.Views
             ViewMessenger.Unsubscribe<ServiceErrorMessage>(ServiceErrorMessageToken);
             ViewMessenger.Unsubscribe <CloseViewModelMessage<TViewModel>>(CloseViewMessageToken);
             
+            // The busy handler is gone since OnPause, so a dialog still showing is dismissed here.
+            if (progress?.IsShowing == true)
+            {
+                progress.Dismiss();
+            }
             progress?.Dispose();
 
             base.OnDestroy();

@@ -165,6 +165,7 @@ namespace SmartHome.Droid.Views
             selectionBehavior.SelectionChange += (sender, args) =>
             {
                 _currentSelectedDataPoint = null;
+                _selectedDataPoint = null;
             };
             chartView.Behaviors.Add(selectionBehavior);
 

@@ -60,9 +60,9 @@ namespace SmartHome.Droid.Views
                 _onModemSsidsLoadedToken = ViewMessenger.SubscribeOnMainThread<ModemSsidsLoadedMessage>(OnModemSsidsLoaded);
             }
             base.OnResume();
-            // Opens on the first network that has clients; index 0 or -1 (none) or a missing list
-            // leaves the pager on its first tab.
-            int pagerStartupIndex = ViewModel?.ModemSsids?.Ssids?.FindIndex(ssid => ssid.Clients.Any()) ?? 0;
+            // Opens on the tab (DistinctSsids order) of the first network that has clients; index 0
+            // or -1 (none) or a missing list leaves the pager on its first tab.
+            int pagerStartupIndex = ViewModel?.ModemSsids?.DistinctSsids?.FindIndex(ssid => ViewModel.ModemSsids.GetClientsForSsid(ssid).Any()) ?? 0;
             if (pagerStartupIndex > 0)
             {
                 _ssidsViewPager.CurrentItem = pagerStartupIndex;

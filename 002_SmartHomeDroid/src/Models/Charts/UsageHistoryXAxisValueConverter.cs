@@ -27,7 +27,7 @@ namespace SmartHome.Droid.Models.Charts
         {
             // The argument is a MajorTickModel and must be cast through JavaCast.
             double labelValue = argument.JavaCast<MajorTickModel>().Value();
-            return string.Format("{0}\n{1}", labelValue);
+            return string.Format("{0}", labelValue);
         }
     }
 }
