@@ -625,7 +625,7 @@ namespace SmartHome
 					}
 					else if (!item.Device.IsTeaser)
 					{
-						var showHistory = item.Device.IsGroupOfDevices;
+						var isGroupOfDevices = item.Device.IsGroupOfDevices;
 						// A null group is sent as an empty JSON array so the history screen always
 						// gets a list.
 						var relatedDevices = JsonConvert.SerializeObject(item.Device?.DeviceIdsInGroup ?? new List<string>());
@@ -635,7 +635,7 @@ namespace SmartHome
 						ShowViewModel<UsageHistoryViewModel>(new UsageHistoryParameter
 						{
 							SerializedDevice = device,
-							IsGroupOfDevices = showHistory,
+							IsGroupOfDevices = isGroupOfDevices,
 							GroupedDeviceIdsAsString = relatedDevices
 						});
 					}             

@@ -24,9 +24,9 @@ namespace SmartHome.Messages
 			// Convert foreign type to local type to prevent dependency
 			EsbExceptions = new List<EsbException>();
 			// The order of the errors is kept; an empty sequence gives an empty list.
-			foreach (var d in errors)
+			foreach (var error in errors)
 			{
-				EsbExceptions.Add(new EsbException(d.Code, d.Title, d.Detail));
+				EsbExceptions.Add(new EsbException(error.Code, error.Title, error.Detail));
 			}
 		}
 	}

@@ -388,12 +388,12 @@ namespace SmartHome.ViewModels
                             {
                                 // Only categories that have advice are serialized and passed to
                                 // the detail screen as a JSON string in its navigation parameter.
-                                var serializedAdvika = JsonConvert.SerializeObject(Modem.ModemState.Attributes.RouterAndClientAdvicesPerCategory.Where(advcat => advcat.HasAdvices));
+                                var serializedAdviceCategories = JsonConvert.SerializeObject(Modem.ModemState.Attributes.RouterAndClientAdvicesPerCategory.Where(advcat => advcat.HasAdvices));
 
                                 ShowViewModel<ModemAdvicesViewModel>(new ModemAdvicesPerCategoryParameter
                                 {
                                     ModemMacAddress = Modem.Attributes.MacAddress,
-                                    SerializedListOfModemAdviceCategories = serializedAdvika
+                                    SerializedListOfModemAdviceCategories = serializedAdviceCategories
                                 });
                             }
                         }

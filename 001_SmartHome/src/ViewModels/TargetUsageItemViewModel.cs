@@ -82,8 +82,8 @@ namespace SmartHome.ViewModels
             // Daily share of the monthly target, prorated by today's day of month. For example, a
             // target of 310 in a 31-day month gives 10 per day, so on the 12th
             // TargetMonthTillToday is 120.
-            var monthTarget = TargetMonth / DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month);
-            TargetMonthTillToday = monthTarget * DateTime.Today.Day;
+            var dailyTarget = TargetMonth / DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month);
+            TargetMonthTillToday = dailyTarget * DateTime.Today.Day;
 
 
             decimal monthValue = 0;

@@ -156,7 +156,7 @@ namespace SmartHome.ViewModels
             if (UnitOfMeasures.Any(unit => (UsageUnitOfMeasure) unit.Value == _preferredUnitOfMeasure))
             {
                 _selectedUnitOfMeasure =
-                    UnitOfMeasures.SingleOrDefault(interval => (UsageUnitOfMeasure) interval.Value ==
+                    UnitOfMeasures.SingleOrDefault(unit => (UsageUnitOfMeasure) unit.Value ==
                                                                _preferredUnitOfMeasure);
             }
 

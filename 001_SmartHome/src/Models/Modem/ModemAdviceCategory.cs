@@ -38,12 +38,12 @@ namespace SmartHome.Models.Modem
             get
             {
                 // Reads Advices once, so the null check and Any() see the same list.
-                var rnLocal = Advices;
+                var advices = Advices;
 
-                if (rnLocal == null)
+                if (advices == null)
                     return false;
 
-                return rnLocal.Any();
+                return advices.Any();
             }
         }
 

@@ -311,9 +311,9 @@ namespace SmartHome.Services.Implementation
                             var account = new Account() { Username = username };
                             account.Properties.Add(typeof(Models.Profile.Profile).ToString(), JsonConvert.SerializeObject(accountProfiles));
 
-                            var aStoreAccountTemp = _accountStoreService.FindAccount(username, LoginPlatform.DeltaInsight.ToString());
+                            var storedAccount = _accountStoreService.FindAccount(username, LoginPlatform.DeltaInsight.ToString());
 
-                            if (aStoreAccountTemp == null || !JsonConvert.SerializeObject(aStoreAccountTemp.Properties.Values).Equals(JsonConvert.SerializeObject(account.Properties.Values)))
+                            if (storedAccount == null || !JsonConvert.SerializeObject(storedAccount.Properties.Values).Equals(JsonConvert.SerializeObject(account.Properties.Values)))
                             {
                                 hasProfileChanges = true;
 
@@ -344,8 +344,8 @@ namespace SmartHome.Services.Implementation
                             var account = new Account() { Username = username };
                             account.Properties.Add(typeof(Models.Profile.Profile).ToString(), JsonConvert.SerializeObject(accountProfiles));
 
-                            var aStoreAccountTemp = _accountStoreService.FindAccount(username, LoginPlatform.DeltaInternet.ToString());
-                            if (aStoreAccountTemp == null || !JsonConvert.SerializeObject(aStoreAccountTemp.Properties.Values).Equals(JsonConvert.SerializeObject(account.Properties.Values)))
+                            var storedAccount = _accountStoreService.FindAccount(username, LoginPlatform.DeltaInternet.ToString());
+                            if (storedAccount == null || !JsonConvert.SerializeObject(storedAccount.Properties.Values).Equals(JsonConvert.SerializeObject(account.Properties.Values)))
                             {
                                 hasProfileChanges = true;
 
@@ -446,10 +446,10 @@ namespace SmartHome.Services.Implementation
 
             try
             {
-                var messageHandler = Mvx.Resolve<IHttpClientHelper>();
+                var httpClientHelper = Mvx.Resolve<IHttpClientHelper>();
 
                 // token is null or expired
-                using (var client = new HttpClient(messageHandler?.MessageHandler))
+                using (var client = new HttpClient(httpClientHelper?.MessageHandler))
                 {
                     var userName = "";
                     var password = "";
