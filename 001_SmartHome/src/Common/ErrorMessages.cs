@@ -15,17 +15,17 @@ namespace SmartHome.Common
 		/// </summary>
 		public static string Esb5000
 		{
-			get { return App.Translate("Error.Esb", 5000.ToString()); }
+			get { return App.Translate("Error.Esb", ErrorConstants.ESB.ServerErrorCode.ToString()); }
 		}
 
 		public static string Esb5001
 		{
-			get { return App.Translate("Error.Esb", 5001.ToString()); }
+			get { return App.Translate("Error.Esb", ErrorConstants.ESB.FpUnavailableCode.ToString()); }
 		}
 
 		public static string Esb5002
 		{
-			get { return App.Translate("Error.Esb", 5002.ToString()); }
+			get { return App.Translate("Error.Esb", ErrorConstants.ESB.FpInMaintenanceCode.ToString()); }
 		}
 
 		/// <summary>
@@ -36,9 +36,9 @@ namespace SmartHome.Common
 		{
 			switch (code)
 			{
-				case 5001:
+				case ErrorConstants.ESB.FpUnavailableCode:
 					return Esb5001;
-				case 5002:
+				case ErrorConstants.ESB.FpInMaintenanceCode:
 					return Esb5002;
 				default:
 					return EsbGeneral;

@@ -162,7 +162,7 @@ namespace SmartHome.ViewModels
                 return new MvxCommand(() =>
                 {
                     if (_authenticationService.IsAuthenticatedForDELTA)
-                        ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = 1001 }); 
+                        ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = (int)DeltaProduct.ProductId.InsightLOS }); 
                     else 
                         Messenger.Publish(new RequestTabbarNavigationMessage(this) { TabbarItemToNavigate = TabbarItem.Account }); 
                 });

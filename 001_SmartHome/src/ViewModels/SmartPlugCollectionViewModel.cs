@@ -136,7 +136,7 @@ namespace SmartHome.ViewModels
                     // are sent to the Account tab to sign in.
                     if (_authenticationService.IsAuthenticatedForDELTA)
                     {
-                        ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = 1001 });
+                        ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = (int)DeltaProduct.ProductId.InsightLOS });
                     }
                     else
                     {

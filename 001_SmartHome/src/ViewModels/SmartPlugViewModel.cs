@@ -358,7 +358,7 @@ namespace SmartHome.ViewModels
 						if (_authenticationService.IsAuthenticatedForDELTA)
 						{
 							ShowViewModel<ProductViewModel>(new ProductParameter{
-								ProductId = 1001
+								ProductId = (int)DeltaProduct.ProductId.InsightLOS
 							});
 						}
 						else

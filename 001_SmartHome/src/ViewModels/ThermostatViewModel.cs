@@ -450,7 +450,7 @@ namespace SmartHome.ViewModels
 				{
 					if (_authenticationService.IsAuthenticatedForDELTA)
 					{
-						ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = 1001 });
+						ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = (int)DeltaProduct.ProductId.InsightLOS });
 					}
 					else
 					{

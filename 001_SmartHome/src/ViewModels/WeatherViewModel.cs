@@ -144,7 +144,7 @@ namespace SmartHome.ViewModels
             {
               // Authenticated users go to the product page; everyone else is sent to the Account
               // tab to sign in.
-              ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = 1001 });
+              ShowViewModel<ProductViewModel>(new ProductParameter { ProductId = (int)DeltaProduct.ProductId.InsightLOS });
             }
             else
             {
