@@ -588,7 +588,7 @@ namespace SmartHome
 		        {
 					if (selectedItem is TargetUsageItemViewModel)
 					{
-						TargetUsageItemCommand.Execute(selectedItem as TargetUsageItemViewModel);
+						TargetUsageItemCommand.Execute(selectedItem);
 						return;
 					}
 

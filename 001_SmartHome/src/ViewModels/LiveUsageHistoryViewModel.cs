@@ -41,13 +41,10 @@ namespace SmartHome.ViewModels
         public event EventHandler ItemsChanged;
         public void Init(double initValue)
         {
-            var value = Convert.ToDecimal(initValue);
-            var time = DateTime.Now;
-
             Items.Add(new LiveUsageItem
             {
-                Value = value,
-                Time = time
+                Value = Convert.ToDecimal(initValue),
+                Time = DateTime.Now
             });
         }
 

@@ -130,8 +130,7 @@ namespace SmartHome.ViewModels
                 return;
             }
 
-            var message = App.LocalizationProvider.GetText("", "LoginViewModel", "BusyLogin");
-            SetBusyState(true, message);
+            SetBusyState(true, App.LocalizationProvider.GetText("", "LoginViewModel", "BusyLogin"));
 
             var isLoggedIn = false;
             var title = App.LocalizationProvider.GetText("", "LoginViewModel", "InvalidLoginTitle");

@@ -39,8 +39,7 @@ namespace SmartHome.ViewModels
             { return; }
 
             var jsonConverter = Mvx.Resolve<IMvxJsonConverter>();
-            var product = jsonConverter.DeserializeObject<OrderableProduct>(parameter);
-            Item = product;
+            Item = jsonConverter.DeserializeObject<OrderableProduct>(parameter);
         }
 
         public void Load()

@@ -164,9 +164,7 @@ namespace SmartHome.ViewModels
         {
             try
             {
-                string rssFeed = GlobalSettings.TipsFeedUrl.ToString();
-
-                var feed = _rssService.GetRssFeed(rssFeed);
+                var feed = _rssService.GetRssFeed(GlobalSettings.TipsFeedUrl.ToString());
                 // Only feed items published within the last TipsFeedNrOfDaysFilter days count,
                 // measured from midnight today; e.g. a value of 7 keeps items dated from seven
                 // days before today onward.

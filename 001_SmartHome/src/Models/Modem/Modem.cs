@@ -36,11 +36,9 @@ namespace SmartHome.Models.Modem
         {
             get
             {
-                var clientAdviceCategories = ModemState?.Attributes?.RouterAndClientAdvicesPerCategory;
-
                 // Counts categories that hold at least one advice, not the advices themselves.
                 // Categories with 3, 0 and 1 advices give 2.
-                return clientAdviceCategories?.Count(ac => ac.HasAdvices) ?? 0;
+                return ModemState?.Attributes?.RouterAndClientAdvicesPerCategory?.Count(ac => ac.HasAdvices) ?? 0;
             }
         }
 

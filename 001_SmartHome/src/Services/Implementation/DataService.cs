@@ -581,32 +581,22 @@ namespace SmartHome.Services.Implementation
 
         private async Task<DeviceUsageList> GetOneDeviceLiveUsage(List<RestFilter> restFilters)
         {
-            // The empty list is replaced by the request result, so this can still return null.
-            var result = new DeviceUsageList();            
-            result = await _restService.GetData<DeviceUsageList>(RestRequestType.OneDeviceUsageNow, restFilters);
-                
-            return result;
+            return await _restService.GetData<DeviceUsageList>(RestRequestType.OneDeviceUsageNow, restFilters);
         }
 
         private async Task<DeviceUsageList> GetOneDeviceUsage(List<RestFilter> restFilters)
         {
-            var result = new DeviceUsageList();
-            result = await _restService.GetData<DeviceUsageList>(RestRequestType.OneDeviceUsage, restFilters);
-            return result;
+            return await _restService.GetData<DeviceUsageList>(RestRequestType.OneDeviceUsage, restFilters);
         }
 
         private async Task<DeviceUsageList> GetMultipleDeviceUsage(List<RestFilter> restFilters)
         {
-            var result = new DeviceUsageList();
-            result = await _restService.GetData<DeviceUsageList>(RestRequestType.MultipleDevicesUsage, restFilters);            
-            return result;
+            return await _restService.GetData<DeviceUsageList>(RestRequestType.MultipleDevicesUsage, restFilters);
         }
 
         private async Task<ThermostatUsageList> GetThermostatMeasurements(List<RestFilter> restFilters)
         {
-            var result = new ThermostatUsageList();
-            result = await _restService.GetData<ThermostatUsageList>(RestRequestType.ThermostatMeasurements, restFilters);
-            return result;
+            return await _restService.GetData<ThermostatUsageList>(RestRequestType.ThermostatMeasurements, restFilters);
         }
 
         public Task<DeviceUsageList> GetOneDeviceLiveUsage(string deviceId)

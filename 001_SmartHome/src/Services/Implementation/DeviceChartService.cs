@@ -26,7 +26,7 @@ namespace SmartHome.Services.Implementation
 
             // calculate number of bars visible
             var numberOfVisibleBars = GetNumberOfVisibleBars(timeInterval);
-            var zomX = (double)usageHistory.DeviceUsages.Count / numberOfVisibleBars;
+            var zomX = usageHistory.DeviceUsages.Count / numberOfVisibleBars;
 
             var usageForDeviceChartModel = new ChartModel<UsageHistoryChartItem>
             {
