@@ -269,8 +269,8 @@ namespace SmartHome.Droid
                 });
                 ChartView.Behaviors.Add(new ChartPanAndZoomBehavior
                 {
-                    PanMode = 1,
-                    ZoomMode = 1,
+                    PanMode = ChartPanZoomMode.Horizontal,
+                    ZoomMode = ChartPanZoomMode.Horizontal,
                     HandleDoubleTap = false
                 });
             }
@@ -282,9 +282,9 @@ namespace SmartHome.Droid
 
             var grid = new CartesianChartGrid()
             {
-                MajorYLinesRenderMode = 7,
-                MajorLinesVisibility = 2,
-                StripLinesVisibility = 2,
+                MajorYLinesRenderMode = LineRenderMode.All,
+                MajorLinesVisibility = GridLineVisibility.Y,
+                StripLinesVisibility = GridLineVisibility.Y,
             };
             ChartView.Grid = grid;
 

@@ -7,10 +7,10 @@ using SmartHome.Droid.Fragments;
 namespace SmartHome.Droid.Fragments
 {
     /// <summary>
-    /// Hosted by MainViewModel in the container view 2131296379; every fragment here uses that same
+    /// Hosted by MainViewModel in the container view MainContentLayoutId; every fragment here uses that same
     /// id, so each new one replaces the previous screen there.
     /// </summary>
-    [MvxFragment(typeof(MainViewModel), 2131296379, true)]
+    [MvxFragment(typeof(MainViewModel), Resource.Id.MainContentLayoutId, true)]
     [global::Android.Runtime.Register("smarthome.droid.fragments.AddDeviceFragment")]
     internal class AddDeviceFragment : BaseMyFragment<AddDeviceViewModel>
     {

@@ -9,10 +9,10 @@ using SmartHome.Droid.Fragments;
 namespace SmartHome.Droid.Fragments
 {
     /// <summary>
-    /// Shares host container 2131296379 with the other MainViewModel fragments, so showing it swaps
+    /// Shares host container MainContentLayoutId with the other MainViewModel fragments, so showing it swaps
     /// out the current screen.
     /// </summary>
-    [MvxFragment(typeof(MainViewModel), 2131296379, true)]
+    [MvxFragment(typeof(MainViewModel), Resource.Id.MainContentLayoutId, true)]
     [global::Android.Runtime.Register("smarthome.droid.fragments.DeviceInfoFragment")]
     internal class DeviceInfoFragment : BaseMyFragment<DeviceInfoViewModel>
     {
@@ -37,10 +37,10 @@ namespace SmartHome.Droid.Fragments
             View view = base.OnCreateView(inflater, container, savedInstanceState);
             // Must run after base.OnCreateView, which inflates the layout; before that there is no
             // view to search.
-            MvxRecyclerView _recyclerView = view.FindViewById<MvxRecyclerView>(2131296409);
+            MvxRecyclerView _recyclerView = view.FindViewById<MvxRecyclerView>(Resource.Id.rvDeviceInfo);
             // Two spans in vertical orientation, giving a two-column grid where items of different
             // heights stack without row gaps.
-            StaggeredGridLayoutManager staggeredGridLayoutManager = new StaggeredGridLayoutManager(2, 1);
+            StaggeredGridLayoutManager staggeredGridLayoutManager = new StaggeredGridLayoutManager(2, StaggeredGridLayoutManager.Vertical);
             _recyclerView.SetLayoutManager(staggeredGridLayoutManager);
             return view;
         }

@@ -7,10 +7,10 @@ using SmartHome.Droid.Fragments;
 namespace SmartHome.Droid.Fragments
 {
     /// <summary>
-    /// Shown in MainViewModel's container 2131296379 like the other screens, so navigating here
+    /// Shown in MainViewModel's container MainContentLayoutId like the other screens, so navigating here
     /// replaces the current fragment.
     /// </summary>
-    [MvxFragment(typeof(MainViewModel), 2131296379, true)]
+    [MvxFragment(typeof(MainViewModel), Resource.Id.MainContentLayoutId, true)]
     [global::Android.Runtime.Register("smarthome.droid.fragments.LoginFragment")]
     public class LoginFragment : BaseMyFragment<LoginViewModel>
     {

@@ -5,9 +5,9 @@ using SmartHome.Droid.Fragments;
 namespace SmartHome.Droid.Fragments
 {
     /// <summary>
-    /// Uses the shared MainViewModel container 2131296379, so it replaces the current screen.
+    /// Uses the shared MainViewModel container MainContentLayoutId, so it replaces the current screen.
     /// </summary>
-    [MvxFragment(typeof(MainViewModel), 2131296379, true)]
+    [MvxFragment(typeof(MainViewModel), Resource.Id.MainContentLayoutId, true)]
     [global::Android.Runtime.Register("smarthome.droid.fragments.ObjectsFragment")]
     internal class ObjectsFragment : BaseMyFragment<ObjectsViewModel>
     {

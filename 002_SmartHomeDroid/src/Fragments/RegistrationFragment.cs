@@ -5,10 +5,10 @@ using SmartHome.Droid.Fragments;
 namespace SmartHome.Droid.Fragments
 {
     /// <summary>
-    /// Placed in the MainViewModel container 2131296379, replacing whatever screen is showing
+    /// Placed in the MainViewModel container MainContentLayoutId, replacing whatever screen is showing
     /// there.
     /// </summary>
-    [MvxFragment(typeof(MainViewModel), 2131296379, true)]
+    [MvxFragment(typeof(MainViewModel), Resource.Id.MainContentLayoutId, true)]
     [global::Android.Runtime.Register("smarthome.droid.fragments.RegistrationFragment")]
     public class RegistrationFragment : BaseMyFragment<UserRegistrationViewModel>
     {

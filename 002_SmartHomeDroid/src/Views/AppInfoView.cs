@@ -59,7 +59,7 @@ namespace SmartHome.Droid.Views
 		protected override void OnPause()
 		{
 			base.OnPause();
-            OverridePendingTransition(Resource.Animation.abc_slide_in_bottom, 2130968601);
+            OverridePendingTransition(Resource.Animation.abc_slide_in_bottom, Resource.Animation.side_slide_out_to_right_activity);
         }
     }
 }

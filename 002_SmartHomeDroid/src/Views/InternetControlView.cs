@@ -56,7 +56,7 @@ namespace SmartHome.Droid.Views
 		{
 			base.OnPause();
 			// The exit transition pairs with the slide-in used when the screen opened.
-			OverridePendingTransition(Resource.Animation.abc_slide_in_bottom, 2130968601);
+			OverridePendingTransition(Resource.Animation.abc_slide_in_bottom, Resource.Animation.side_slide_out_to_right_activity);
 		}
 
     }

@@ -151,9 +151,9 @@ namespace SmartHome.Droid.Views
 
             chartView.Grid = new CartesianChartGrid
             {
-                MajorYLinesRenderMode = 7,
-                MajorLinesVisibility = 2,
-                StripLinesVisibility = 2,
+                MajorYLinesRenderMode = LineRenderMode.All,
+                MajorLinesVisibility = GridLineVisibility.Y,
+                StripLinesVisibility = GridLineVisibility.Y,
             };
             var selectionBehavior = new ChartSelectionBehavior
             {
@@ -187,7 +187,7 @@ namespace SmartHome.Droid.Views
             chartView.Behaviors.Add(_tooltipBehavior);
 
             // Double tap is not handled by pan and zoom.
-            chartView.Behaviors.Add(new ChartPanAndZoomBehavior { PanMode = 1, ZoomMode = 1, HandleDoubleTap = false });
+            chartView.Behaviors.Add(new ChartPanAndZoomBehavior { PanMode = ChartPanZoomMode.Horizontal, ZoomMode = ChartPanZoomMode.Horizontal, HandleDoubleTap = false });
 
             chartView.VerticalAxis = new LinearAxis
             {

@@ -38,7 +38,7 @@ namespace SmartHome.Droid.Views
 		{
 			// The exit transition is set before base.OnPause here, the reverse of the screens that
 			// set it after.
-			OverridePendingTransition(Resource.Animation.abc_slide_in_bottom, 2130968601);
+			OverridePendingTransition(Resource.Animation.abc_slide_in_bottom, Resource.Animation.side_slide_out_to_right_activity);
 
 			base.OnPause();
 		}

@@ -39,7 +39,7 @@ namespace SmartHome.Droid.Views
 
 		protected override void OnPause()
 		{
-			OverridePendingTransition(Resource.Animation.abc_slide_in_bottom, 2130968601);
+			OverridePendingTransition(Resource.Animation.abc_slide_in_bottom, Resource.Animation.side_slide_out_to_right_activity);
 			base.OnPause();
 		}
     }
