@@ -73,7 +73,7 @@ namespace SmartHome.Droid
 			// The callback waits at most 2 seconds; it pushes the splash openScreen event only
 			// when the container holder reports success.
 			_tagManager.LoadContainerPreferNonDefault(MeasurementConstants.AndroidTagmanagerContainer, Resource.Raw.gtm_default_container).
-				SetResultCallback(new TagManagerResultCallback(), (long)2, TimeUnit.Seconds);
+				SetResultCallback(new TagManagerResultCallback(), 2, TimeUnit.Seconds);
 		}
 		#endregion
 

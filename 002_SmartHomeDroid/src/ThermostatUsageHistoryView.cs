@@ -179,13 +179,13 @@ namespace SmartHome.Droid
             };
 
             spline.DataPointIndicatorRenderer = BuildIndicatorRenderer(spline, SplineType.SET_TEMPERATURE);
-            spline.StrokeColor = (int)GetSplineColor(SplineType.SET_TEMPERATURE);
+            spline.StrokeColor = GetSplineColor(SplineType.SET_TEMPERATURE);
             spline.LegendTitle = App.LocalizationProvider.GetText("", "ThermostatHistoryViewModel", "RequestedTemperature");
             ChartView.Series.Add(spline);
 
 
             spline2.DataPointIndicatorRenderer = BuildIndicatorRenderer(spline2, SplineType.ACTUAL_TEMPERATURE);
-            spline2.StrokeColor = (int)GetSplineColor(SplineType.ACTUAL_TEMPERATURE);
+            spline2.StrokeColor = GetSplineColor(SplineType.ACTUAL_TEMPERATURE);
             spline2.LegendTitle = App.LocalizationProvider.GetText("", "ThermostatHistoryViewModel", "MeasuredTemperature");
             ChartView.Series.Add(spline2);
 
@@ -224,8 +224,8 @@ namespace SmartHome.Droid
             var color = GetSplineColor(type);
             var renderer = new SphericalDataPointIndicatorRenderer(series);
             renderer.PointIndicatorStrokeWidth = 12;
-            renderer.PointIndicatorStrokeColor = (int)color;
-            renderer.PointIndicatorColor = (int)color;
+            renderer.PointIndicatorStrokeColor = color;
+            renderer.PointIndicatorColor = color;
             return renderer;
         }
 
@@ -248,8 +248,8 @@ namespace SmartHome.Droid
             var chartTooltipBehavior = new ChartTooltipBehavior(this)
             {
                 BackgroundColor = GetResColor(Resource.Color.splineBehind),
-                CategoryTextColor = (int) Color.White,
-                ValueTextColor = (int) Color.White
+                CategoryTextColor = Color.White,
+                ValueTextColor = Color.White
             };
             chartTooltipBehavior.ContentAdapter().CategoryToStringConverter = new CategoryConverter();
             chartTooltipBehavior.ContentAdapter().ValueToStringConverter = tooltipConverter;
@@ -293,11 +293,11 @@ namespace SmartHome.Droid
             var palette = new ChartPalette(ChartView.Palette);
 
             var setPointEntry = palette.GetEntry("Line");
-            setPointEntry.Fill = (int)GetSplineColor(SplineType.SET_TEMPERATURE);
+            setPointEntry.Fill = GetSplineColor(SplineType.SET_TEMPERATURE);
             setPointEntry.Stroke = setPointEntry.Fill;
 
             var actualTemperatureEntry = palette.GetEntry("Line", 1);
-            actualTemperatureEntry.Fill = (int)GetSplineColor(SplineType.ACTUAL_TEMPERATURE);
+            actualTemperatureEntry.Fill = GetSplineColor(SplineType.ACTUAL_TEMPERATURE);
             actualTemperatureEntry.Stroke = actualTemperatureEntry.Fill;
 
             ChartView.Palette = palette;

@@ -15,9 +15,7 @@ namespace SmartHome.Droid.Dialogs
     {
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var v = inflater.Inflate(Resource.Layout.testdialog_layout, null);
-
-            return v;
+            return inflater.Inflate(Resource.Layout.testdialog_layout, null);
         }
 
         /// <summary>

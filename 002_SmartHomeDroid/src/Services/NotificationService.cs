@@ -262,8 +262,7 @@ namespace SmartHome.Droid.Services
 
                         var notification = builder.Build();
 
-                        var systemService = GetSystemService(Context.NotificationService);
-                        var notificationManager = systemService as NotificationManager;
+                        var notificationManager = GetSystemService(Context.NotificationService) as NotificationManager;
 
                         // Ids cycle 0..9, so at most ten notifications stay at once and the
                         // eleventh replaces the oldest id.
@@ -391,8 +390,7 @@ namespace SmartHome.Droid.Services
                 // Wi-Fi network state and connectivity changes both report.
                 if (intent.Action == WifiManager.NetworkStateChangedAction || intent.Action == ConnectivityManager.ConnectivityAction)
                 {
-                    var systemService = context.GetSystemService(ConnectivityService);
-                    var connectivityManager = systemService as ConnectivityManager;
+                    var connectivityManager = context.GetSystemService(ConnectivityService) as ConnectivityManager;
 
                     var anetInfo = connectivityManager.ActiveNetworkInfo;
 

@@ -38,14 +38,12 @@ namespace SmartHome.Droid.TemplateSelectors
 
         public int GetItemViewType(object forItemObject)
         {
-            var result = 0;
-
             if (forItemObject is MessageModel messageModel)
             {
                 return (int)GetMessageType(messageModel);
             }
 
-            return result;
+            return 0;
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ namespace SmartHome.Droid.Views
 
 			// Scales to the device width and keeps the aspect ratio, e.g. 640x480 on a 1080-pixel
 			// screen gives 1080x810.
-			float scaleRatio = (float)deviceWidth / (float)actualWidth;
+			float scaleRatio = (float)deviceWidth / actualWidth;
 			int actualImageHeight = (int)(actualHeight * scaleRatio);
 
 			// Replaces the reference to the decoded bitmap with the scaled copy.

@@ -30,7 +30,7 @@ namespace SmartHome.Droid.Views
 
         public new TViewModel ViewModel
         {
-            get { return (TViewModel)base.ViewModel; }
+            get { return base.ViewModel; }
             set { base.ViewModel = value; }
         }
 
@@ -145,10 +145,8 @@ namespace SmartHome.Droid.Views
 
         public override bool OnOptionsItemSelected(Android.Views.IMenuItem item)
         {
-            var id = item.ItemId;
-
             // Up in the toolbar acts as Back.
-            if(id == Android.Resource.Id.Home)
+            if(item.ItemId == Android.Resource.Id.Home)
             {
                 OnBackPressed();
                 return true;

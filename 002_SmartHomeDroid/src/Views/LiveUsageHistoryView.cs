@@ -110,7 +110,7 @@ namespace SmartHome.Droid.Views
                 foreach (var dataPoint in dataPoints)
                 {
                     var point = dataPoint as DataPoint;
-                    var value = (dataPoint as DataPoint)?.DataItem as GenericObject<LiveUsageItem>;
+                    var value = point?.DataItem as GenericObject<LiveUsageItem>;
                     var time = value?.Item.Time;
                     if (time == _selectedDataPoint.Item.Time)
                     {
@@ -222,8 +222,7 @@ namespace SmartHome.Droid.Views
         {
             // Tooltip value is cast to int, so it is shown as whole watts.
             var value = (int)p0;
-            var formattedString = $"{value} " + EnergyUnit.W;
-            return formattedString;
+            return $"{value} " + EnergyUnit.W;
         }
     }
 }

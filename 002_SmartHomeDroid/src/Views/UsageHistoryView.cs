@@ -155,8 +155,8 @@ namespace SmartHome.Droid.Views
         {
             var behavior = new ChartTooltipBehavior(this);
             behavior.BackgroundColor = GetResColor(Resource.Color.yellowchart);
-            behavior.CategoryTextColor = (int)Android.Graphics.Color.White;
-            behavior.ValueTextColor = (int)Android.Graphics.Color.White;
+            behavior.CategoryTextColor = Android.Graphics.Color.White;
+            behavior.ValueTextColor = Android.Graphics.Color.White;
 
             // Needs the axis set by InitChart, so it must run after InitChart.
             var adapter = new CustomTooltipAdapter(this, ChartView.HorizontalAxis as CategoricalAxis);
