@@ -70,13 +70,13 @@ namespace SmartHome.Droid
             // bound, so an empty chart is never displayed.
             ChartView = new RadCartesianChartView(this) { Visibility = ViewStates.Invisible };
 
-            ViewGroup linearLayout = (ViewGroup) FindViewById(Resource.Id.frameLayoutChartView);
+            ViewGroup chartContainer = (ViewGroup) FindViewById(Resource.Id.frameLayoutChartView);
 
             // The legend sits in the same FrameLayout as the chart and draws over it. The 75px
             // left margin keeps it clear of the chart's left edge.
             var legend = new RadLegendView(this);
             legend.LegendProvider = ChartView;
-            var marginLayoutParams = new FrameLayout.LayoutParams(linearLayout.LayoutParameters);
+            var marginLayoutParams = new FrameLayout.LayoutParams(chartContainer.LayoutParameters);
             marginLayoutParams.SetMargins(75, 10, 10, 10);
             legend.LayoutParameters = marginLayoutParams;
             legend.SetBackgroundColor(Color.Transparent);
@@ -85,7 +85,7 @@ namespace SmartHome.Droid
             frame.AddView(ChartView);
             frame.AddView(legend);
             
-            linearLayout.AddView(frame);
+            chartContainer.AddView(frame);
         }
 
         /// <summary>
@@ -164,30 +164,30 @@ namespace SmartHome.Droid
                 ChartView.Series.Remove(0);
             }
 
-            var spline = new SplineSeries()
+            var setPointSpline = new SplineSeries()
             {
                 CategoryBinding = new ThermostatUsageHistoryDataBinding(ChartModel.CategoryBindingField),
                 ValueBinding = new ThermostatUsageHistoryDataBinding(ChartModel.ValueBindingField),
                 Data = setPointData
             };
 
-            var spline2 = new SplineSeries()
+            var actualTemperatureSpline = new SplineSeries()
             {
                 CategoryBinding = new ThermostatUsageHistoryDataBinding(ChartModel.CategoryBindingField),
                 ValueBinding = new ThermostatUsageHistoryDataBinding(ChartModel.ValueBindingField),
                 Data = actualTemperatureData
             };
 
-            spline.DataPointIndicatorRenderer = BuildIndicatorRenderer(spline, SplineType.SET_TEMPERATURE);
-            spline.StrokeColor = GetSplineColor(SplineType.SET_TEMPERATURE);
-            spline.LegendTitle = App.LocalizationProvider.GetText("", "ThermostatHistoryViewModel", "RequestedTemperature");
-            ChartView.Series.Add(spline);
+            setPointSpline.DataPointIndicatorRenderer = BuildIndicatorRenderer(setPointSpline, SplineType.SET_TEMPERATURE);
+            setPointSpline.StrokeColor = GetSplineColor(SplineType.SET_TEMPERATURE);
+            setPointSpline.LegendTitle = App.LocalizationProvider.GetText("", "ThermostatHistoryViewModel", "RequestedTemperature");
+            ChartView.Series.Add(setPointSpline);
 
 
-            spline2.DataPointIndicatorRenderer = BuildIndicatorRenderer(spline2, SplineType.ACTUAL_TEMPERATURE);
-            spline2.StrokeColor = GetSplineColor(SplineType.ACTUAL_TEMPERATURE);
-            spline2.LegendTitle = App.LocalizationProvider.GetText("", "ThermostatHistoryViewModel", "MeasuredTemperature");
-            ChartView.Series.Add(spline2);
+            actualTemperatureSpline.DataPointIndicatorRenderer = BuildIndicatorRenderer(actualTemperatureSpline, SplineType.ACTUAL_TEMPERATURE);
+            actualTemperatureSpline.StrokeColor = GetSplineColor(SplineType.ACTUAL_TEMPERATURE);
+            actualTemperatureSpline.LegendTitle = App.LocalizationProvider.GetText("", "ThermostatHistoryViewModel", "MeasuredTemperature");
+            ChartView.Series.Add(actualTemperatureSpline);
 
             var horizonalAxis = new CategoricalAxis { LabelFitMode = AxisLabelFitMode.MultiLine, LastLabelVisibility = AxisLastLabelVisibility.Hidden };
 

@@ -24,14 +24,14 @@ namespace SmartHome.Droid.Fragments
             var view = base.OnCreateView(inflater, container, savedInstanceState);
 
             // The codes list is optional in this layout; without it the grid setup is skipped.
-            var setpointsControl = view.FindViewById<MvxRecyclerView>(Resource.Id.rvMainRuCodes);
+            var codesList = view.FindViewById<MvxRecyclerView>(Resource.Id.rvMainRuCodes);
 
-            if (setpointsControl != null)
+            if (codesList != null)
             {
                 // Two columns in a vertical staggered grid, so items of different heights pack
                 // without gaps.
                 var layoutManager = new StaggeredGridLayoutManager(2, StaggeredGridLayoutManager.Vertical);
-                setpointsControl.SetLayoutManager(layoutManager);
+                codesList.SetLayoutManager(layoutManager);
             }
 
             return view;

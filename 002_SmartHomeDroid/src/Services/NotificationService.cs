@@ -224,12 +224,12 @@ namespace SmartHome.Droid.Services
 
                         var deviceName = model.DeviceName;
                         // Missing code name shows as empty text rather than null.
-                        var codeEvent = model.CodeName ?? "";
+                        var codeName = model.CodeName ?? "";
 
                         var builder = new NotificationCompat.Builder(this)
                                                             .SetSmallIcon(Resource.Drawable.notification_icon_background)
                                                             .SetContentTitle(deviceName)
-                                                            .SetContentText(codeEvent)
+                                                            .SetContentText(codeName)
                                                             .SetDefaults(-1);
 
                         // 21 is Lollipop; large icon and accent color are only applied from there.

@@ -82,13 +82,13 @@ namespace SmartHome.Droid.Views
             foreach (var item in message.ActivityFeed.DistinctYearMonths)
             {
                 var currentActivityFeedItems = message.ActivityFeed.GetItemsForYearMonth(item.Key);
-                var serializedListOfActivityFeedItems = new ActivityFeedItemsParameter()
+                var activityFeedItemsParameter = new ActivityFeedItemsParameter()
                 {
                     SerializedListOfActivityFeedItems = JsonConvert.SerializeObject(currentActivityFeedItems),
                 };
                 var bundle = new Dictionary<string, string>
                         {
-                            {"ActivityFeedKey", serializedListOfActivityFeedItems.SerializedListOfActivityFeedItems},
+                            {"ActivityFeedKey", activityFeedItemsParameter.SerializedListOfActivityFeedItems},
                             {"ActivityFeedTitleKey", item.Value }
                         };
                 _fragments.Add(new MvxCachingFragmentStatePagerAdapter.FragmentInfo(item.Value, typeof(ActivityFeedFragment), typeof(ActivityFeedViewModel), bundle));

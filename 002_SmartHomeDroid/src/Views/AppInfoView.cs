@@ -46,12 +46,12 @@ namespace SmartHome.Droid.Views
 
 		protected override void OnResume()
 		{
-			var sc = (ScrollView)FindViewById(Resource.Id.scrollView);
+			var scrollView = (ScrollView)FindViewById(Resource.Id.scrollView);
 
 			// Lets the scroll view take focus before its children, so no child field grabs focus
 			// and scrolls the page on resume.
-			sc.FocusableInTouchMode = true;
-			sc.DescendantFocusability = Android.Views.DescendantFocusability.BeforeDescendants;
+			scrollView.FocusableInTouchMode = true;
+			scrollView.DescendantFocusability = Android.Views.DescendantFocusability.BeforeDescendants;
 
 			base.OnResume();
 		}

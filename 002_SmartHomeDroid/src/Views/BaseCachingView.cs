@@ -142,7 +142,7 @@ namespace SmartHome.Droid.Views
             Finish();
         }
 
-        private void OnClearError(ClearErrorMessage obj)
+        private void OnClearError(ClearErrorMessage message)
         {
             Helper.MessageHelper.OnClearError(FindViewById(Android.Resource.Id.Content));
         }

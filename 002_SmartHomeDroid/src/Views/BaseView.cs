@@ -200,7 +200,7 @@ namespace SmartHome.Droid.Views
 
 
         #region Message Handling
-        private void OnClearError(ClearErrorMessage obj)
+        private void OnClearError(ClearErrorMessage message)
         {
             MessageHelper.OnClearError(FindViewById(Android.Resource.Id.Content));
         }

@@ -79,7 +79,7 @@ namespace SmartHome.Droid.Views
         /// Rebuilds the line series from the current items on every change, then restores zoom, pan
         /// and the selected tooltip.
         /// </summary>
-        void OnItemsChanged(object o, EventArgs eventArgs)
+        void OnItemsChanged(object sender, EventArgs eventArgs)
         {
             var color = ResourcesCompat.GetColor(Resources, Resource.Color.zenritroPrimaryColor, Application.Theme);
             var series = new LineSeries

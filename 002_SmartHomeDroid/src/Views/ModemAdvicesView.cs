@@ -78,13 +78,13 @@ namespace SmartHome.Droid.Views
             else
             {
                 // Collapse starts from the current on-screen height and animates to 0.
-                int finalHeight = detailLayout.Height;
+                int currentHeight = detailLayout.Height;
 
-                var slideAnimator = SlideAnimator(detailLayout, finalHeight, 0);
+                var slideAnimator = SlideAnimator(detailLayout, currentHeight, 0);
                 slideAnimator.Start();
                 // Hidden only after the animation ends, so the shrinking section stays visible
                 // while it collapses.
-                slideAnimator.AnimationEnd += (object intentSender, EventArgs arg) =>
+                slideAnimator.AnimationEnd += (object animationSender, EventArgs arg) =>
                 {
                     detailLayout.Visibility = ViewStates.Gone;
                 };

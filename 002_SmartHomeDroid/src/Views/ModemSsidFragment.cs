@@ -69,13 +69,13 @@ namespace SmartHome.Droid.Views
 			{
 				// Starts the collapse from the current on-screen height, so an interrupted
 				// expansion shrinks smoothly.
-				int collapse = detailLayout.Height;
+				int currentHeight = detailLayout.Height;
 
-				var animator = SlideAnimator(detailLayout, collapse, 0);
+				var animator = SlideAnimator(detailLayout, currentHeight, 0);
 				animator.Start();
 				// The panel is set to Gone only after the height reaches 0, so it stays visible
 				// during the animation.
-				animator.AnimationEnd += (intentSender,arg) =>
+				animator.AnimationEnd += (animationSender,arg) =>
 				{
 					detailLayout.Visibility = ViewStates.Gone;
 				};				

@@ -90,11 +90,11 @@ namespace SmartHome.Droid.Views
 
                 // Each network's clients go to its fragment as a JSON string in the bundle
                 // dictionary, together with the tab title.
-                var ssidVM = new ModemSsidParameter { SerializedListOfSsidClients = JsonConvert.SerializeObject(ssidClients) };
+                var ssidParameter = new ModemSsidParameter { SerializedListOfSsidClients = JsonConvert.SerializeObject(ssidClients) };
                 // to be bundle
                 var dict = new Dictionary<string, string>
                 {
-                    { "ModemSsidKey", ssidVM.SerializedListOfSsidClients },
+                    { "ModemSsidKey", ssidParameter.SerializedListOfSsidClients },
                     { "ModemSsidPageTitleKey", ssid }
                 };
                 _fragments.Add(new MvxCachingFragmentStatePagerAdapter.FragmentInfo(ssid, ssid + loadCount, typeof(ModemSsidFragment), typeof(ModemSsidViewModel), dict));

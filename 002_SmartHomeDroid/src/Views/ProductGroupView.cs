@@ -30,10 +30,10 @@ namespace SmartHome.Droid.Views
 			// Bind action bar title
 			this.CreateBinding().For("Title").To<ProductGroupViewModel>(vm => vm.Title).Apply();
 
-			var taskLayout = FindViewById<Android.Support.V7.Widget.RecyclerView>(Resource.Id.ProductRecyclerView);
+			var productRecyclerView = FindViewById<Android.Support.V7.Widget.RecyclerView>(Resource.Id.ProductRecyclerView);
 			// The null-conditional keeps a layout without this list from crashing; the value 40 is
 			// passed unchanged to SimpleDivider.
-			taskLayout?.AddItemDecoration(new Controls.SimpleDivider(this, 40));
+			productRecyclerView?.AddItemDecoration(new Controls.SimpleDivider(this, 40));
 		}
 
 

@@ -23,8 +23,8 @@ namespace SmartHome.Droid.Views
         {
             // An AtMost spec with the largest size asks the grid to measure every row instead of
             // scrolling.
-            int height = MeasureSpec.MakeMeasureSpec(View.MeasuredSizeMask, MeasureSpecMode.AtMost);
-            base.OnMeasure(widthMeasureSpec, height);
+            int heightSpec = MeasureSpec.MakeMeasureSpec(View.MeasuredSizeMask, MeasureSpecMode.AtMost);
+            base.OnMeasure(widthMeasureSpec, heightSpec);
             // Fixes the layout height to the measured size so the parent gives the grid its full
             // height.
             LayoutParameters.Height = MeasuredHeight;

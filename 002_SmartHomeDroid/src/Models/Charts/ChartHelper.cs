@@ -11,10 +11,10 @@ namespace SmartHome.Droid.Models.Charts
         public static Java.Lang.IIterable CreateChartArray<T>(IList<T> items)
         {
             // Copies the list so changes to the source during iteration do not affect the result.
-            List<T> sortedItems = new List<T>(items);
+            List<T> itemsCopy = new List<T>(items);
             var data = new ArrayList(items.Count);
             
-            foreach (var item in sortedItems)
+            foreach (var item in itemsCopy)
             {
                 data.Add(new GenericObject<T>{ Item = item });
             }
